@@ -1,0 +1,89 @@
+using System;
+using System.IO;
+
+namespace EDIC2
+{
+    /// <summary>
+    /// Writes one dated text file per day under the common application data folder, each line
+    /// tagged with block and level.
+    /// </summary>
+    public static class LogPrint //log 출력모듈
+    {
+        private static String[] S_BLK = new String[5];
+        private static String[] S_TYPE = new String[8];
+
+        private static byte[] BLK_OP = new byte[8];
+        static String path = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\E-DIC2\\";
+
+        public static void InitLogPrint()//로그 프린트 모듈과 블록과 타입 테이블 값을 초기화시킨다
+        {
+            S_BLK[0] = "[GW]";
+            S_BLK[2] = "[PNT]";
+            S_BLK[1] = "[MNG]";
+            S_BLK[3] = "[MN]";
+            S_BLK[4] = "[DB]";
+
+            S_TYPE[0] = "[ERR]";
+            S_TYPE[1] = "[ABN]";
+            S_TYPE[2] = "[ESS]";
+            S_TYPE[3] = "[PRI]";
+            S_TYPE[4] = "[NOR]";
+            S_TYPE[5] = "[TMR]";
+            S_TYPE[6] = "[PRD]";
+            S_TYPE[7] = "[HEX]";
+
+            // BLK_OP is indexed by level, not by block, so all eight levels start enabled; a zero
+            // entry silences that level.
+            for (int i = 0; i < 8; i++)
+                BLK_OP[i] = 1;
+
+            DirectoryInfo di = new DirectoryInfo(path + @"\log\");
+            // Each call deletes at most one file, and only when more than six exist.
+            if (di.Exists) // 로그 파일 6개 이상일 시 오래된 파일 삭제
+            {
+                FileInfo[] files = di.GetFiles();
+                if (files.Length > 6)
+                {
+                    files[0].Delete();
+                }
+            }
+        }
+
+        public static Int32 LogWriteLine(eBlk blk, eLevel level, String format, params object[] args)
+        {
+            if ((int)blk > 5)
+                return 0;
+            // Uses the level as the index, matching the eight-entry level table.
+            if (BLK_OP[(int)level] == 0)
+                return 0;
+
+            Int32 LL = 0;
+            String msg, fileName;
+
+            DateTime time = System.DateTime.Now;
+            // Timestamp, block tag and level tag are joined with no separators before the
+            // formatted text.
+            msg = String.Format((time.ToString("yyyy-MM-dd HH:mm:ss")) + "{0}{1}", S_BLK[(int)blk], S_TYPE[(int)level]);
+
+            msg += String.Format(format, args);
+
+            fileName = "EDIC2log" + DateTime.Now.ToString("yyyyMMdd") + ".txt";
+
+            DirectoryInfo di = new DirectoryInfo(path + @"\log");
+            if (!di.Exists)
+            {
+                di.Create();
+            }
+            // Makes sure today's file exists before the append-mode writer opens it.
+            FileStream fs = new System.IO.FileStream(path + @"\log\" + fileName, System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.ReadWrite);
+            fs.Close();
+            StreamWriter sw = new System.IO.StreamWriter(path + @"\log\" + fileName, true);
+            sw.WriteLine(msg);
+            sw.Close();
+
+            // The returned length excludes the line terminator.
+            LL = msg.Length;
+            return LL;
+        }
+    }
+}
