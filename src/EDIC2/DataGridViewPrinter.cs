@@ -366,7 +366,7 @@ namespace EDIC2
             }
             catch (Exception ex)
             {
-                LogPrint.LogWriteLine(eBlk.blkMain, eLevel.lvlError, " : {0} \r\n {1} \r\n {2} \r\n {3}", ex.Message, ex.StackTrace, ex.Source, ex.InnerException);
+                LogPrint.LogWriteLine(eBlk.BLK_MAIN, eLevel.D_ERROR, " : {0} \r\n {1} \r\n {2} \r\n {3}", ex.Message, ex.StackTrace, ex.Source, ex.InnerException);
                 MessageBox.Show("Operation failed: " + ex.Message.ToString(), Application.ProductName + " - Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return -1;
             }

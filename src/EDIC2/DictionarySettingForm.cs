@@ -419,7 +419,7 @@ namespace EDIC2
             catch (Exception ex)
             {
                 MessageBox.Show("順番を変える辞書を選択してください。" , "メッセージ" , MessageBoxButtons.OK , MessageBoxIcon.Exclamation);
-                LogPrint.LogWriteLine(eBlk.blk_fm , eLevel.lv_debug , " : {0} {1}" , ex.Message , ex.StackTrace);
+                LogPrint.LogWriteLine(eBlk.BLK_MAIN , eLevel.D_NORMAL , " : {0} {1}" , ex.Message , ex.StackTrace);
             }
         }
 

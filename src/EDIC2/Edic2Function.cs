@@ -358,7 +358,7 @@ namespace EDIC2
         }
         static public int GetSearchMode(bool check)
         {
-            int mode = (int)SearchMode.reverse;
+            int mode = (int)SearchMode.example;
             if (check)
             {
                 mode = (int)SearchMode.index;
@@ -518,8 +518,8 @@ namespace EDIC2
             }//end try
             catch (Exception ex)
             {
-                int logBlk = (int)eBlk.enmbIgnore;
-                int logLev = (int)eLevel.ciInfo;
+                int logBlk = (int)eBlk.BLK_GATE;
+                int logLev = (int)eLevel.D_NORMAL;
                 LogPrint.LogWriteLine((eBlk)logBlk, (eLevel)logLev, " : {0} \r\n {1} \r\n {2} \r\n {3}", 
                     ex.Message, ex.StackTrace, ex.Source, ex.InnerException);
                 return ex.Message;
@@ -555,8 +555,8 @@ namespace EDIC2
             }//end try
             catch (Exception ex)
             {
-                int logBlk = (int)eBlk.enmbIgnore;
-                int logLev = (int)eLevel.ciInfo;
+                int logBlk = (int)eBlk.BLK_GATE;
+                int logLev = (int)eLevel.D_NORMAL;
                 LogPrint.LogWriteLine((eBlk)logBlk, (eLevel)logLev, " : {0} \r\n {1} \r\n {2} \r\n {3}", 
                     ex.Message, ex.StackTrace, ex.Source, ex.InnerException);
                 return string.Empty;

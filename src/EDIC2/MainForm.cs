@@ -141,7 +141,7 @@ namespace EDIC2
 			try
 			{
 				LogPrint.InitLogPrint();
-				LogPrint.LogWriteLine(eBlk.ANY,eLevel.INFO," : {0}","START MAIN");
+				LogPrint.LogWriteLine(eBlk.BLK_MAIN,eLevel.D_ESSENTIAL," : {0}","START MAIN");
 				
 				InitializeComponent();
 
@@ -161,7 +161,7 @@ namespace EDIC2
 			}
 			catch (Exception Err)
 			{
-				LogPrint.LogWriteLine(eBlk.ANY,eLevel.ERROR," : {0} \r\n {1} \r\n {2} \r\n {3}",Err.Message,Err.StackTrace,Err.Source,Err.InnerException);
+				LogPrint.LogWriteLine(eBlk.BLK_MAIN,eLevel.D_ERROR," : {0} \r\n {1} \r\n {2} \r\n {3}",Err.Message,Err.StackTrace,Err.Source,Err.InnerException);
 				throw(Err);
 			}
 		}
@@ -223,7 +223,7 @@ namespace EDIC2
 			}
 			catch (Exception Err)
 			{
-				LogPrint.LogWriteLine(eBlk.ANY,eLevel.ERROR," : {0} \r\n {1} \r\n {2} \r\n {3}",Err.Message,Err.StackTrace,Err.Source,Err.InnerException);
+				LogPrint.LogWriteLine(eBlk.BLK_MAIN,eLevel.D_ERROR," : {0} \r\n {1} \r\n {2} \r\n {3}",Err.Message,Err.StackTrace,Err.Source,Err.InnerException);
 				throw(Err);
 			}
 		}
@@ -372,7 +372,7 @@ namespace EDIC2
 			string srcWord3 = this.txtWordBox3.Text.Trim();
 			bool ret = false;
 
-			LogPrint.LogWriteLine(eBlk.ANY,eLevel.INFO," : {0} [{1}] [{2}] [{3}] is_word({4}) list_mode({5}) ","START SEARCH",srcWord1,srcWord2,srcWord3,tsbWord.Checked,tbmArrSearch.Text);
+			LogPrint.LogWriteLine(eBlk.BLK_MAIN,eLevel.D_ESSENTIAL," : {0} [{1}] [{2}] [{3}] is_word({4}) list_mode({5}) ","START SEARCH",srcWord1,srcWord2,srcWord3,tsbWord.Checked,tbmArrSearch.Text);
 
 			try
 			{
@@ -392,7 +392,7 @@ namespace EDIC2
 			}
 			catch (Exception Err)
 			{
-				LogPrint.LogWriteLine(eBlk.ANY,eLevel.ERROR," : {0} \r\n {1} \r\n {2} \r\n {3}",Err.Message,Err.StackTrace,Err.Source,Err.InnerException);
+				LogPrint.LogWriteLine(eBlk.BLK_MAIN,eLevel.D_ERROR," : {0} \r\n {1} \r\n {2} \r\n {3}",Err.Message,Err.StackTrace,Err.Source,Err.InnerException);
 			}
 		}
 
@@ -508,7 +508,7 @@ namespace EDIC2
 			    }
 			    catch (Exception Err)
 			    {
-				    LogPrint.LogWriteLine(eBlk.ANY,eLevel.ERROR," : {0} \r\n {1} \r\n {2} \r\n {3}",Err.Message,Err.StackTrace,Err.Source,Err.InnerException);
+				    LogPrint.LogWriteLine(eBlk.BLK_MAIN,eLevel.D_ERROR," : {0} \r\n {1} \r\n {2} \r\n {3}",Err.Message,Err.StackTrace,Err.Source,Err.InnerException);
 			    }
             }
 
@@ -543,7 +543,7 @@ namespace EDIC2
 				}
 				catch (Exception Err)
 				{
-					LogPrint.LogWriteLine(eBlk.ANY,eLevel.ERROR," : {0} \r\n {1} \r\n {2} \r\n {3}",Err.Message,Err.StackTrace,Err.Source,Err.InnerException);
+					LogPrint.LogWriteLine(eBlk.BLK_MAIN,eLevel.D_ERROR," : {0} \r\n {1} \r\n {2} \r\n {3}",Err.Message,Err.StackTrace,Err.Source,Err.InnerException);
 				}
 			}
 			if (maxRowCheck)
@@ -667,12 +667,12 @@ namespace EDIC2
 				if ( this.m_srcArrMode.Equals(SearchArrMode.perfect))
 				{
 					FinalProcessing();
-					LogPrint.LogWriteLine(eBlk.ANY,eLevel.INFO," : {0} Rows({1})","END SEARCH",m_RowCnt);
+					LogPrint.LogWriteLine(eBlk.BLK_MAIN,eLevel.D_ESSENTIAL," : {0} Rows({1})","END SEARCH",m_RowCnt);
 				}
 			}
 			catch (Exception Err)
 			{
-				LogPrint.LogWriteLine(eBlk.ANY,eLevel.ERROR," : {0} \r\n {1} \r\n {2} \r\n {3}",Err.Message,Err.StackTrace,Err.Source,Err.InnerException);
+				LogPrint.LogWriteLine(eBlk.BLK_MAIN,eLevel.D_ERROR," : {0} \r\n {1} \r\n {2} \r\n {3}",Err.Message,Err.StackTrace,Err.Source,Err.InnerException);
 			}
 		}
 
@@ -776,11 +776,11 @@ namespace EDIC2
 				}
 
 				FinalProcessing();
-				LogPrint.LogWriteLine(eBlk.ANY,eLevel.INFO," : {0} Rows({1})","END SEARCH",m_RowCnt);
+				LogPrint.LogWriteLine(eBlk.BLK_MAIN,eLevel.D_ESSENTIAL," : {0} Rows({1})","END SEARCH",m_RowCnt);
 			}
 			catch (Exception Err)
 			{
-				LogPrint.LogWriteLine(eBlk.ANY,eLevel.ERROR," : {0} \r\n {1} \r\n {2} \r\n {3}",Err.Message,Err.StackTrace,Err.Source,Err.InnerException);
+				LogPrint.LogWriteLine(eBlk.BLK_MAIN,eLevel.D_ERROR," : {0} \r\n {1} \r\n {2} \r\n {3}",Err.Message,Err.StackTrace,Err.Source,Err.InnerException);
 			}
 		}
 
@@ -1565,7 +1565,7 @@ namespace EDIC2
 			}
 			catch (Exception Err)
 			{
-				LogPrint.LogWriteLine(eBlk.ANY,eLevel.ERROR," : {0} \r\n {1} \r\n {2} \r\n {3}",Err.Message,Err.StackTrace,Err.Source,Err.InnerException);
+				LogPrint.LogWriteLine(eBlk.BLK_MAIN,eLevel.D_ERROR," : {0} \r\n {1} \r\n {2} \r\n {3}",Err.Message,Err.StackTrace,Err.Source,Err.InnerException);
 			}
 		}
 
@@ -1600,7 +1600,7 @@ namespace EDIC2
 			}
 			catch (Exception Err)
 			{
-				LogPrint.LogWriteLine(eBlk.ANY,eLevel.ERROR," : {0} \r\n {1} \r\n {2} \r\n {3}",Err.Message,Err.StackTrace,Err.Source,Err.InnerException);
+				LogPrint.LogWriteLine(eBlk.BLK_MAIN,eLevel.D_ERROR," : {0} \r\n {1} \r\n {2} \r\n {3}",Err.Message,Err.StackTrace,Err.Source,Err.InnerException);
 			}
 		}
 
@@ -1649,7 +1649,7 @@ namespace EDIC2
 			}
 			catch (Exception Err)
 			{
-				LogPrint.LogWriteLine(eBlk.ANY,eLevel.ERROR," : {0} \r\n {1} \r\n {2} \r\n {3}",Err.Message,Err.StackTrace,Err.Source,Err.InnerException);
+				LogPrint.LogWriteLine(eBlk.BLK_MAIN,eLevel.D_ERROR," : {0} \r\n {1} \r\n {2} \r\n {3}",Err.Message,Err.StackTrace,Err.Source,Err.InnerException);
 			}
 		}
 
@@ -1787,13 +1787,13 @@ namespace EDIC2
 
 				StopHooking();
 
-				LogPrint.LogWriteLine(eBlk.ANY,eLevel.INFO," : {0}","END MAIN");
+				LogPrint.LogWriteLine(eBlk.BLK_MAIN,eLevel.D_ESSENTIAL," : {0}","END MAIN");
 
 				Thread.Sleep(800);
 			}
 			catch (Exception Err)
 			{
-				LogPrint.LogWriteLine(eBlk.ANY,eLevel.ERROR," : {0} \r\n {1} \r\n {2} \r\n {3}",Err.Message,Err.StackTrace,Err.Source,Err.InnerException);
+				LogPrint.LogWriteLine(eBlk.BLK_MAIN,eLevel.D_ERROR," : {0} \r\n {1} \r\n {2} \r\n {3}",Err.Message,Err.StackTrace,Err.Source,Err.InnerException);
 			}
 		}
 
@@ -1964,7 +1964,7 @@ namespace EDIC2
 			}
 			catch (Exception Err)
 			{
-				LogPrint.LogWriteLine(eBlk.ANY,eLevel.ERROR," : {0} \r\n {1} \r\n {2} \r\n {3}",Err.Message,Err.StackTrace,Err.Source,Err.InnerException);
+				LogPrint.LogWriteLine(eBlk.BLK_MAIN,eLevel.D_ERROR," : {0} \r\n {1} \r\n {2} \r\n {3}",Err.Message,Err.StackTrace,Err.Source,Err.InnerException);
 			}
 		}
 
@@ -1981,7 +1981,7 @@ namespace EDIC2
 			}
 			catch (Exception Err)
 			{
-				LogPrint.LogWriteLine(eBlk.COM1,eLevel.ERROR," : {0} \r\n {1} \r\n {2} \r\n {3}",Err.Message,Err.StackTrace,Err.Source,Err.InnerException);
+				LogPrint.LogWriteLine(eBlk.BLK_GATE,eLevel.D_ERROR," : {0} \r\n {1} \r\n {2} \r\n {3}",Err.Message,Err.StackTrace,Err.Source,Err.InnerException);
 			}
 		}
 
@@ -2003,7 +2003,7 @@ namespace EDIC2
 			}
 			catch (Exception Err)
 			{
-				LogPrint.LogWriteLine(eBlk.ANY,eLevel.ERROR," : {0} \r\n {1} \r\n {2} \r\n {3}",Err.Message,Err.StackTrace,Err.Source,Err.InnerException);
+				LogPrint.LogWriteLine(eBlk.BLK_MAIN,eLevel.D_ERROR," : {0} \r\n {1} \r\n {2} \r\n {3}",Err.Message,Err.StackTrace,Err.Source,Err.InnerException);
 			}
 		}
 
@@ -2031,7 +2031,7 @@ namespace EDIC2
 		{
 			try
 			{
-				LogPrint.LogWriteLine(eBlk.ANY,eLevel.INFO," : {0}","SEARCH STOP");
+				LogPrint.LogWriteLine(eBlk.BLK_MAIN,eLevel.D_ESSENTIAL," : {0}","SEARCH STOP");
 
                 // Escape first stops whichever listing thread is still running; the search boxes
                 // are cleared only when none is running.
@@ -2091,7 +2091,7 @@ namespace EDIC2
             }
 			catch (Exception Err)
 			{
-				LogPrint.LogWriteLine(eBlk.ANY,eLevel.ERROR," : {0} \r\n {1} \r\n {2} \r\n {3}",Err.Message,Err.StackTrace,Err.Source,Err.InnerException);
+				LogPrint.LogWriteLine(eBlk.BLK_MAIN,eLevel.D_ERROR," : {0} \r\n {1} \r\n {2} \r\n {3}",Err.Message,Err.StackTrace,Err.Source,Err.InnerException);
 			}
 			
 		}
@@ -2158,7 +2158,7 @@ namespace EDIC2
 			}
 			catch (Exception Err)
 			{
-				LogPrint.LogWriteLine(eBlk.ANY,eLevel.ERROR," : {0} \r\n {1} \r\n {2} \r\n {3}",Err.Message,Err.StackTrace,Err.Source,Err.InnerException);
+				LogPrint.LogWriteLine(eBlk.BLK_MAIN,eLevel.D_ERROR," : {0} \r\n {1} \r\n {2} \r\n {3}",Err.Message,Err.StackTrace,Err.Source,Err.InnerException);
 			}
 		}
 
@@ -2191,7 +2191,7 @@ namespace EDIC2
 			}
 			catch (Exception Err)
 			{
-				LogPrint.LogWriteLine(eBlk.ANY,eLevel.ERROR," : {0} \r\n {1} \r\n {2} \r\n {3}",Err.Message,Err.StackTrace,Err.Source,Err.InnerException);
+				LogPrint.LogWriteLine(eBlk.BLK_MAIN,eLevel.D_ERROR," : {0} \r\n {1} \r\n {2} \r\n {3}",Err.Message,Err.StackTrace,Err.Source,Err.InnerException);
 			}
 		}
 
@@ -2457,7 +2457,7 @@ namespace EDIC2
 			}
 			catch (Exception Err)
 			{
-				LogPrint.LogWriteLine(eBlk.ANY,eLevel.ERROR," : {0} \r\n {1} \r\n {2} \r\n {3}",Err.Message,Err.StackTrace,Err.Source,Err.InnerException);
+				LogPrint.LogWriteLine(eBlk.BLK_MAIN,eLevel.D_ERROR," : {0} \r\n {1} \r\n {2} \r\n {3}",Err.Message,Err.StackTrace,Err.Source,Err.InnerException);
 			}
 		}
 
@@ -2480,7 +2480,7 @@ namespace EDIC2
 			}
 			catch (Exception Err)
 			{
-				LogPrint.LogWriteLine(eBlk.ANY,eLevel.ERROR," : {0} \r\n {1} \r\n {2} \r\n {3}",Err.Message,Err.StackTrace,Err.Source,Err.InnerException);
+				LogPrint.LogWriteLine(eBlk.BLK_MAIN,eLevel.D_ERROR," : {0} \r\n {1} \r\n {2} \r\n {3}",Err.Message,Err.StackTrace,Err.Source,Err.InnerException);
 			}
 		}
 
@@ -2678,7 +2678,7 @@ namespace EDIC2
 			}
 			catch (Exception Err)
 			{
-				LogPrint.LogWriteLine(eBlk.ANY,eLevel.ERROR," : {0} \r\n {1} \r\n {2} \r\n {3}",Err.Message,Err.StackTrace,Err.Source,Err.InnerException);
+				LogPrint.LogWriteLine(eBlk.BLK_MAIN,eLevel.D_ERROR," : {0} \r\n {1} \r\n {2} \r\n {3}",Err.Message,Err.StackTrace,Err.Source,Err.InnerException);
 			}
 		}
 
@@ -2897,7 +2897,7 @@ namespace EDIC2
 			}
 			catch (Exception Err)
 			{
-				LogPrint.LogWriteLine(eBlk.ANY,eLevel.ERROR," : {0} \r\n {1} \r\n {2} \r\n {3}",Err.Message,Err.StackTrace,Err.Source,Err.InnerException);
+				LogPrint.LogWriteLine(eBlk.BLK_MAIN,eLevel.D_ERROR," : {0} \r\n {1} \r\n {2} \r\n {3}",Err.Message,Err.StackTrace,Err.Source,Err.InnerException);
 			}
 		}
 
@@ -3181,7 +3181,7 @@ namespace EDIC2
 		{
 			try
 			{
-				LogPrint.LogWriteLine(eBlk.ANY,eLevel.INFO," : {0}","START PRINT");
+				LogPrint.LogWriteLine(eBlk.BLK_MAIN,eLevel.D_ESSENTIAL," : {0}","START PRINT");
 
 				if (dgvList.ColumnCount > 0)
 				{
@@ -3221,7 +3221,7 @@ namespace EDIC2
 			}
 			catch (Exception Err)
 			{
-				LogPrint.LogWriteLine(eBlk.UPRINT,eLevel.ERROR," : {0} \r\n {1} \r\n {2} \r\n {3}",Err.Message,Err.StackTrace,Err.Source,Err.InnerException);
+				LogPrint.LogWriteLine(eBlk.BLK_PRINT,eLevel.D_ERROR," : {0} \r\n {1} \r\n {2} \r\n {3}",Err.Message,Err.StackTrace,Err.Source,Err.InnerException);
 			}
 		}
 
@@ -3229,7 +3229,7 @@ namespace EDIC2
 		{
 			try
 			{
-				LogPrint.LogWriteLine(eBlk.ANY,eLevel.INFO," : {0}","START PRINT PREVIEW");
+				LogPrint.LogWriteLine(eBlk.BLK_MAIN,eLevel.D_ESSENTIAL," : {0}","START PRINT PREVIEW");
 
 				// Preview needs at least one listed record.
 				if (m_RowCnt > 0)
@@ -3255,7 +3255,7 @@ namespace EDIC2
 			catch (Exception Err)
 			{
 				MessageBox.Show(this, Err.Message);
-				LogPrint.LogWriteLine(eBlk.UPRINT,eLevel.ERROR," : {0} \r\n {1} \r\n {2} \r\n {3}",Err.Message,Err.StackTrace,Err.Source,Err.InnerException);
+				LogPrint.LogWriteLine(eBlk.BLK_PRINT,eLevel.D_ERROR," : {0} \r\n {1} \r\n {2} \r\n {3}",Err.Message,Err.StackTrace,Err.Source,Err.InnerException);
 			}
 		}
 
@@ -3291,7 +3291,7 @@ namespace EDIC2
 			}
 			catch (Exception Err)
 			{
-				LogPrint.LogWriteLine(eBlk.ANY, eLevel.ERROR, " : {0} \r\n {1} \r\n {2} \r\n {3}", Err.Message, Err.StackTrace, Err.Source, Err.InnerException);
+				LogPrint.LogWriteLine(eBlk.BLK_MAIN, eLevel.D_ERROR, " : {0} \r\n {1} \r\n {2} \r\n {3}", Err.Message, Err.StackTrace, Err.Source, Err.InnerException);
 			}
 		}
 
@@ -3327,7 +3327,7 @@ namespace EDIC2
 			}
 			catch (Exception Err)
 			{
-				LogPrint.LogWriteLine(eBlk.ANY, eLevel.ERROR, " : {0} \r\n {1} \r\n {2} \r\n {3}", Err.Message, Err.StackTrace, Err.Source, Err.InnerException);
+				LogPrint.LogWriteLine(eBlk.BLK_MAIN, eLevel.D_ERROR, " : {0} \r\n {1} \r\n {2} \r\n {3}", Err.Message, Err.StackTrace, Err.Source, Err.InnerException);
 			}
 		}
 
@@ -3344,7 +3344,7 @@ namespace EDIC2
 			}
 			catch (Exception Err)
 			{
-				LogPrint.LogWriteLine(eBlk.ANY, eLevel.ERROR, " : {0} \r\n {1} \r\n {2} \r\n {3}", Err.Message, Err.StackTrace, Err.Source, Err.InnerException);
+				LogPrint.LogWriteLine(eBlk.BLK_MAIN, eLevel.D_ERROR, " : {0} \r\n {1} \r\n {2} \r\n {3}", Err.Message, Err.StackTrace, Err.Source, Err.InnerException);
 			}
 		}
 
@@ -3419,7 +3419,7 @@ namespace EDIC2
 			}
 			catch (Exception Err)
 			{
-				LogPrint.LogWriteLine(eBlk.ANY, eLevel.ERROR, " : {0} \r\n {1} \r\n {2} \r\n {3}", Err.Message, Err.StackTrace, Err.Source, Err.InnerException);
+				LogPrint.LogWriteLine(eBlk.BLK_MAIN, eLevel.D_ERROR, " : {0} \r\n {1} \r\n {2} \r\n {3}", Err.Message, Err.StackTrace, Err.Source, Err.InnerException);
 			}
 		}
 

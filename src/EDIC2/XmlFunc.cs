@@ -210,8 +210,8 @@ namespace EDIC2
             }//end try
             catch (Exception ex)
             {
-                int logBlk = (int)eBlk.enmbIgnore;
-                int logLev = (int)eLevel.ciInfo;
+                int logBlk = (int)eBlk.BLK_GATE;
+                int logLev = (int)eLevel.D_NORMAL;
                 LogPrint.LogWriteLine((eBlk)logBlk, (eLevel)logLev, " : {0} \r\n {1} \r\n {2} \r\n {3}",
                     ex.Message, ex.StackTrace, ex.Source, ex.InnerException);
                 System.Windows.Forms.MessageBox.Show("このファイルは xmlファイルではないのでインポートできません。",

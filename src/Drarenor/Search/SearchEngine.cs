@@ -163,7 +163,7 @@ namespace Drarenor.Search
                 {
                     ch = buffer1[i];
                     block = UnicodeSetSupport.BlockOf(ch);
-                    if (block == SubUnicodeSetSupport.HalfWidthAndFullWidthForms)
+                    if (block == UnicodeSetSupport.HalfWidthAndFullWidthForms)
                     {
                         // U+FF01–U+FF5E map to U+0021–U+007E by subtracting 65248 (0xFEE0), for
                         // example '！' (0xFF01) becomes '!' (0x21). Other characters in the block,

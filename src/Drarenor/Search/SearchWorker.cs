@@ -70,16 +70,16 @@ namespace Drarenor.Search
                 string sSpecialPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
 
                 this.m_DirName = sSpecialPath + @"\E-DIC2\" + this.m_TableInfo.tableName;
-                // The presence of the fragmens file marks a user index as already set up. When it
+                // The presence of the segments file marks a user index as already set up. When it
                 // is missing, the seed copy from the install folder is placed there once. Later
                 // runs keep the user's edits because the copy is skipped.
-                if (!System.IO.File.Exists(this.m_DirName + @"\fragmens"))
+                if (!System.IO.File.Exists(this.m_DirName + @"\segments"))
                 {
                     // CreateDirectory does nothing if the folder already exists, so a half-created
                     // folder from an earlier run does not stop the copy.
                     System.IO.Directory.CreateDirectory(this.m_DirName);
 
-                    System.IO.File.Copy(Program.p_config.strPath + @"\Dicts\U_000\fragmens", this.m_DirName + @"\fragmens");
+                    System.IO.File.Copy(Program.p_config.strPath + @"\Dicts\U_000\segments", this.m_DirName + @"\segments");
                 }
             }
             else
@@ -1284,7 +1284,7 @@ namespace Drarenor.Search
             if (sSearchWord.Equals(""))
                 return null;
 
-            string[] sa = { "Key", "WordForm1", "WordForm2", "WordForm3", "WordForm4" };
+            string[] sa = { "Index", "WordForm1", "WordForm2", "WordForm3", "WordForm4" };
             Query query = MultiFieldQueryParser.Parse(sSearchWord, sa, new WhitespaceAnalyzer());
 
             Hits hits = this.searcher.Search(query);

@@ -5,6 +5,7 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 using System.Drawing;
+using Drarenor.FileIO;
 #endregion
 
 namespace Drarenor.TextOut
