@@ -188,6 +188,8 @@ namespace EDIC2
 					if(Program.p_config.ProductKey_valid == false)
 					{
 						this.Close();
+						// Under Mono the message loop outlives a Close inside Load, so the process ends here.
+						Environment.Exit(0);
 						return;
 					}
                     Information newInformation = new Information();
