@@ -158,11 +158,22 @@ namespace EDIC2
                 dgvList.DataSource = m_Table;
 
                 dgvList.Columns[0].CellTemplate = new TextRedViewCell();
+                // Mono binds again when the grid's handle is made, and the new first column
+                // needs the template too.
+                dgvList.ColumnAdded += new DataGridViewColumnEventHandler(dgvList_ColumnAdded);
 			}
 			catch (Exception Err)
 			{
 				LogPrint.LogWriteLine(eBlk.BLK_MAIN,eLevel.D_ERROR," : {0} \r\n {1} \r\n {2} \r\n {3}",Err.Message,Err.StackTrace,Err.Source,Err.InnerException);
 				throw(Err);
+			}
+		}
+
+		private void dgvList_ColumnAdded(object sender, DataGridViewColumnEventArgs e)
+		{
+			if (e.Column.Index == 0)
+			{
+				e.Column.CellTemplate = new TextRedViewCell();
 			}
 		}
 
@@ -931,6 +942,8 @@ namespace EDIC2
 				}
 
 				splitContainer1.Panel1Collapsed = true;
+				// Mono does not open the other panel when one collapses, as Windows does.
+				splitContainer1.Panel2Collapsed = false;
 				this.m_CurrRow = null;
 			}
         }
@@ -1724,6 +1737,7 @@ namespace EDIC2
 		private void CloseRtb()
 		{
 			splitContainer1.Panel2Collapsed=true;
+			splitContainer1.Panel1Collapsed = false;
             btnSearchListView.Enabled = false;
             btnCatalog.Enabled = false;
             btnBefore.Enabled = false;
@@ -2117,6 +2131,7 @@ namespace EDIC2
 		private void btnSearchListView_Click(object sender, System.EventArgs e)
 		{
 			splitContainer1.Panel2Collapsed = true;
+			splitContainer1.Panel1Collapsed = false;
 			btnSearchListView.Enabled = false;
             btnCatalog.Enabled = false;
             btnBefore.Enabled = false;
@@ -2731,6 +2746,7 @@ namespace EDIC2
 			if (!splitContainer1.Panel1Collapsed)
 			{
 				splitContainer1.Panel1Collapsed = true;
+				splitContainer1.Panel2Collapsed = false;
 			}
 			else
 			{
@@ -2979,6 +2995,7 @@ namespace EDIC2
 				while (0 <= index)
 				{
 					//リンク左
+					rtbView.Select(index, strLink[i].Length);
 					rtbView.SelectedText = " ";
 
 					if((index + 1) <= rtbView.Text.Length)
