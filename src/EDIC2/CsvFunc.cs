@@ -257,7 +257,7 @@ namespace EDIC2
 
             int retKey = 0;
 
-            // Returns the ID of the last document stored under "U_000", or 0 when there is none.
+            // Returns the highest ID stored under "U_000", or 0 when there is none.
             ed = Program.se.GerLastDoc("U_000");
 
             if (ed != null)

@@ -401,8 +401,8 @@ namespace Drarenor.Search
 
             try
             {
-                // New ids continue from the Id of the last document in the user table, or from 0
-                // when there is none. That Id must parse as an Int32.
+                // New ids continue from the highest Id in the user table, or from 0 when there
+                // is none. That Id must parse as an Int32.
                 EDIC2.EDictRecord r = sw.GetLastDoc();
                 if (r != null)
                 {

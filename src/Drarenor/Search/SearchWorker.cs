@@ -1361,22 +1361,33 @@ namespace Drarenor.Search
         }
 
         /// <summary>
-        /// Reads the highest slot number. If that slot was deleted and not yet compacted,
-        /// InterIdQuery returns null, and so does this method.
+        /// The live document with the highest Id (Ids are fixed-width digits), null when there is
+        /// none. Not simply the last slot: an edit re-adds an older Id at the end, and a deleted
+        /// last slot reads as null.
         /// </summary>
         public EDictRecord GetLastDoc()
         {
             int n = this.searcher.MaxDoc();
+            int last = -1;
+            Document doc = null;
 
             if (0 == n)
                 return null;
 
-            Document doc = this.InterIdQuery(n - 1);
+            for (int j = 0; j < n; j++)
+            {
+                Document d = this.InterIdQuery(j);
+                if (null != d && (null == doc || string.CompareOrdinal(d.Get("Id"), doc.Get("Id")) > 0))
+                {
+                    doc = d;
+                    last = j;
+                }
+            }
             if (null == doc)
                 return null;
 
             EDictRecord record = new EDictRecord();
-            record.InterId = n - 1;
+            record.InterId = last;
             record.Id = doc.Get("Id");
             record.SubId = doc.Get("SubId");
 
