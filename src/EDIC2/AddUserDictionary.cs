@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Windows.Forms;
 
 namespace EDIC2
@@ -237,13 +236,9 @@ namespace EDIC2
             }
             else
             {
-                string lastId = GetLastUserItemID();
-                if (lastId == null)
-                {
-                    MessageBox.Show("ユーザー辞書にあるデータを持って来ることができません。", "エラー",
-                        MessageBoxButtons.OK, MessageBoxIcon.Error);
-                    return;
-                }
+                // The highest Id so far, as CsvFunc.GetUserDicKey takes it.
+                EDictRecord last = Program.se.GerLastDoc("U_000");
+                string lastId = last == null ? "0" : last.Id;
 
                 record.Id = GenerationUserItemID(lastId);
                 if (record.Id.Equals("full"))
@@ -264,33 +259,6 @@ namespace EDIC2
 
             this.DialogResult = DialogResult.OK;
             this.Close();
-        }
-
-        /// <summary>
-        /// The highest Id in the user dictionary as a number string, "0" when it is empty, null
-        /// when it cannot be read. The highest Id rather than the last document: after an edit
-        /// (delete, then add) the last document may hold an older Id.
-        /// </summary>
-        private static string GetLastUserItemID()
-        {
-            ArrayList records = new ArrayList();
-            int last = 0;
-
-            if (!Program.se.UserDic_GetAllData(ref records))
-            {
-                return null;
-            }
-
-            foreach (EDictRecord rec in records)
-            {
-                int id = Convert.ToInt32(rec.Id);
-                if (last < id)
-                {
-                    last = id;
-                }
-            }
-
-            return last.ToString();
         }
 
         /// <summary>
