@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Runtime.CompilerServices;
 
 namespace EDIC2
 {
@@ -49,6 +50,9 @@ namespace EDIC2
             }
         }
 
+        // The listing threads log the end of a search while the window thread may log the next
+        // one; one call at a time opens the file, or the second open fails.
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public static Int32 LogWriteLine(eBlk blk, eLevel level, String format, params object[] args)
         {
             if ((int)blk > 5)

@@ -107,7 +107,7 @@ namespace EDIC2
 		private System.Windows.Forms.ToolStripMenuItem mmVersionInfo;
 		private bool m_AutoSearch = false;
 		private System.Windows.Forms.Panel panelReadingMode;
-		private System.Windows.Forms.SplitContainer splitContainer1;
+		private SplitContainerEx splitContainer1;
 		private RichTextBoxEx rtbView;
 		private System.Windows.Forms.Button btnNext;
 		private System.Windows.Forms.Button btnCatalog;
@@ -2380,7 +2380,8 @@ namespace EDIC2
             int findWordIndex=0;
             
 
-			if (maxHistoryCount >= 50)
+			// A word already kept only moves to the top, so the oldest is dropped for new words only.
+			if (maxHistoryCount >= 50 && !m_ComboboxHistoryList.Contains(word))
 			{
 				m_ComboboxHistoryList.RemoveAt(maxHistoryCount - 1);
 			}
@@ -3500,7 +3501,7 @@ namespace EDIC2
 			this.btnCatalog = new System.Windows.Forms.Button();
 			this.btnBefore = new System.Windows.Forms.Button();
 			this.label1 = new System.Windows.Forms.Label();
-			this.splitContainer1 = new System.Windows.Forms.SplitContainer();
+			this.splitContainer1 = new SplitContainerEx();
 			this.contextMenuRtb = new System.Windows.Forms.ContextMenuStrip(this.components);
 			this.cmAllSelect = new System.Windows.Forms.ToolStripMenuItem();
 			this.cmCopy = new System.Windows.Forms.ToolStripMenuItem();
