@@ -107,7 +107,7 @@ namespace EDIC2
 		private System.Windows.Forms.ToolStripMenuItem mmVersionInfo;
 		private bool m_AutoSearch = false;
 		private System.Windows.Forms.Panel panelReadingMode;
-		private SplitContainerEx splitContainer1;
+		private System.Windows.Forms.SplitContainer splitContainer1;
 		private RichTextBoxEx rtbView;
 		private System.Windows.Forms.Button btnNext;
 		private System.Windows.Forms.Button btnCatalog;
@@ -3520,7 +3520,7 @@ namespace EDIC2
 			this.btnCatalog = new System.Windows.Forms.Button();
 			this.btnBefore = new System.Windows.Forms.Button();
 			this.label1 = new System.Windows.Forms.Label();
-			this.splitContainer1 = new SplitContainerEx();
+			this.splitContainer1 = new System.Windows.Forms.SplitContainer();
 			this.contextMenuRtb = new System.Windows.Forms.ContextMenuStrip(this.components);
 			this.cmAllSelect = new System.Windows.Forms.ToolStripMenuItem();
 			this.cmCopy = new System.Windows.Forms.ToolStripMenuItem();

@@ -130,20 +130,6 @@ namespace EDIC2
             }
         }
 
-        /// <summary>
-        /// Selects the text found, as RichTextBox.Find does on Windows; Mono's Find leaves the
-        /// selection where it was.
-        /// </summary>
-        public new int Find(string str, int start, RichTextBoxFinds options)
-        {
-            int index = base.Find(str, start, options);
-            if (0 <= index)
-            {
-                Select(index, str.Length);
-            }
-            return index;
-        }
-
         protected override void OnTextChanged(EventArgs e)
         {
             if (TextLength.Equals(0))
