@@ -89,6 +89,8 @@ namespace EDIC2
             BottomMargin = ThePrintDocument.DefaultPageSettings.Margins.Bottom;
              
             m_CurrentRow = 0;
+            // Calculate leaves the flag alone for a list with no rows; the last job's must not count.
+            m_PrintEnable = false;
         }
 
         /// <summary>
@@ -111,14 +113,16 @@ namespace EDIC2
 
                 int m = 0;
 
-                float y = TopMargin;
+                // Rows start below the page number DrawHeader puts above them, as in DrawRows.
+                float y = TopMargin + (IsWithPaging ? g.MeasureString("Page", new Font("Tahoma", 8, FontStyle.Regular)).Height : 0);
                 for (; m < TheDataGridView.Rows.Count; m++)
                 {
                     y += m_RowsHeight;
 
                     // The row that crosses the limit still counts, matching DrawRows, which draws
                     // that row before breaking. Example: top 100, bottom 100, height 1100, rows 20
-                    // high gives a limit of 900. Row 41 reaches y=920, so 41 rows per page.
+                    // high and no page number gives a limit of 900. Row 41 reaches y=920, so 41
+                    // rows per page.
                     if ((int)y > m_PageHeight - TopMargin - BottomMargin)
                     {
                         // Without a break, m ends at Rows.Count and everything fits on one page.
@@ -285,8 +289,8 @@ namespace EDIC2
                     Left += m_ColumnWidth;
                     m_CurrentY += m_RowsHeight;
                     // The row that crosses the bottom limit is drawn. The index then moves past
-                    // it, and 1 asks for another page.
-                    if ((int)m_CurrentY > (m_PageHeight - TopMargin  - BottomMargin))
+                    // it, and 1 asks for another page when rows of the range are left.
+                    if ((int)m_CurrentY > (m_PageHeight - TopMargin  - BottomMargin) && m_CurrentRow + 1 < m_EndRow)
                     {
                         m_CurrentRow++;
                         return 1;

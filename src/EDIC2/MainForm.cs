@@ -3147,7 +3147,8 @@ namespace EDIC2
 			else
 			{
 				string pager = "page " + m_PageNo;
-				RectangleF rectDate = new RectangleF(e.MarginBounds.Left, e.MarginBounds.Top, e.PageSettings.Bounds.Width - e.MarginBounds.Left * 2, e.Graphics.MeasureString(pager, footerF).Height);
+				// Right-aligned just above the margin: rtbView.Print fills MarginBounds from its top.
+				RectangleF rectDate = new RectangleF(e.MarginBounds.Left, e.MarginBounds.Top - e.Graphics.MeasureString(pager, footerF).Height, e.MarginBounds.Width, e.Graphics.MeasureString(pager, footerF).Height);
 
 				StringFormat strFormat = new StringFormat();
 				strFormat.Trimming = StringTrimming.Word;

@@ -1,0 +1,338 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Printing;
+using System.IO;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+namespace EDIC2.Tests
+{
+    /// <summary>
+    /// Printing goes to the default printer, CUPS's PDF printer on CI. Pages are counted through
+    /// the PrintPage events of the program's own PrintDocument; a printed job lands as a PDF in the
+    /// PDF folder of the user's home.
+    /// </summary>
+    public class PrintTests
+    {
+        [Fact]
+        public void PrintListPrintsItsRowsPageByPageAndTheChosenRange()
+        {
+            List<string> shown = new List<string>();
+            OnMainForm(form =>
+            {
+                Search(form, "w");
+                // A 197 mm bottom margin leaves room for 10 of the 18 rows under the page number,
+                // 11 without it.
+                PageSetup(form, "25", "197", false);
+
+                List<string> before = PdfFiles();
+                Assert.Equal(2, Print(form, null, null, shown));
+                Assert.Equal(2, Pages(PrintedPdf(before)));
+                Assert.Equal(1, Print(form, "1", "1", shown));
+                Assert.Empty(shown);
+                Assert.Equal(0, Print(form, "3", "3", shown));
+                Assert.Equal(new[] { "印刷する内容がないです。" }, shown);
+                shown.Clear();
+                Assert.Equal(1, Print(form, "2", "2", shown));
+            });
+            OnMainForm(form =>
+            {
+                // Nothing listed yet in this window, after a job in the one before.
+                Assert.Equal(0, Print(form, null, null, shown));
+                Assert.Equal(new[] { "印刷する内容がないです。" }, shown);
+            });
+        }
+
+        [Fact]
+        public void PrintWithAnEntryOpenPrintsItsTextOverThePagesItNeeds()
+        {
+            OnMainForm(form =>
+            {
+                Search(form, "w");
+                OpenEntry(form, 11);
+                Assert.StartsWith("water\n水\n", Behind.Get<RichTextBox>(form, "rtbView").Text);
+                // Room for two lines a page.
+                PageSetup(form, "25", "260", false);
+
+                List<string> before = PdfFiles();
+                int pages = Print(form, null, null, new List<string>());
+                Assert.True(pages > 1, pages + " page(s)");
+                Assert.Equal(pages, Pages(PrintedPdf(before)));
+
+                // The pages as drawn, through a preview controller in place of the printer's: each
+                // has its number at the right just above the margin, clear of the text below.
+                PreviewPrintController drawn = new PreviewPrintController();
+                Rectangle margins = Rectangle.Empty;
+                Answer(() => Behind.Call(form, "mmPrint_Click", null, EventArgs.Empty), f =>
+                {
+                    PrintDocument doc = Behind.Get<PrintDialog>(form, "printdg").Document;
+                    doc.PrintController = drawn;
+                    doc.PrintPage += (s, e) => margins = e.MarginBounds;
+                    Click(f, "OK");
+                });
+                Assert.True(drawn.GetPreviewPageInfo().Length > 1);
+                foreach (PreviewPageInfo page in drawn.GetPreviewPageInfo())
+                    Assert.True(DarkPixels((Bitmap)page.Image, new Rectangle(margins.Right - 40, margins.Top - 12, 40, 12)) > 0);
+            });
+        }
+
+        [Fact]
+        public void PreviewShowsThePagesOfThePrint()
+        {
+            OnMainForm(form =>
+            {
+                Assert.Equal("印刷する対象がないです。", Answer(() => Behind.Call(form, "mmPreview_Click", null, EventArgs.Empty), Ok)[0]);
+
+                Search(form, "w");
+                PageSetup(form, "25", "200", false);
+                int pages = 0;
+                DateTime giveUp = DateTime.Now.AddSeconds(10);
+                Answer(() => Behind.Call(form, "mmPreview_Click", null, EventArgs.Empty), f =>
+                {
+                    // Once the pages are made, the preview keeps its start page within them.
+                    PrintPreviewControl preview = ((PrintPreviewDialog)f).PrintPreviewControl;
+                    preview.StartPage = 99;
+                    if (preview.StartPage < 99 || DateTime.Now > giveUp)
+                    {
+                        pages = preview.StartPage + 1;
+                        f.DialogResult = DialogResult.OK;
+                    }
+                });
+                Assert.Equal(2, pages);
+                Assert.Equal(2, Print(form, null, null, new List<string>()));
+            });
+        }
+
+        [Fact]
+        public void PageSetupGoesToTheNextPrintAndIsSavedAtClose()
+        {
+            Rectangle margins = Rectangle.Empty;
+            string pdf = null;
+            OnMainForm(form =>
+            {
+                Search(form, "w");
+                PageSetup(form, "30", "40", true);
+                List<string> before = PdfFiles();
+                Answer(() => Behind.Call(form, "mmPrint_Click", null, EventArgs.Empty), f =>
+                {
+                    Behind.Get<PrintDialog>(form, "printdg").Document.PrintPage += (s, e) => margins = e.MarginBounds;
+                    Click(f, "OK");
+                });
+                pdf = PrintedPdf(before);
+            });
+            // 25 mm, 30 mm in hundredths of an inch, on an A4 sheet turned on its side.
+            Assert.Equal(new Point(98, 118), margins.Location);
+            Assert.Contains("/MediaBox [0 0 841 594]", pdf);
+
+            string saved = File.ReadAllText(Behind.DataPath + "/Config.xml");
+            Assert.Contains("<PrintMarginTop>118</PrintMarginTop>", saved);
+            Assert.Contains("<PrintMarginBottom>157</PrintMarginBottom>", saved);
+            Assert.Contains("<PrintLandscape>True</PrintLandscape>", saved);
+        }
+
+        [Fact]
+        public void CopyAndSelectAllPutThePaneTextOnTheClipboard()
+        {
+            OnMainForm(form =>
+            {
+                Search(form, "w");
+                // walk links to go.
+                OpenEntry(form, 5);
+                RichTextBox pane = Behind.Get<RichTextBox>(form, "rtbView");
+                Assert.Contains(" go ", pane.Text);
+
+                Behind.Get<ToolStripMenuItem>(form, "mmAllSelect").PerformClick();
+                Behind.Get<ToolStripMenuItem>(form, "mmCopy").PerformClick();
+                Assert.Equal(pane.Text, Clipboard.GetText());
+
+                pane.Select(pane.Text.IndexOf(" go ") - 3, 8);
+                Behind.Get<ToolStripMenuItem>(form, "cmCopy").PerformClick();
+                Assert.Equal(pane.SelectedText, Clipboard.GetText());
+                Assert.DoesNotContain("#0", Clipboard.GetText());
+                Behind.Get<ToolStripMenuItem>(form, "cmAllSelect").PerformClick();
+                Assert.Equal(pane.Text, pane.SelectedText);
+                Assert.Equal("", Behind.Get<TextBox>(form, "txtWordBox3").Text);
+            });
+        }
+
+        [Fact]
+        public void AboutAndHelpOpenAndClose()
+        {
+            OnMainForm(form =>
+            {
+                string about = Ui.Answer(DialogResult.OK, () => Behind.Call(form, "mmVersionInfo_Click", null, EventArgs.Empty));
+                Assert.StartsWith("バージョン情報\n", about);
+                Assert.Contains("バージョン " + Program.p_config.Edic2Version, about);
+                string help = Ui.Answer(DialogResult.Cancel, () => Behind.Call(form, "mmHelp_Click", null, EventArgs.Empty));
+                Assert.StartsWith("ヘルプ\n■ 検索のしかた", help);
+                foreach (Form f in Application.OpenForms)
+                    Assert.False(f.Modal, f.Text);
+            });
+        }
+
+        static void OnMainForm(Action<MainForm> test)
+        {
+            Ui.Run(() =>
+            {
+                Behind.ClearSavedData();
+                MainForm form = Behind.OpenMainForm();
+                try
+                {
+                    test(form);
+                }
+                finally
+                {
+                    Behind.CloseMainForm(form);
+                }
+            });
+        }
+
+        static void Search(MainForm form, string word)
+        {
+            Behind.Get<ComboBox>(form, "cbWordBox1").Text = word;
+            Behind.Call(form, "btnSearch_Click", null, EventArgs.Empty);
+            Ui.PumpUntil(() => !Behind.Get<ToolStripStatusLabel>(form, "tsslblNum").Text.Contains("検索中"));
+        }
+
+        /// <summary>Opens the entry whose [全文を表示] label is in the row.</summary>
+        static void OpenEntry(MainForm form, int row)
+        {
+            DataGridView grid = Behind.Get<DataGridView>(form, "dgvList");
+            grid.CurrentCell = grid[1, row];
+            Behind.Call(form, "dgvList_CellDoubleClick", grid, new DataGridViewCellEventArgs(1, row));
+        }
+
+        /// <summary>Chooses margins in millimetres and the orientation in ページ設定 and presses OK.</summary>
+        static void PageSetup(MainForm form, string top, string bottom, bool landscape)
+        {
+            Answer(() => Behind.Call(form, "mmPageSetup_Click", null, EventArgs.Empty), f =>
+            {
+                f.Controls.Find("textbox_top", true)[0].Text = top;
+                f.Controls.Find("textbox_bottom", true)[0].Text = bottom;
+                ((RadioButton)f.Controls.Find(landscape ? "radio_landscape" : "radio_portrait", true)[0]).Checked = true;
+                ((Button)f.Controls.Find("button_ok", true)[0]).PerformClick();
+            });
+        }
+
+        /// <summary>
+        /// 印刷: types the page range (null for all) into the print dialog and presses OK; returns
+        /// the pages printed and adds the messages shown to the list.
+        /// </summary>
+        static int Print(MainForm form, string from, string to, List<string> shown)
+        {
+            int pages = 0;
+            List<string> answered = Answer(() => Behind.Call(form, "mmPrint_Click", null, EventArgs.Empty), f =>
+            {
+                Behind.Get<PrintDialog>(form, "printdg").Document.PrintPage += (s, e) => pages += e.Cancel ? 0 : 1;
+                if (from != null)
+                {
+                    // Mono's dialog: the two boxes of the "Print range" group, from and to.
+                    List<Control> range = new List<Control>();
+                    foreach (Control group in f.Controls)
+                        if (group.Text == "Print range")
+                            foreach (Control c in group.Controls)
+                                if (c is TextBox)
+                                    range.Add(c);
+                    range[0].Text = from;
+                    range[1].Text = to;
+                }
+                Click(f, "OK");
+            }, Ok, Ok, Ok);
+            shown.AddRange(answered.GetRange(1, answered.Count - 1));
+            return pages;
+        }
+
+        static int DarkPixels(Bitmap image, Rectangle area)
+        {
+            int count = 0;
+            for (int x = area.Left; x < area.Right; x++)
+                for (int y = area.Top; y < area.Bottom; y++)
+                    if (image.GetPixel(x, y).GetBrightness() < 0.5)
+                        count++;
+            return count;
+        }
+
+        static void Ok(Form f)
+        {
+            f.DialogResult = DialogResult.OK;
+        }
+
+        static void Click(Form f, string button)
+        {
+            foreach (Control c in f.Controls)
+                if (c is Button && c.Text == button)
+                    ((Button)c).PerformClick();
+        }
+
+        /// <summary>
+        /// Answers the modal windows that open within the action in turn, each with the next
+        /// answer, and returns what each showed: a message box's text, else the window's caption.
+        /// An answer that leaves the window's DialogResult unset is tried again.
+        /// </summary>
+        static List<string> Answer(Action action, params Action<Form>[] answers)
+        {
+            List<string> shown = new List<string>();
+            List<Form> answered = new List<Form>();
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                Form modal = null;
+                foreach (Form f in Application.OpenForms)
+                    if (f.Modal && !answered.Contains(f))
+                        modal = f;
+                if (modal == null || answered.Count == answers.Length)
+                    return;
+                // Mono draws a message box's text itself and keeps it in this field.
+                FieldInfo text = modal.GetType().GetField("msgbox_text", Behind.All);
+                string showing = text != null ? (string)text.GetValue(modal) : modal.Text;
+                answers[answered.Count](modal);
+                if (modal.DialogResult != DialogResult.None)
+                {
+                    answered.Add(modal);
+                    shown.Add(showing);
+                }
+            };
+            timer.Start();
+            try { action(); }
+            finally { timer.Stop(); timer.Dispose(); }
+            return shown;
+        }
+
+        /// <summary>The PDFs in the printer's output folder: CUPS-PDF writes into ~/PDF of the user the job runs as.</summary>
+        static List<string> PdfFiles()
+        {
+            string home = null;
+            foreach (string line in File.ReadAllLines("/etc/passwd"))
+                if (line.StartsWith(Environment.UserName + ":"))
+                    home = line.Split(':')[5];
+            return Directory.Exists(home + "/PDF") ? new List<string>(Directory.GetFiles(home + "/PDF", "*.pdf")) : new List<string>();
+        }
+
+        /// <summary>The PDF printed since the list was taken, once whole; waits for it up to 30 seconds.</summary>
+        static string PrintedPdf(List<string> before)
+        {
+            DateTime end = DateTime.Now.AddSeconds(30);
+            while (DateTime.Now < end)
+            {
+                foreach (string file in PdfFiles())
+                    if (!before.Contains(file))
+                    {
+                        string pdf = File.ReadAllText(file, System.Text.Encoding.GetEncoding("iso-8859-1"));
+                        if (Regex.IsMatch(pdf, "%%EOF\\s*$"))
+                            return pdf;
+                    }
+                Thread.Sleep(200);
+            }
+            return "";
+        }
+
+        static int Pages(string pdf)
+        {
+            return Regex.Matches(pdf, "/Type\\s*/Page(?!s)").Count;
+        }
+    }
+}
