@@ -232,7 +232,7 @@ namespace EDIC2
             
             CellFormat.Trimming = StringTrimming.EllipsisWord;
             CellFormat.FormatFlags =
-                StringFormatFlags.NoWrap | StringFormatFlags.LineLimit;
+                StringFormatFlags.NoWrap | StringFormatFlags.LineLimit | StringFormatFlags.NoClip;
 
             string CellStringValue = string.Empty;
 

@@ -31,7 +31,10 @@ namespace EDIC2.Tests
 
                 List<string> before = PdfFiles();
                 Assert.Equal(2, Print(form, null, null, shown));
-                Assert.Equal(2, Pages(PrintedPdf(before)));
+                string pdf = PrintedPdf(before);
+                Assert.Equal(2, Pages(pdf));
+                // The rows' text reaches the page, not only their shading.
+                Assert.Contains("/Font", pdf);
                 Assert.Equal(1, Print(form, "1", "1", shown));
                 Assert.Empty(shown);
                 Assert.Equal(0, Print(form, "3", "3", shown));
