@@ -232,7 +232,7 @@ namespace EDIC2
             
             CellFormat.Trimming = StringTrimming.EllipsisWord;
             CellFormat.FormatFlags =
-                StringFormatFlags.NoWrap | StringFormatFlags.LineLimit | StringFormatFlags.NoClip;
+                StringFormatFlags.NoWrap | StringFormatFlags.LineLimit;
 
             string CellStringValue = string.Empty;
 

@@ -3120,6 +3120,13 @@ namespace EDIC2
 		private void docToProint_PrintPage(System.Object sender, PrintPageEventArgs e)
 		{
 			Font footerF = new Font("Tahoma", 8, FontStyle.Regular, GraphicsUnit.Point);
+			// Mono's printer page draws text in points whatever the page unit, and fills in the
+			// page unit: drawing both in points, scaled from 1/100 inch, keeps them together.
+			if (Type.GetType("Mono.Runtime") != null && !((PrintDocument)sender).PrintController.IsPreview)
+			{
+				e.Graphics.PageUnit = GraphicsUnit.Point;
+				e.Graphics.Transform = new System.Drawing.Drawing2D.Matrix(0.72f, 0, 0, 0.72f, 0, 0);
+			}
 
 			// Every page of a job is cancelled unless mmPrint_Click or mmPreview_Click set
 			// m_UsePrint.

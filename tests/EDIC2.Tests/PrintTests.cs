@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.IO;
@@ -33,8 +34,10 @@ namespace EDIC2.Tests
                 Assert.Equal(2, Print(form, null, null, shown));
                 string pdf = PrintedPdf(before);
                 Assert.Equal(2, Pages(pdf));
-                // The rows' text reaches the page, not only their shading.
-                Assert.Contains("/Font", pdf);
+                // The rows' text reaches the page, and in their shading: "wall" stands six rows
+                // below "go", rows the fills place at 72 points an inch of the 100 they are in.
+                float rowHeight = Behind.Get<float>(Behind.Get<object>(form, "m_MyDataGridViewPrinter"), "m_RowsHeight");
+                Assert.InRange(Top(pdf, "wall") - Top(pdf, "go"), 6 * rowHeight * 0.72 - 1, 6 * rowHeight * 0.72 + 1);
                 Assert.Equal(1, Print(form, "1", "1", shown));
                 Assert.Empty(shown);
                 Assert.Equal(0, Print(form, "3", "3", shown));
@@ -64,7 +67,10 @@ namespace EDIC2.Tests
                 List<string> before = PdfFiles();
                 int pages = Print(form, null, null, new List<string>());
                 Assert.True(pages > 1, pages + " page(s)");
-                Assert.Equal(pages, Pages(PrintedPdf(before)));
+                string pdf = PrintedPdf(before);
+                Assert.Equal(pages, Pages(pdf));
+                // Every line is printed, none lost at a page's end.
+                Assert.Equal(Regex.Replace(Behind.Get<RichTextBox>(form, "rtbView").Text, "\\s", ""), Regex.Replace(PdfText(pdf, ""), "page \\d+|\\s", ""));
 
                 // The pages as drawn, through a preview controller in place of the printer's: each
                 // has its number at the right just above the margin, clear of the text below.
@@ -336,6 +342,31 @@ namespace EDIC2.Tests
         static int Pages(string pdf)
         {
             return Regex.Matches(pdf, "/Type\\s*/Page(?!s)").Count;
+        }
+
+        /// <summary>The printed text through poppler's pdftotext, with each word's box given -bbox.</summary>
+        static string PdfText(string pdf, string options)
+        {
+            ProcessStartInfo start = new ProcessStartInfo("pdftotext", options + " - -");
+            start.UseShellExecute = false;
+            start.RedirectStandardInput = true;
+            start.RedirectStandardOutput = true;
+            start.StandardOutputEncoding = System.Text.Encoding.UTF8;
+            using (Process pdftotext = Process.Start(start))
+            {
+                byte[] bytes = System.Text.Encoding.GetEncoding("iso-8859-1").GetBytes(pdf);
+                pdftotext.StandardInput.BaseStream.Write(bytes, 0, bytes.Length);
+                pdftotext.StandardInput.Close();
+                return pdftotext.StandardOutput.ReadToEnd();
+            }
+        }
+
+        /// <summary>The top of the first printed word that is the word given, in points.</summary>
+        static double Top(string pdf, string word)
+        {
+            Match box = Regex.Match(PdfText(pdf, "-bbox"), "yMin=\"([0-9.]+)\"[^>]*>" + word + "<");
+            Assert.True(box.Success, word + " is not printed");
+            return double.Parse(box.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture);
         }
     }
 }

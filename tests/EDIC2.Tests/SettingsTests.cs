@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
 using Xunit;
@@ -270,6 +271,8 @@ namespace EDIC2.Tests
                 {
                     int before = File.ReadAllLines(log).Length;
                     MainWindow.Search(form, "went");
+                    // The listing thread writes END SEARCH just after it shows the count.
+                    Behind.Get<Thread>(form, "m_ThreadOrder").Join();
                     string[] lines = File.ReadAllLines(log);
                     Assert.Equal(before + 2, lines.Length);
                     Assert.Contains("START SEARCH [went] [] []", lines[before]);
