@@ -2,6 +2,8 @@
 // Program.Main builds it, running the code that MainForm_Load runs after the product-key check.
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Data;
 using System.IO;
 using System.Reflection;
 using System.Threading;
@@ -132,6 +134,24 @@ namespace EDIC2.Tests
             Program.se.Exit();
         }
 
+        /// <summary>Opens the main window from no saved data, runs the test on it and closes it, on the window thread.</summary>
+        public static void OnMainForm(Action<MainForm> test)
+        {
+            Ui.Run(() =>
+            {
+                ClearSavedData();
+                MainForm form = OpenMainForm();
+                try
+                {
+                    test(form);
+                }
+                finally
+                {
+                    CloseMainForm(form);
+                }
+            });
+        }
+
         public static T Get<T>(object target, string name)
         {
             return (T)Field(target, name).GetValue(target);
@@ -168,6 +188,145 @@ namespace EDIC2.Tests
                     return f;
             }
             throw new MissingFieldException(target.GetType().Name, name);
+        }
+    }
+
+    /// <summary>What a user does in the main window, and the modal windows it opens.</summary>
+    static class MainWindow
+    {
+        public static void Search(MainForm form, string word)
+        {
+            Behind.Get<ComboBox>(form, "cbWordBox1").Text = word;
+            Behind.Call(form, "btnSearch_Click", null, EventArgs.Empty);
+            Ui.PumpUntil(() => !Status(form).Contains("検索中"));
+        }
+
+        /// <summary>Double-clicks the label in the list's second column of the row.</summary>
+        public static void OpenEntry(MainForm form, int row)
+        {
+            DataGridView list = Behind.Get<DataGridView>(form, "dgvList");
+            list.CurrentCell = list.Rows[row].Cells[1];
+            Behind.Call(form, "dgvList_CellDoubleClick", list, new DataGridViewCellEventArgs(1, row));
+            Application.DoEvents();
+        }
+
+        public static void Key(MainForm form, Keys keys)
+        {
+            Behind.Call(form, "MainForm_KeyDown", form, new KeyEventArgs(keys));
+            Ui.PumpUntil(() => !Status(form).Contains("検索中"));
+        }
+
+        /// <summary>Esc reaches the form's CancelButton.</summary>
+        public static void Esc(MainForm form)
+        {
+            Behind.Call(form, "ProcessDialogKey", Keys.Escape);
+        }
+
+        /// <summary>Pumps window messages for half a second.</summary>
+        public static void Wait()
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(500);
+            Ui.PumpUntil(() => end < DateTime.Now);
+        }
+
+        public static string Status(MainForm form)
+        {
+            return Behind.Get<ToolStripStatusLabel>(form, "tsslblNum").Text;
+        }
+
+        public static string Pane(MainForm form)
+        {
+            return Behind.Get<RichTextBox>(form, "rtbView").Text;
+        }
+
+        /// <summary>The first column of each entry's first row, entries being rowsPerEntry rows.</summary>
+        public static List<string> Headwords(MainForm form, int rowsPerEntry)
+        {
+            List<string> words = new List<string>();
+            DataTable table = Behind.Get<DataTable>(form, "m_Table");
+            for (int i = 0; i < table.Rows.Count; i += rowsPerEntry)
+            {
+                words.Add(table.Rows[i]["col1"].ToString());
+            }
+            return words;
+        }
+
+        /// <summary>
+        /// Runs act on the newest modal window that opens within the action. A window left on
+        /// top for five seconds (one act did not expect, or one that will not close) is disposed
+        /// by a second timer, as a timer does not tick again inside its own tick, so the run goes
+        /// on; that, or a failure in act, is thrown after the action.
+        /// </summary>
+        public static void OnModal(Action<Form> act, Action action)
+        {
+            Exception error = null;
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                Form top = TopModal();
+                if (top != null)
+                {
+                    timer.Stop();
+                    try { act(top); }
+                    catch (Exception failure)
+                    {
+                        error = failure;
+                        top.Dispose();
+                    }
+                }
+            };
+            Form shown = null;
+            DateTime since = DateTime.Now;
+            System.Windows.Forms.Timer watch = new System.Windows.Forms.Timer { Interval = 200 };
+            watch.Tick += (s, e) =>
+            {
+                Form top = TopModal();
+                if (top != shown)
+                {
+                    shown = top;
+                    since = DateTime.Now;
+                }
+                else if (top != null && DateTime.Now - since > TimeSpan.FromSeconds(5))
+                {
+                    error = error ?? new Exception("Window left open: " + top.Text);
+                    top.Dispose();
+                }
+            };
+            timer.Start();
+            watch.Start();
+            try { action(); }
+            finally
+            {
+                timer.Dispose();
+                watch.Dispose();
+            }
+            if (error != null)
+                throw new Exception(error.Message, error);
+        }
+
+        static Form TopModal()
+        {
+            Form top = null;
+            foreach (Form f in Application.OpenForms)
+            {
+                if (f.Modal && f.Visible)
+                {
+                    top = f;
+                }
+            }
+            return top;
+        }
+
+        /// <summary>Presses OK on the message box the action shows and returns its text (Mono's box keeps it in msgbox_text), or null when none shows.</summary>
+        public static string Message(Action action)
+        {
+            string text = null;
+            OnModal(f =>
+            {
+                text = (string)f.GetType().GetField("msgbox_text", Behind.All).GetValue(f);
+                f.DialogResult = DialogResult.OK;
+            }, action);
+            return text;
         }
     }
 }

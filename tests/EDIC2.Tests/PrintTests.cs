@@ -23,9 +23,9 @@ namespace EDIC2.Tests
         public void PrintListPrintsItsRowsPageByPageAndTheChosenRange()
         {
             List<string> shown = new List<string>();
-            OnMainForm(form =>
+            Behind.OnMainForm(form =>
             {
-                Search(form, "w");
+                MainWindow.Search(form, "w");
                 // A 197 mm bottom margin leaves room for 10 of the 18 rows under the page number,
                 // 11 without it.
                 PageSetup(form, "25", "197", false);
@@ -45,7 +45,7 @@ namespace EDIC2.Tests
                 shown.Clear();
                 Assert.Equal(1, Print(form, "2", "2", shown));
             });
-            OnMainForm(form =>
+            Behind.OnMainForm(form =>
             {
                 // Nothing listed yet in this window, after a job in the one before.
                 Assert.Equal(0, Print(form, null, null, shown));
@@ -56,10 +56,10 @@ namespace EDIC2.Tests
         [Fact]
         public void PrintWithAnEntryOpenPrintsItsTextOverThePagesItNeeds()
         {
-            OnMainForm(form =>
+            Behind.OnMainForm(form =>
             {
-                Search(form, "w");
-                OpenEntry(form, 11);
+                MainWindow.Search(form, "w");
+                MainWindow.OpenEntry(form, 11);
                 Assert.StartsWith("water\n水\n", Behind.Get<RichTextBox>(form, "rtbView").Text);
                 // Room for two lines a page.
                 PageSetup(form, "25", "260", false);
@@ -92,11 +92,11 @@ namespace EDIC2.Tests
         [Fact]
         public void PreviewShowsThePagesOfThePrint()
         {
-            OnMainForm(form =>
+            Behind.OnMainForm(form =>
             {
                 Assert.Equal("印刷する対象がないです。", Answer(() => Behind.Call(form, "mmPreview_Click", null, EventArgs.Empty), Ok)[0]);
 
-                Search(form, "w");
+                MainWindow.Search(form, "w");
                 PageSetup(form, "25", "200", false);
                 int pages = 0;
                 DateTime giveUp = DateTime.Now.AddSeconds(10);
@@ -121,9 +121,9 @@ namespace EDIC2.Tests
         {
             Rectangle margins = Rectangle.Empty;
             string pdf = null;
-            OnMainForm(form =>
+            Behind.OnMainForm(form =>
             {
-                Search(form, "w");
+                MainWindow.Search(form, "w");
                 PageSetup(form, "30", "40", true);
                 List<string> before = PdfFiles();
                 Answer(() => Behind.Call(form, "mmPrint_Click", null, EventArgs.Empty), f =>
@@ -146,11 +146,11 @@ namespace EDIC2.Tests
         [Fact]
         public void CopyAndSelectAllPutThePaneTextOnTheClipboard()
         {
-            OnMainForm(form =>
+            Behind.OnMainForm(form =>
             {
-                Search(form, "w");
+                MainWindow.Search(form, "w");
                 // walk links to go.
-                OpenEntry(form, 5);
+                MainWindow.OpenEntry(form, 5);
                 RichTextBox pane = Behind.Get<RichTextBox>(form, "rtbView");
                 Assert.Contains(" go ", pane.Text);
 
@@ -171,7 +171,7 @@ namespace EDIC2.Tests
         [Fact]
         public void AboutAndHelpOpenAndClose()
         {
-            OnMainForm(form =>
+            Behind.OnMainForm(form =>
             {
                 string about = Ui.Answer(DialogResult.OK, () => Behind.Call(form, "mmVersionInfo_Click", null, EventArgs.Empty));
                 Assert.StartsWith("バージョン情報\n", about);
@@ -181,38 +181,6 @@ namespace EDIC2.Tests
                 foreach (Form f in Application.OpenForms)
                     Assert.False(f.Modal, f.Text);
             });
-        }
-
-        static void OnMainForm(Action<MainForm> test)
-        {
-            Ui.Run(() =>
-            {
-                Behind.ClearSavedData();
-                MainForm form = Behind.OpenMainForm();
-                try
-                {
-                    test(form);
-                }
-                finally
-                {
-                    Behind.CloseMainForm(form);
-                }
-            });
-        }
-
-        static void Search(MainForm form, string word)
-        {
-            Behind.Get<ComboBox>(form, "cbWordBox1").Text = word;
-            Behind.Call(form, "btnSearch_Click", null, EventArgs.Empty);
-            Ui.PumpUntil(() => !Behind.Get<ToolStripStatusLabel>(form, "tsslblNum").Text.Contains("検索中"));
-        }
-
-        /// <summary>Opens the entry whose [全文を表示] label is in the row.</summary>
-        static void OpenEntry(MainForm form, int row)
-        {
-            DataGridView grid = Behind.Get<DataGridView>(form, "dgvList");
-            grid.CurrentCell = grid[1, row];
-            Behind.Call(form, "dgvList_CellDoubleClick", grid, new DataGridViewCellEventArgs(1, row));
         }
 
         /// <summary>Chooses margins in millimetres and the orientation in ページ設定 and presses OK.</summary>

@@ -12,14 +12,14 @@ namespace EDIC2.Tests
         [Fact]
         public void HeadwordSearchListsEntriesInEachArrangement()
         {
-            OnMainForm(form =>
+            Behind.OnMainForm(form =>
             {
                 Arrange(form, "tbmArrSearchOrderDic");
                 Search(form, "go");
                 Assert.Equal(new[] { "go", "行く", "（ある場所へ）行く、進む。 過去形 went、過去分詞 gone。 歩いて行くときは walk を使う。", "good" }, Column(form, 0, 4));
                 Assert.Equal(new[] { "[英和]", "[この語句を含む例文を検索]", "[全文を表示]", "[英和]" }, Column(form, 1, 4));
                 Assert.Equal(6, Rows(form).Count);
-                Assert.Equal("検索結果: 2 件", Status(form));
+                Assert.Equal("検索結果: 2 件", MainWindow.Status(form));
                 Assert.True(RedPixels(form, 0) > 0 && RedPixels(form, 3) > 0 && RedPixels(form, 1) == 0);
 
                 Arrange(form, "tbmArrSearchOrderPerfect");
@@ -32,7 +32,7 @@ namespace EDIC2.Tests
                 Assert.Equal(3, Rows(form).Count);
                 Search(form, "went");
                 Assert.Equal(new[] { "went", "行く", "《動詞》goの過去形" }, Column(form, 0, 3));
-                Assert.Equal("検索結果: 1 件", Status(form));
+                Assert.Equal("検索結果: 1 件", MainWindow.Status(form));
 
                 Arrange(form, "tbmArrSearchOrderDic");
                 Search(form, "look", "up", "loo");
@@ -44,7 +44,7 @@ namespace EDIC2.Tests
         [Fact]
         public void EmptyInputAsksForAWordAndSearchesNothing()
         {
-            OnMainForm(form =>
+            Behind.OnMainForm(form =>
             {
                 Search(form, "go");
                 foreach (string input in new[] { "", "・-ー" })
@@ -53,7 +53,7 @@ namespace EDIC2.Tests
                     // Mono draws the message itself; the box's caption is what Ui.Answer reads.
                     Assert.StartsWith("検索語\n", shown);
                     Assert.Equal("go", Column(form, 0, 1)[0]);
-                    Assert.Equal("検索結果: 2 件", Status(form));
+                    Assert.Equal("検索結果: 2 件", MainWindow.Status(form));
                 }
             });
         }
@@ -61,13 +61,13 @@ namespace EDIC2.Tests
         [Fact]
         public void ExampleSearchFindsKatakanaAndHiraganaSpellings()
         {
-            OnMainForm(form =>
+            Behind.OnMainForm(form =>
             {
                 Behind.Call(form, "MainForm_KeyDown", form, new KeyEventArgs(Keys.Control | Keys.E));
                 Search(form, "リンゴ");
                 Assert.Equal(new[] { "She cut the apple in half.", "彼女はりんごを半分に切った。", "I eat an apple every morning.", "私は毎朝リンゴを食べる。" }, Column(form, 0, 4));
                 Assert.Equal(new[] { "[英和]", "[全文を表示]" }, Column(form, 1, 2));
-                Assert.Equal("検索結果: 2 件", Status(form));
+                Assert.Equal("検索結果: 2 件", MainWindow.Status(form));
                 Search(form, "ねこ");
                 Assert.Equal("小さなねこがドアの後ろに隠れていた。", Column(form, 0, 4)[1]);
                 Assert.Equal("ネコがいすの上で寝ている。", Column(form, 0, 4)[3]);
@@ -77,7 +77,7 @@ namespace EDIC2.Tests
         [Fact]
         public void NoHitProposesNearSpellingsAndFollowsOne()
         {
-            OnMainForm(form =>
+            Behind.OnMainForm(form =>
             {
                 Search(form, "wak");
                 Assert.Equal("該当する項目がありません。以下の言葉で検索しなおしますか？\n\n  walk", Pane(form).Text.Trim());
@@ -93,7 +93,7 @@ namespace EDIC2.Tests
         [Fact]
         public void NoHitInExampleSearchProposesNothing()
         {
-            OnMainForm(form =>
+            Behind.OnMainForm(form =>
             {
                 Behind.Call(form, "MainForm_KeyDown", form, new KeyEventArgs(Keys.Control | Keys.E));
                 Search(form, "wak");
@@ -104,10 +104,10 @@ namespace EDIC2.Tests
         [Fact]
         public void FullTextViewShowsTheEntryAndFollowsItsLinks()
         {
-            OnMainForm(form =>
+            Behind.OnMainForm(form =>
             {
                 Search(form, "go");
-                ClickLabel(form, 2);
+                MainWindow.OpenEntry(form, 2);
                 RichTextBox pane = Pane(form);
                 Assert.Equal("go\n行く\n（ある場所へ）行く、進む。\n過去形 went、過去分詞 gone。\n歩いて行くときは  walk  を使う。\n", pane.Text);
                 Assert.Equal("pane", Shown(form));
@@ -130,35 +130,18 @@ namespace EDIC2.Tests
         [Fact]
         public void ExampleSearchFromAnEntryAndBackToItsHeadword()
         {
-            OnMainForm(form =>
+            Behind.OnMainForm(form =>
             {
                 Search(form, "go");
-                ClickLabel(form, 1);
+                MainWindow.OpenEntry(form, 1);
                 Ui.PumpUntil(() => Done(form));
                 Assert.Equal("go", Behind.Get<ComboBox>(form, "cbWordBox1").Text);
                 Assert.Equal(new[] { "I go to school by bus.", "私はバスで学校へ行く。" }, Column(form, 0, 2));
 
-                ClickLabel(form, 1);
+                MainWindow.OpenEntry(form, 1);
                 Assert.Equal("I go to school by bus.\n私はバスで学校へ行く。\n[収録辞書見出し:(go)]\n", Pane(form).Text);
                 ClickLink(form, "go)");
                 Assert.StartsWith("go\n行く\n（ある場所へ）", Pane(form).Text);
-            });
-        }
-
-        static void OnMainForm(Action<MainForm> test)
-        {
-            Ui.Run(() =>
-            {
-                Behind.ClearSavedData();
-                MainForm form = Behind.OpenMainForm();
-                try
-                {
-                    test(form);
-                }
-                finally
-                {
-                    Behind.CloseMainForm(form);
-                }
             });
         }
 
@@ -196,11 +179,6 @@ namespace EDIC2.Tests
             return cells;
         }
 
-        static string Status(MainForm form)
-        {
-            return Behind.Get<ToolStripStatusLabel>(form, "tsslblNum").Text;
-        }
-
         static RichTextBox Pane(MainForm form)
         {
             return Behind.Get<RichTextBox>(form, "rtbView");
@@ -228,14 +206,6 @@ namespace EDIC2.Tests
                             count++;
             }
             return count;
-        }
-
-        /// <summary>Selects the label cell in column 1 of the row and double-clicks it.</summary>
-        static void ClickLabel(MainForm form, int row)
-        {
-            DataGridView grid = Behind.Get<DataGridView>(form, "dgvList");
-            grid.CurrentCell = grid[1, row];
-            Behind.Call(form, "dgvList_CellDoubleClick", grid, new DataGridViewCellEventArgs(1, row));
         }
 
         /// <summary>Clicks with the mouse on the second character of the text in the reading pane.</summary>

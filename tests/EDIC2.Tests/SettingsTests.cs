@@ -112,71 +112,53 @@ namespace EDIC2.Tests
         [Fact]
         public void DictionarySettingGoesBackToTheInitialOrder()
         {
-            Ui.Run(() =>
+            Behind.OnMainForm(form =>
             {
-                Behind.ClearSavedData();
-                MainForm form = Behind.OpenMainForm();
-                try
+                AddUserGo();
+                DictionarySetting(form, dialog =>
                 {
-                    AddUserGo();
-                    DictionarySetting(form, dialog =>
-                    {
-                        CheckedListBox list = Behind.Get<CheckedListBox>(dialog, "clstDicList");
-                        list.SelectedIndex = 0;
-                        Click(dialog, "btnDown");
-                        list.SetItemChecked(1, false);
-                        Click(dialog, "btnOk");
-                    });
-                    MainWindow.Search(form, "go");
-                    Assert.Equal(new[] { "go [英和]", "good [英和]" }, Dictionaries(form));
+                    CheckedListBox list = Behind.Get<CheckedListBox>(dialog, "clstDicList");
+                    list.SelectedIndex = 0;
+                    Click(dialog, "btnDown");
+                    list.SetItemChecked(1, false);
+                    Click(dialog, "btnOk");
+                });
+                MainWindow.Search(form, "go");
+                Assert.Equal(new[] { "go [英和]", "good [英和]" }, Dictionaries(form));
 
-                    DictionarySetting(form, dialog =>
-                    {
-                        Assert.Equal("初期の設定に戻しますか？", MainWindow.Message(() => Click(dialog, "btnInitOrderDic")));
-                        CheckedListBox list = Behind.Get<CheckedListBox>(dialog, "clstDicList");
-                        Assert.Equal(new object[] { "ユーザー辞書", "英和辞書" }, new object[] { list.Items[0], list.Items[1] });
-                        Assert.Equal(2, list.CheckedItems.Count);
-                        Assert.True(Behind.Get<RadioButton>(dialog, "rdoTotalSearch").Checked);
-                        Click(dialog, "btnOk");
-                    });
-                    MainWindow.Search(form, "go");
-                    Assert.Equal(new[] { "go [ユーザー]", "go [英和]", "good [英和]" }, Dictionaries(form));
-                }
-                finally
+                DictionarySetting(form, dialog =>
                 {
-                    Behind.CloseMainForm(form);
-                }
+                    Assert.Equal("初期の設定に戻しますか？", MainWindow.Message(() => Click(dialog, "btnInitOrderDic")));
+                    CheckedListBox list = Behind.Get<CheckedListBox>(dialog, "clstDicList");
+                    Assert.Equal(new object[] { "ユーザー辞書", "英和辞書" }, new object[] { list.Items[0], list.Items[1] });
+                    Assert.Equal(2, list.CheckedItems.Count);
+                    Assert.True(Behind.Get<RadioButton>(dialog, "rdoTotalSearch").Checked);
+                    Click(dialog, "btnOk");
+                });
+                MainWindow.Search(form, "go");
+                Assert.Equal(new[] { "go [ユーザー]", "go [英和]", "good [英和]" }, Dictionaries(form));
             });
         }
 
         [Fact]
         public void DictionarySettingAsksForAChoice()
         {
-            Ui.Run(() =>
+            Behind.OnMainForm(form =>
             {
-                Behind.ClearSavedData();
-                MainForm form = Behind.OpenMainForm();
-                try
+                DictionarySetting(form, dialog =>
                 {
-                    DictionarySetting(form, dialog =>
-                    {
-                        Assert.Equal("順番を変える辞書を選択してください。", MainWindow.Message(() => Click(dialog, "btnUp")));
+                    Assert.Equal("順番を変える辞書を選択してください。", MainWindow.Message(() => Click(dialog, "btnUp")));
 
-                        CheckedListBox list = Behind.Get<CheckedListBox>(dialog, "clstDicList");
-                        list.SetItemChecked(0, false);
-                        list.SetItemChecked(1, false);
-                        Assert.Equal("検索する辞書を選択してください。", MainWindow.Message(() => Click(dialog, "btnOk")));
-                        Assert.True(dialog.Visible);
+                    CheckedListBox list = Behind.Get<CheckedListBox>(dialog, "clstDicList");
+                    list.SetItemChecked(0, false);
+                    list.SetItemChecked(1, false);
+                    Assert.Equal("検索する辞書を選択してください。", MainWindow.Message(() => Click(dialog, "btnOk")));
+                    Assert.True(dialog.Visible);
 
-                        list.SetItemChecked(1, true);
-                        Click(dialog, "btnOk");
-                    });
-                    Assert.Equal("U_000$False|U_015$True", Program.p_config.Setting_OrderDics);
-                }
-                finally
-                {
-                    Behind.CloseMainForm(form);
-                }
+                    list.SetItemChecked(1, true);
+                    Click(dialog, "btnOk");
+                });
+                Assert.Equal("U_000$False|U_015$True", Program.p_config.Setting_OrderDics);
             });
         }
 
@@ -288,24 +270,15 @@ namespace EDIC2.Tests
         [Fact]
         public void AutoSearchFindsAnEntryByHeadwordOrInflectedForm()
         {
-            Ui.Run(() =>
+            Behind.OnMainForm(form =>
             {
-                Behind.ClearSavedData();
-                MainForm form = Behind.OpenMainForm();
-                try
-                {
-                    Assert.Equal("go", Program.se.AutoSearch("went").IndexEn);
-                    Assert.Equal("child", Program.se.AutoSearch("Children").IndexEn);
-                    Assert.Equal("go", Program.se.AutoSearch("ＷＥＮＴ").IndexEn);
-                    Assert.Equal("write", Program.se.AutoSearch("write").IndexEn);
-                    Assert.Contains("過去形 wrote", Program.se.AutoSearch("wrote").Comment);
-                    Assert.Null(Program.se.AutoSearch("xyz"));
-                    Assert.Null(Program.se.AutoSearch(""));
-                }
-                finally
-                {
-                    Behind.CloseMainForm(form);
-                }
+                Assert.Equal("go", Program.se.AutoSearch("went").IndexEn);
+                Assert.Equal("child", Program.se.AutoSearch("Children").IndexEn);
+                Assert.Equal("go", Program.se.AutoSearch("ＷＥＮＴ").IndexEn);
+                Assert.Equal("write", Program.se.AutoSearch("write").IndexEn);
+                Assert.Contains("過去形 wrote", Program.se.AutoSearch("wrote").Comment);
+                Assert.Null(Program.se.AutoSearch("xyz"));
+                Assert.Null(Program.se.AutoSearch(""));
             });
         }
     }

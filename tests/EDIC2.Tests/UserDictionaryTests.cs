@@ -350,11 +350,9 @@ namespace EDIC2.Tests
         /// </summary>
         static string[] Search(MainForm form, string word)
         {
-            Behind.Get<ComboBox>(form, "cbWordBox1").Text = word;
-            Click(form, "btnSearch_Click");
-            Ui.PumpUntil(() => !Behind.Get<ToolStripStatusLabel>(form, "tsslblNum").Text.Contains("検索中"));
+            MainWindow.Search(form, word);
             List<string> rows = new List<string>();
-            if (Behind.Get<ToolStripStatusLabel>(form, "tsslblNum").Text == "検索結果: 0 件")
+            if (MainWindow.Status(form) == "検索結果: 0 件")
                 return rows.ToArray();
             foreach (DataRow row in Behind.Get<DataTable>(form, "m_Table").Rows)
                 rows.Add(row["col1"] + "|" + row["col2"]);
