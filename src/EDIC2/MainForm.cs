@@ -3407,6 +3407,12 @@ namespace EDIC2
             {
                 this.btnCatalog_Click(null, null);
             }
+            else
+            {
+                return;
+            }
+            // Handled, so that Mono's ComboBox does not pass the same key on to the form again.
+            e.Handled = true;
         }
 
         private void cmAllSelect_Click(object sender, EventArgs e)

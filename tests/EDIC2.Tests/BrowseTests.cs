@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Diagnostics;
+using System.Drawing;
 using System.Windows.Forms;
 using Xunit;
 
@@ -124,6 +126,56 @@ namespace EDIC2.Tests
                 Assert.StartsWith("cat\n", MainWindow.Pane(form));
                 Assert.False(Behind.Get<Button>(form, "btnSearNext").Enabled);
             });
+        }
+
+        /// <summary>
+        /// Keys pressed through the X server while the search box has focus, as a user types them:
+        /// Mono's ComboBox hands each key on to its inner text box, and the form saw it twice.
+        /// </summary>
+        [Fact]
+        public void ShortcutKeysInTheSearchBoxStepOncePerPress()
+        {
+            Behind.OnMainForm(form =>
+            {
+                MainWindow.Search(form, "go");
+                MainWindow.Search(form, "cat");
+                MainWindow.Search(form, "water");
+                CtrlInSearchBox(form, "z");
+                Assert.Equal(new[] { "cat" }, MainWindow.Headwords(form, 3));
+                CtrlInSearchBox(form, "z");
+                CtrlInSearchBox(form, "y");
+                Assert.Equal(new[] { "cat" }, MainWindow.Headwords(form, 3));
+
+                MainWindow.Search(form, "walk");
+                MainWindow.OpenEntry(form, 2);
+                CtrlInSearchBox(form, "d");
+                Assert.StartsWith("wall\n", MainWindow.Pane(form));
+                CtrlInSearchBox(form, "s");
+                Assert.StartsWith("walk\n", MainWindow.Pane(form));
+            });
+        }
+
+        /// <summary>
+        /// Clicks into the search box and presses Ctrl and the key with xdotool, Ctrl held until
+        /// the program has taken the key, as a user's finger holds it.
+        /// </summary>
+        static void CtrlInSearchBox(MainForm form, string key)
+        {
+            ComboBox box = Behind.Get<ComboBox>(form, "cbWordBox1");
+            Point at = box.PointToScreen(new Point(10, box.Height / 2));
+            Xdotool("mousemove " + at.X + " " + at.Y + " click 1 keydown ctrl key " + key);
+            MainWindow.Wait();
+            Ui.PumpUntil(() => !MainWindow.Status(form).Contains("検索中"));
+            Xdotool("keyup ctrl");
+            MainWindow.Wait();
+        }
+
+        static void Xdotool(string arguments)
+        {
+            using (Process xdotool = Process.Start("xdotool", arguments))
+            {
+                xdotool.WaitForExit();
+            }
         }
 
         [Fact]

@@ -8,11 +8,17 @@ using Xunit;
 
 namespace EDIC2.Tests
 {
-    public class UserDictionaryTests
+    public class UserDictionaryTests : IDisposable
     {
         public UserDictionaryTests()
         {
             Behind.ClearSavedData();
+        }
+
+        /// <summary>Removes the E-DIC1 user data a test wrote, so the user's own import does not bring it in.</summary>
+        public void Dispose()
+        {
+            File.Delete(EdicUserDataPath);
         }
 
         [Fact]
