@@ -91,6 +91,26 @@ namespace EDIC2.Tests
         }
 
         [Fact]
+        public void WaitAllHandsOnAFailureAndStartsAgainAfterAStop()
+        {
+            Drarenor.Search.WaitAllThread wait = new Drarenor.Search.WaitAllThread();
+            wait.Start();
+            Assert.Throws<Exception>(() => wait.WaitAll(null));
+
+            // A stop while a wait is on releases the waiter, and a new start waits again.
+            Thread waiter = new Thread(() => wait.WaitAll(new WaitHandle[] { new ManualResetEvent(false) }));
+            waiter.Start();
+            DateTime end = DateTime.Now.AddSeconds(10);
+            while (!Behind.Get<bool>(wait, "m_isWorking") && DateTime.Now < end)
+                Thread.Sleep(10);
+            wait.Stop();
+            Assert.True(waiter.Join(5000));
+            wait.Start();
+            wait.WaitAll(new WaitHandle[] { new ManualResetEvent(true) });
+            wait.Exit();
+        }
+
+        [Fact]
         public void NoHitInExampleSearchProposesNothing()
         {
             Behind.OnMainForm(form =>

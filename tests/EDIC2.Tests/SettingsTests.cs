@@ -279,6 +279,7 @@ namespace EDIC2.Tests
                 Assert.Contains("過去形 wrote", Program.se.AutoSearch("wrote").Comment);
                 Assert.Null(Program.se.AutoSearch("xyz"));
                 Assert.Null(Program.se.AutoSearch(""));
+                Assert.Null(Program.se.AutoSearch("ー・"));
             });
         }
     }

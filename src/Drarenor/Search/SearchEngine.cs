@@ -137,11 +137,11 @@ namespace Drarenor.Search
         /// </summary>
         public static void Norimalize(ref string text)
         {
-            // An empty string is returned unchanged, and the text[0] check below needs at least
-            // one character.
-            if (text.Length == 0) return;
             text = text.Replace("ー", "");
             text = text.Replace("・", "");
+            // An empty string, also one that held only ー and ・, is returned empty, and the
+            // text[0] check below needs at least one character.
+            if (text.Length == 0) return;
             // Only a leading hyphen survives, so "-a-b" becomes "-ab" and "a-b" becomes "ab". The
             // full-width '－' is folded only later, so it remains as '-'.
             if (text[0] == '-')

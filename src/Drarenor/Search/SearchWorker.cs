@@ -1110,16 +1110,17 @@ namespace Drarenor.Search
 
         /// <summary>
         /// The searcher is closed before the writer opens, and reopened whatever happens. The final
-        /// reopen after the finally block replaces the one made inside it.
+        /// reopen after the finally block closes and replaces the one made inside it.
         /// </summary>
         public bool AddDoc(ref EDictRecord record)
         {
             this.searcher.Close();
+            IndexWriter writer = null;
             try
             {
                 // false as the third argument appends to the existing index instead of creating a
                 // new one.
-                IndexWriter writer = new IndexWriter(this.m_DirName, new CJKAnalyzer(), false);
+                writer = new IndexWriter(this.m_DirName, new CJKAnalyzer(), false);
                 Document doc = new Document();
 
                 doc.Add(Field.Keyword("Id", record.Id));
@@ -1145,6 +1146,8 @@ namespace Drarenor.Search
             }
             catch (System.Exception)
             {
+                // The writer holds the index's write lock until it is closed.
+                if (writer != null) writer.Close();
                 return false;
             }
             finally
@@ -1152,6 +1155,7 @@ namespace Drarenor.Search
                 this.searcher = new IndexSearcher(this.m_DirName);
             }
 
+            this.searcher.Close();
             this.searcher = new IndexSearcher(this.m_DirName);
             return true;
         }
@@ -1233,6 +1237,7 @@ namespace Drarenor.Search
                 this.searcher = new IndexSearcher(this.m_DirName);
             }
 
+            this.searcher.Close();
             this.searcher = new IndexSearcher(this.m_DirName);
             return true;
         }

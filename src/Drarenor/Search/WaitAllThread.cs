@@ -16,6 +16,7 @@ namespace Drarenor.Search
         bool m_bStarted;
         WaitHandle[] m_waitHandles;
         bool m_isWorking = false;
+        Exception m_error;
 
 
         public WaitAllThread()
@@ -36,6 +37,8 @@ namespace Drarenor.Search
             m_bExit = false;
             m_bStarted = true;
             m_StartWaitAllEvent.Reset();
+            // Exit aborts the thread, and an aborted thread cannot be started again.
+            m_threadWaitAll = new Thread(WaitAllProc);
             m_threadWaitAll.Start();
         }
 
@@ -72,12 +75,13 @@ namespace Drarenor.Search
                         break;
                     }
 
-                    // Any exception here, including an abort, is swallowed; finally still releases
-                    // the caller.
+                    // An abort only releases the caller; any other failure is handed to it, and
+                    // finally releases it.
                     WaitHandle.WaitAll(m_waitHandles);
                 }
-                catch (Exception)
+                catch (Exception e)
                 {
+                    if (!(e is ThreadAbortException)) m_error = e;
                 }
                 finally
                 {
@@ -93,11 +97,13 @@ namespace Drarenor.Search
                 throw new Exception("Not yet started.");
 
             m_waitHandles = waitHandles;
+            m_error = null;
             // Reset before signaling the worker, or the caller could return at once on a stale
             // signal.
             m_EndWaitAllEvent.Reset();
             m_StartWaitAllEvent.Set();
             m_EndWaitAllEvent.WaitOne();
+            if (m_error != null) throw new Exception("WaitAll failed.", m_error);
         }
     }
 }

@@ -105,6 +105,7 @@ namespace Drarenor.TextOut
         }
 
         private TOOLINFO ti;
+        private Control tool;
 
 
         public BalloonToolTip(Control owner, Control tool)
@@ -147,6 +148,7 @@ namespace Drarenor.TextOut
             // position.
             if (tool != null)
                 tool.Layout += new LayoutEventHandler(tool_Layout);
+            this.tool = tool;
         }
 
         private void tool_Layout(object sender, LayoutEventArgs e)
@@ -180,6 +182,8 @@ namespace Drarenor.TextOut
         public void Close()
         {
             Hide();
+            if (tool != null)
+                tool.Layout -= new LayoutEventHandler(tool_Layout);
             DestroyHandle();
         }
     }
