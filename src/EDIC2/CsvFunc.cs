@@ -32,6 +32,7 @@ namespace EDIC2
             ArrayList arrayC = new ArrayList();
 
             ProgressBar pbd = new ProgressBar();
+            StreamWriter sw = null;
 
             try
             {
@@ -57,7 +58,7 @@ namespace EDIC2
 
                 // Encoding.Default is the system ANSI code page, so a file written on a machine
                 // with another code page may read back garbled.
-                StreamWriter sw = new StreamWriter(fs, Encoding.Default);
+                sw = new StreamWriter(fs, Encoding.Default);
 
                 sw.WriteLine("英語見出し,日本語見出し,英語例文,日本語例文");
 
@@ -103,8 +104,7 @@ namespace EDIC2
                     i++;
                 }
 
-                // On an exception the writer is not closed here, so rows already written may stay
-                // buffered.
+                // On an exception the writer is closed in finally.
                 sw.Close();
             }
             catch (Exception ex)
@@ -120,6 +120,7 @@ namespace EDIC2
                     pbd.Dispose();
                     pbd = null;
                 }
+                if (sw != null) sw.Close();
             }
 
             return retBoo;
@@ -140,6 +141,7 @@ namespace EDIC2
             string str = string.Empty;
             ArrayList arrayC = new ArrayList();
             ProgressBar pbd = new ProgressBar();
+            StreamReader sr = null;
 
             try
             {
@@ -154,7 +156,7 @@ namespace EDIC2
 
                 FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read);
 
-                StreamReader sr = new StreamReader(fs, Encoding.Default);
+                sr = new StreamReader(fs, Encoding.Default);
 
                 pbd.MyShow();
 
@@ -168,6 +170,11 @@ namespace EDIC2
                 while (sr.EndOfStream.Equals(false))
                 {
                     linestrstr = sr.ReadLine();
+                    // A line break inside a quoted field goes on to the next line.
+                    while (linestrstr.Split('"').Length % 2 == 0 && !sr.EndOfStream)
+                    {
+                        linestrstr += Environment.NewLine + sr.ReadLine();
+                    }
 
                     // Row 0 is the header written by MakeCSV and is skipped.
                     if (!i.Equals(0))
@@ -231,6 +238,7 @@ namespace EDIC2
             }
             catch (Exception ex)
             {
+                if (sr != null) sr.Close();
                 if (pbd != null)
                 {
                     pbd.Dispose();
@@ -277,7 +285,7 @@ namespace EDIC2
         private string ChangeWriteSeparator(string value)
         {
             // Quotes a field as CSV needs: embedded quotes are doubled and the field is wrapped.
-            // For example, a"b becomes "a""b" and a,b becomes "a,b".
+            // For example, a"b becomes "a""b", and a,b and a field with a line break are wrapped.
             int index = -2;
 
             string strC = string.Empty;
@@ -294,7 +302,7 @@ namespace EDIC2
             {
                 index = value.IndexOf(Separator);
 
-                if (index > -1)
+                if (index > -1 || value.IndexOf('\n') > -1)
                 {
                     strC = "\"" + value + "\"";
                 }

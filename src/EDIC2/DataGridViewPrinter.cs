@@ -99,9 +99,9 @@ namespace EDIC2
         /// <param name="g">Graphics</param>
         private void Calculate(Graphics g)
         { 
-            // Runs only while m_PageNumber is 0. DrawHeader bumps it once a page prints with
-            // paging on, so layout and range are fixed on the first page. The static row state is
-            // shared by every instance.
+            // Runs only while m_PageNumber is 0. DrawHeader bumps it once a page prints, so
+            // layout and range are fixed on the first page. The static row state is shared by
+            // every instance.
             if (m_PageNumber == 0 && TheDataGridView.Rows.Count > 0)
             { 
                 Font aFont = TheDataGridView.DefaultCellStyle.Font;
@@ -113,16 +113,18 @@ namespace EDIC2
 
                 int m = 0;
 
-                // Rows start below the page number DrawHeader puts above them, as in DrawRows.
+                // Rows start below the page number and the title DrawHeader puts above them, as
+                // in DrawRows.
                 float y = TopMargin + (IsWithPaging ? g.MeasureString("Page", new Font("Tahoma", 8, FontStyle.Regular)).Height : 0);
+                y += IsWithTitle ? g.MeasureString(TheTitleText, TheTitleFont).Height : 0;
                 for (; m < TheDataGridView.Rows.Count; m++)
                 {
                     y += m_RowsHeight;
 
                     // The row that crosses the limit still counts, matching DrawRows, which draws
                     // that row before breaking. Example: top 100, bottom 100, height 1100, rows 20
-                    // high and no page number gives a limit of 900. Row 41 reaches y=920, so 41
-                    // rows per page.
+                    // high and no page number or title gives a limit of 900. Row 41 reaches y=920,
+                    // so 41 rows per page.
                     if ((int)y > m_PageHeight - TopMargin - BottomMargin)
                     {
                         // Without a break, m ends at Rows.Count and everything fits on one page.
@@ -190,10 +192,11 @@ namespace EDIC2
         {
             m_CurrentY = TopMargin;
 
-            // Counting pages only when paging is shown keeps m_PageNumber at 0 otherwise.
+            // Pages are counted with paging off too, so Calculate does not start over on each page.
+            if (m_PrintEnable)
+                m_PageNumber++;
             if (IsWithPaging && m_PrintEnable)
             {
-                m_PageNumber++;
                 String PageNum = "Page " + m_PageNumber.ToString();
             
                 StringFormat PageNumberFormat = new StringFormat();

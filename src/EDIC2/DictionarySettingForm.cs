@@ -266,9 +266,14 @@ namespace EDIC2
             string strTable = string.Empty;
             if (this.rdoTotalSearch.Checked)
             {
-                // In all-dictionary mode every entry is saved as True.
+                // In all-dictionary mode every entry is saved as True. m_ClickRadio keeps these
+                // ticks from switching the mode to selected-dictionary search.
+                m_ClickRadio = true;
                 SelectionCheckBox(true);
+                m_ClickRadio = false;
             }
+            // With nothing ticked the closing check refuses to close, and nothing is saved.
+            if (!IsCheckBox()) return;
             Program.p_config.IsDicTotalSearch = this.rdoTotalSearch.Checked;
             Program.p_config.SearchingOrder.Clear();
             //単一辞書の時対象辞書

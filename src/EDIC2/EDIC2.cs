@@ -630,6 +630,7 @@ namespace EDIC2
             {
                 Xmlconfig xmlcfg = new Xmlconfig(this.dataPath + CONFIGNAME,false);
                 cnt = xmlcfg.Settings["Settings/Search/CountDics"].intValue;
+                xmlcfg.Dispose();
                 if (this.tbCount != cnt)
                 {
                     this.CreateDefaultSettings();

@@ -361,6 +361,9 @@ namespace EDIC2
 			catch (Exception)
 			{
 				MessageBox.Show("環境によって、起動時にGuyTextOutSpy Dllがロードできないために、使えない。");
+				// The menu stays unticked and the setting off, so the next start does not try again.
+				Program.p_config.IsUseHookingText = false;
+				throw;
 			}
 		}
 
@@ -642,10 +645,12 @@ namespace EDIC2
                                     if (sentenceFind)
                                     {
                                         // Records that CheckPriorityOrder accepts go to the top in
-                                        // the order found, at rows 0, 3, 6 and so on; all other
-                                        // records are appended.
+                                        // the order found, each below the rows of the one before
+                                        // (three, or six with a form's rows); all other records
+                                        // are appended.
+                                        int rows = m_Table.Rows.Count;
                                         ListingListView(ref edicData, string.Empty, string.Empty, insert);
-                                        insert += 3;
+                                        insert += m_Table.Rows.Count - rows;
                                     }
                                     else
                                     {
@@ -677,7 +682,9 @@ namespace EDIC2
 				{
 					dgvList.FirstDisplayedScrollingRowIndex = 0;
 				}
-				if ( this.m_srcArrMode.Equals(SearchArrMode.perfect))
+				// The arrangement this search was started with: a clicked word's search puts
+				// m_srcArrMode back while this thread still runs.
+				if ( this.m_srcWordInfo.srcArrMode.Equals(SearchArrMode.perfect))
 				{
 					FinalProcessing();
 					LogPrint.LogWriteLine(eBlk.BLK_MAIN,eLevel.D_ESSENTIAL," : {0} Rows({1})","END SEARCH",m_RowCnt);
@@ -1190,8 +1197,9 @@ namespace EDIC2
                     m_RowCnt++;
                 }
             }
-            catch (Exception)
+            catch (Exception Err)
             {
+                LogPrint.LogWriteLine(eBlk.BLK_MAIN,eLevel.D_ERROR," : {0} \r\n {1} \r\n {2} \r\n {3}",Err.Message,Err.StackTrace,Err.Source,Err.InnerException);
             }
         }
 
@@ -2940,7 +2948,7 @@ namespace EDIC2
 				nASCII = Convert.ToInt32(array[nIdx]);
 				if (nASCII.Equals(9650))
 				{
-					if (array[nIdx + 1].Equals('▲'))
+					if (nIdx + 1 < array.Length && array[nIdx + 1].Equals('▲'))
 					{
 						bknot = true;
 					}
@@ -3129,10 +3137,11 @@ namespace EDIC2
 			}
 
 			// Every page of a job is cancelled unless mmPrint_Click or mmPreview_Click set
-			// m_UsePrint.
+			// m_UsePrint; a cancelled page is not drawn, so it moves no page or text position.
 			if (!m_UsePrint)
 			{
 				e.Cancel = true;
+				return;
 			}
 
 			if (splitContainer1.Panel2Collapsed)
@@ -3274,6 +3283,7 @@ namespace EDIC2
 					m_UsePrint = true;
 
 					printPreviewDialog1.ShowDialog();
+					printPreviewDialog1.Dispose();
 				}
 				else
 				{

@@ -190,7 +190,8 @@ namespace EDIC2
             // Trailing spaces are measured so that pieces ending in a space keep their width.
             stringFormat1.FormatFlags = StringFormatFlags.MeasureTrailingSpaces;
 
-            graphics.FillRectangle(new SolidBrush(cellStyle.BackColor), cellBounds);
+            using (SolidBrush backBrush = new SolidBrush(cellStyle.BackColor))
+                graphics.FillRectangle(backBrush, cellBounds);
             SizeF sz;
             RectangleF rect;
             float posX = cellBounds.X;
@@ -244,6 +245,8 @@ namespace EDIC2
                 // Without a match, the text is drawn whole in black with ellipsis trimming.
                 graphics.DrawString(formattedValue.ToString(), cellStyle.Font, Brushes.Black, cellBounds, stringFormat);
             }
+            stringFormat.Dispose();
+            stringFormat1.Dispose();
         }
     }
 }

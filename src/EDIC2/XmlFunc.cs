@@ -187,6 +187,12 @@ namespace EDIC2
                         }//end for(int j=0;j<rowList.count;j++)
 
                         itemID = this.GenerationUserItemID(ref dic_key);
+                        // "full" means no IDs are left; records read so far are still added below.
+                        if (itemID.Equals("full"))
+                        {
+                            LogPrint.LogWriteLine(eBlk.BLK_MNGR, eLevel.D_ESSENTIAL, " : {0} ", "user-dic is full");
+                            break;
+                        }
                         rec.Id = itemID;
                         rec.SubId = "000";
                         records.Add(rec);

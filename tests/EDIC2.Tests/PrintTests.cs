@@ -86,6 +86,24 @@ namespace EDIC2.Tests
                 Assert.True(drawn.GetPreviewPageInfo().Length > 1);
                 foreach (PreviewPageInfo page in drawn.GetPreviewPageInfo())
                     Assert.True(DarkPixels((Bitmap)page.Image, new Rectangle(margins.Right - 40, margins.Top - 12, 40, 12)) > 0);
+
+                // The preview's own print button (on Windows it prints the previewed document)
+                // hands over to the print dialog and cancels its own job, which leaves the next
+                // print whole.
+                PrintDocument previewed = null;
+                Answer(() => Behind.Call(form, "mmPreview_Click", null, EventArgs.Empty), f =>
+                {
+                    // The preview keeps its start page within the pages once they are made.
+                    ((PrintPreviewDialog)f).PrintPreviewControl.StartPage = 99;
+                    if (((PrintPreviewDialog)f).PrintPreviewControl.StartPage < 99)
+                    {
+                        previewed = ((PrintPreviewDialog)f).Document;
+                        f.DialogResult = DialogResult.OK;
+                    }
+                });
+                previewed.PrintController = new StandardPrintController();
+                Answer(previewed.Print, f => Click(f, "OK"));
+                Assert.Equal(pages, Print(form, null, null, new List<string>()));
             });
         }
 
@@ -114,6 +132,33 @@ namespace EDIC2.Tests
                 Assert.Equal(2, pages);
                 Assert.Equal(2, Print(form, null, null, new List<string>()));
             });
+        }
+
+        [Fact]
+        public void ListPagesHoldTheRowsTheyAreGivenWithOrWithoutPageNumberAndTitle()
+        {
+            Behind.OnMainForm(form =>
+            {
+                MainWindow.Search(form, "w");
+                PageSetup(form, "25", "197", false);
+                // 18 rows, 11 a page without the page number: two pages, not the first for ever.
+                Assert.Equal(2, ListPages(form, false, false, 0, 0));
+                // The title takes room as the page number does: page 1 alone is one page.
+                Assert.Equal(1, ListPages(form, true, true, 1, 1));
+            });
+        }
+
+        /// <summary>The pages DataGridViewPrinter draws of the window's list (at most 10).</summary>
+        static int ListPages(MainForm form, bool title, bool paging, int from, int to)
+        {
+            PrintDocument doc = new PrintDocument();
+            doc.DefaultPageSettings = Behind.Get<PageSettings>(form, "m_PageSetting");
+            doc.PrintController = new PreviewPrintController();
+            DataGridViewPrinter printer = new DataGridViewPrinter(Behind.Get<DataGridView>(form, "dgvList"), doc, title, "EDIC2 Print", paging, 0, from, to);
+            int pages = 0;
+            doc.PrintPage += (s, e) => e.HasMorePages = printer.DrawDataGridView(e.Graphics) == 1 && ++pages < 10;
+            doc.Print();
+            return pages + 1;
         }
 
         [Fact]

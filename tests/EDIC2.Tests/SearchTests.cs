@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Drawing;
+using System.IO;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -87,6 +88,21 @@ namespace EDIC2.Tests
                 Ui.PumpUntil(() => Done(form));
                 Assert.Equal(new[] { "walk", "歩く" }, Column(form, 0, 2));
                 Assert.Equal("list", Shown(form));
+
+                // In the exact-only arrangement a clicked word is searched in both passes, and
+                // its search ends once, after the second.
+                Arrange(form, "tbmArrSearchAgreePerfect");
+                Search(form, "wak");
+                string log = Behind.DataPath + "/log/EDIC2log" + DateTime.Now.ToString("yyyyMMdd") + ".txt";
+                int before = File.ReadAllLines(log).Length;
+                ClickLink(form, "walk");
+                Ui.PumpUntil(() => Done(form));
+                string[] lines = File.ReadAllLines(log);
+                int ends = 0;
+                for (int i = before; i < lines.Length; i++)
+                    ends += lines[i].Contains("END SEARCH") ? 1 : 0;
+                Assert.Equal(1, ends);
+                Assert.Equal(new[] { "walk", "歩く" }, Column(form, 0, 2));
             });
         }
 

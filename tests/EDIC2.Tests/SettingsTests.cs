@@ -145,6 +145,7 @@ namespace EDIC2.Tests
         {
             Behind.OnMainForm(form =>
             {
+                string saved = Program.p_config.Setting_OrderDics;
                 DictionarySetting(form, dialog =>
                 {
                     Assert.Equal("順番を変える辞書を選択してください。", MainWindow.Message(() => Click(dialog, "btnUp")));
@@ -154,6 +155,8 @@ namespace EDIC2.Tests
                     list.SetItemChecked(1, false);
                     Assert.Equal("検索する辞書を選択してください。", MainWindow.Message(() => Click(dialog, "btnOk")));
                     Assert.True(dialog.Visible);
+                    // The refused OK saved nothing, so a Cancel now would keep the settings.
+                    Assert.Equal(saved, Program.p_config.Setting_OrderDics);
 
                     list.SetItemChecked(1, true);
                     Click(dialog, "btnOk");

@@ -80,6 +80,7 @@ namespace EDIC2.Tests
             {
                 Add(dlg, "apple", "りんご", "I ate an apple, then a pear.", "りんごを食べた。");
                 Add(dlg, "say", "言う", "He said \"hi\".", "「やあ」と言った。");
+                Add(dlg, "pen", "ペン", "A pen." + Environment.NewLine + "Two pens.", "ペン。");
             });
             string message = Menu("mmExport", path);
             Assert.Equal("ユーザーデータをエクスポートしました。", message);
@@ -88,7 +89,12 @@ namespace EDIC2.Tests
                 "英語見出し,日本語見出し,英語例文,日本語例文",
                 "apple,りんご,\"I ate an apple, then a pear.\",りんごを食べた。",
                 "say,言う,\"He said \"\"hi\"\".\",「やあ」と言った。",
+                "pen,ペン,\"A pen.",
+                "Two pens.\",ペン。",
             }, File.ReadAllLines(path, Encoding.Default));
+            // The example with a line break comes back whole.
+            Assert.Equal("ユーザーデータをインポートしました。", Menu("mmImport", path));
+            Session((form, dlg) => Assert.Equal("pen|ペン|A pen." + Environment.NewLine + "Two pens.|ペン。", Rows(dlg)[5]));
         }
 
         [Fact]
@@ -148,6 +154,12 @@ namespace EDIC2.Tests
                     "apple|りんご|An apple <red> & round.|赤いりんご。",
                 }, Rows(dlg));
                 Assert.Equal(new[] { "00000000001", "00000000002" }, Ids(dlg));
+
+                // Once the last Id is taken, an import adds no record without one.
+                EDictRecord last = new EDictRecord { Id = "00000099999", SubId = "000", IndexEn = "last" };
+                Program.se.UserDic_AddDoc(ref last);
+                Modal.File(path, () => Modal.Message(DialogResult.OK, () => Click(dlg, "btnXmlImport_Click")));
+                Assert.Equal(new[] { "00000000001", "00000000002", "00000099999" }, Ids(dlg));
             });
             Assert.Contains("<IndexEn>apple</IndexEn>", File.ReadAllText(path));
         }
