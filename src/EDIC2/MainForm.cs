@@ -809,6 +809,13 @@ namespace EDIC2
 		/// </summary>
         private void FinalProcessing()
         {
+            // The listing threads call this; the status bar is laid out and painted by the
+            // window's thread only.
+            if (this.dgvList.InvokeRequired)
+            {
+                this.Invoke(new MethodInvoker(FinalProcessing));
+                return;
+            }
             this.tsslblNum.Text = Edic2Function.InputTsslblText(this.m_RowCnt, -1);
             if (m_RowCnt < 1)
             {
@@ -3093,7 +3100,9 @@ namespace EDIC2
 			}
 			else
 			{
-				if (m_PriviewPrint)
+				// Mono's preview may make its pages a second time while making them; that job is
+				// a preview too, not the print button's.
+				if (m_PriviewPrint && !((PrintDocument)sender).PrintController.IsPreview)
 				{
 					m_UsePrint = false;
 					mmPrint_Click(null, null);

@@ -117,6 +117,7 @@ namespace EDIC2.Tests
                 MainWindow.Search(form, "w");
                 PageSetup(form, "25", "200", false);
                 int pages = 0;
+                PrintDocument previewed = null;
                 DateTime giveUp = DateTime.Now.AddSeconds(10);
                 Answer(() => Behind.Call(form, "mmPreview_Click", null, EventArgs.Empty), f =>
                 {
@@ -126,10 +127,17 @@ namespace EDIC2.Tests
                     if (preview.StartPage < 99 || DateTime.Now > giveUp)
                     {
                         pages = preview.StartPage + 1;
+                        previewed = ((PrintPreviewDialog)f).Document;
                         f.DialogResult = DialogResult.OK;
                     }
                 });
                 Assert.Equal(2, pages);
+                // Mono's preview may make its pages a second time while making them: that pass
+                // makes the pages again, and opens no print dialog.
+                PreviewPrintController again = new PreviewPrintController();
+                previewed.PrintController = again;
+                Assert.Empty(Answer(previewed.Print, f => f.DialogResult = DialogResult.Cancel));
+                Assert.Equal(2, again.GetPreviewPageInfo().Length);
                 Assert.Equal(2, Print(form, null, null, new List<string>()));
             });
         }
