@@ -90,17 +90,7 @@ namespace EDIC2.Tests
                 // The preview's own print button (on Windows it prints the previewed document)
                 // hands over to the print dialog and cancels its own job, which leaves the next
                 // print whole.
-                PrintDocument previewed = null;
-                Answer(() => Behind.Call(form, "mmPreview_Click", null, EventArgs.Empty), f =>
-                {
-                    // The preview keeps its start page within the pages once they are made.
-                    ((PrintPreviewDialog)f).PrintPreviewControl.StartPage = 99;
-                    if (((PrintPreviewDialog)f).PrintPreviewControl.StartPage < 99)
-                    {
-                        previewed = ((PrintPreviewDialog)f).Document;
-                        f.DialogResult = DialogResult.OK;
-                    }
-                });
+                PrintDocument previewed = Preview(form, out _);
                 previewed.PrintController = new StandardPrintController();
                 Answer(previewed.Print, f => Click(f, "OK"));
                 Assert.Equal(pages, Print(form, null, null, new List<string>()));
@@ -116,21 +106,8 @@ namespace EDIC2.Tests
 
                 MainWindow.Search(form, "w");
                 PageSetup(form, "25", "200", false);
-                int pages = 0;
-                PrintDocument previewed = null;
-                DateTime giveUp = DateTime.Now.AddSeconds(10);
-                Answer(() => Behind.Call(form, "mmPreview_Click", null, EventArgs.Empty), f =>
-                {
-                    // Once the pages are made, the preview keeps its start page within them.
-                    PrintPreviewControl preview = ((PrintPreviewDialog)f).PrintPreviewControl;
-                    preview.StartPage = 99;
-                    if (preview.StartPage < 99 || DateTime.Now > giveUp)
-                    {
-                        pages = preview.StartPage + 1;
-                        previewed = ((PrintPreviewDialog)f).Document;
-                        f.DialogResult = DialogResult.OK;
-                    }
-                });
+                int pages;
+                PrintDocument previewed = Preview(form, out pages);
                 Assert.Equal(2, pages);
                 // Mono's preview may make its pages a second time while making them: that pass
                 // makes the pages again, and opens no print dialog.
@@ -154,6 +131,28 @@ namespace EDIC2.Tests
                 // The title takes room as the page number does: page 1 alone is one page.
                 Assert.Equal(1, ListPages(form, true, true, 1, 1));
             });
+        }
+
+        /// <summary>印刷プレビュー: waits for its pages (up to ten seconds), closes it and returns the previewed document.</summary>
+        static PrintDocument Preview(MainForm form, out int pages)
+        {
+            int made = 0;
+            PrintDocument previewed = null;
+            DateTime giveUp = DateTime.Now.AddSeconds(10);
+            Answer(() => Behind.Call(form, "mmPreview_Click", null, EventArgs.Empty), f =>
+            {
+                // Once the pages are made, the preview keeps its start page within them.
+                PrintPreviewControl preview = ((PrintPreviewDialog)f).PrintPreviewControl;
+                preview.StartPage = 99;
+                if (preview.StartPage < 99 || DateTime.Now > giveUp)
+                {
+                    made = preview.StartPage + 1;
+                    previewed = ((PrintPreviewDialog)f).Document;
+                    f.DialogResult = DialogResult.OK;
+                }
+            });
+            pages = made;
+            return previewed;
         }
 
         /// <summary>The pages DataGridViewPrinter draws of the window's list (at most 10).</summary>
