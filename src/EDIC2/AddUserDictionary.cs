@@ -237,7 +237,7 @@ namespace EDIC2
             else
             {
                 // The highest Id so far, as CsvFunc.GetUserDicKey takes it.
-                EDictRecord last = Program.se.GerLastDoc("U_000");
+                EDictRecord last = Program.se.GetLastDoc("U_000");
                 string lastId = last == null ? "0" : last.Id;
 
                 record.Id = GenerationUserItemID(lastId);

@@ -266,7 +266,7 @@ namespace EDIC2
             int retKey = 0;
 
             // Returns the highest ID stored under "U_000", or 0 when there is none.
-            ed = Program.se.GerLastDoc("U_000");
+            ed = Program.se.GetLastDoc("U_000");
 
             if (ed != null)
             {

@@ -323,35 +323,35 @@ namespace EDIC2
         /// </summary>
         private Color ChangeColor(int formatColor, int CurrentRow)
         {
-            Color HilightColor = new Color() ;
+            Color HighlightColor = new Color() ;
 
             if(formatColor == 0)
             {
                 if (CurrentRow % 6 == 0)
                 {
-                    HilightColor = System.Drawing.Color.PaleGreen;
+                    HighlightColor = System.Drawing.Color.PaleGreen;
                 }
                 if (CurrentRow % 6 == 1)
                 {
-                    HilightColor = System.Drawing.Color.PaleGreen;
+                    HighlightColor = System.Drawing.Color.PaleGreen;
                 }
                 if (CurrentRow % 6 == 2)
                 {
-                    HilightColor = System.Drawing.Color.PaleGreen;
+                    HighlightColor = System.Drawing.Color.PaleGreen;
                 }
             }
             else
             {
                 if (CurrentRow % 4 == 0)
                 {
-                    HilightColor = System.Drawing.Color.Khaki;
+                    HighlightColor = System.Drawing.Color.Khaki;
                 }
                 if (CurrentRow % 4 == 1)
                 {
-                    HilightColor = System.Drawing.Color.Khaki;
+                    HighlightColor = System.Drawing.Color.Khaki;
                 }
             }
-            return HilightColor;
+            return HighlightColor;
         }
          
         /// <summary>

@@ -476,7 +476,7 @@ namespace EDIC2
                 }
 
                 attr = (System.Xml.XmlAttribute)xnF.Attributes.GetNamedItem("TableFormat");
-                infoTables[i].talbeFormat = attr.Value;
+                infoTables[i].tableFormat = attr.Value;
 
                 attr = (System.Xml.XmlAttribute)xnF.Attributes.GetNamedItem("DicName");
                 infoTables[i].dicName = attr.Value;

@@ -718,9 +718,9 @@ namespace EDIC2
             string srcSeq1 = string.Empty;
             string srcSeq2 = string.Empty;
             string srcSeq3 = string.Empty;
-            SearchEngine.Norimalize(ref srcWord1);
-            SearchEngine.Norimalize(ref srcWord2);
-            SearchEngine.Norimalize(ref srcWord3);
+            SearchEngine.Normalize(ref srcWord1);
+            SearchEngine.Normalize(ref srcWord2);
+            SearchEngine.Normalize(ref srcWord3);
             SearchEngine.kata2hira(ref srcWord1);
             SearchEngine.kata2hira(ref srcWord2);
             SearchEngine.kata2hira(ref srcWord3);
@@ -741,7 +741,7 @@ namespace EDIC2
             for (int i = 0; i < arrEn.Length; i++)
             {
                 enword = " " + arrEn[i];
-                SearchEngine.Norimalize(ref enword);
+                SearchEngine.Normalize(ref enword);
 
                 if (srcSeq1 != string.Empty)
                 {
@@ -772,7 +772,7 @@ namespace EDIC2
 
                 enword = arrJp[i];
                 SearchEngine.kata2hira(ref enword);
-                SearchEngine.Norimalize(ref enword);
+                SearchEngine.Normalize(ref enword);
 
                 if (find1 == -1)
                 {

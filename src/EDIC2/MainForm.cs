@@ -49,8 +49,8 @@ namespace EDIC2
 		private SearchMode m_srcMode = SearchMode.index;
 		private bool m_MaxCheck = false;
 		private bool m_ClickDgv = false;
-		private bool m_Priview = false;
-		private bool m_PriviewPrint = false;
+		private bool m_Preview = false;
+		private bool m_PreviewPrint = false;
 		private bool m_UsePrint = false;
 		private int m_PageNo = 1;
 		private int m_StartPage = 1;
@@ -339,7 +339,7 @@ namespace EDIC2
                 // high word.
                 Point point = new Point((int)m.LParam);
                 edicData.Comment = edicData.Comment.Replace("<CR>", "\r\n");
-                guyTextOut.gridValidationTooltip.Show(point.X, point.Y, edicData.Comment, null, Drarenor.TextOut.BalooonToolTipIcon.None);
+                guyTextOut.gridValidationTooltip.Show(point.X, point.Y, edicData.Comment, null, Drarenor.TextOut.BalloonToolTipIcon.None);
                 guyTextOut.SetbShowedTooltip(1);
             }
             else if (m.Msg == GRIDVALI_MOUSELEAVE)
@@ -823,7 +823,7 @@ namespace EDIC2
 
                 SrcWordInfo srcWordInfo = new SrcWordInfo();
 
-                SetHistoryParam(BackNext.back, HistroyParam.zero, true, HistoryMode.zero);
+                SetHistoryParam(BackNext.back, HistoryParam.zero, true, HistoryMode.zero);
                 if (m_backHistoryList.Count > 1)
                 {
                     //data search
@@ -1311,7 +1311,7 @@ namespace EDIC2
 			if (m_backHistoryList.Count > 0 && m_srcWordInfo.useHistory)
 			{
 				//save current max row count
-				SetHistoryParam(BackNext.back, HistroyParam.row_count, m_RowCnt);
+				SetHistoryParam(BackNext.back, HistoryParam.row_count, m_RowCnt);
 			}
 		}
 
@@ -2318,11 +2318,11 @@ namespace EDIC2
 			MarkSearching();
 			if (m_backHistoryList.Count > 0)
 			{
-				SetHistoryParam(BackNext.back, HistroyParam.searching, false);
+				SetHistoryParam(BackNext.back, HistoryParam.searching, false);
 			}
 			else
 			{
-				SetHistoryParam(BackNext.next, HistroyParam.searching, false);
+				SetHistoryParam(BackNext.next, HistoryParam.searching, false);
 			}
 		}
 
@@ -2332,7 +2332,7 @@ namespace EDIC2
 		/// searching, an int for row_count, and a bool plus a HistoryMode for zero. With an empty
 		/// list nothing changes.
 		/// </summary>
-		private void SetHistoryParam(BackNext type, HistroyParam param, params object[] values)
+		private void SetHistoryParam(BackNext type, HistoryParam param, params object[] values)
 		{
 			SrcWordInfo backWordInfo = new SrcWordInfo();
 
@@ -2349,13 +2349,13 @@ namespace EDIC2
 
 				switch (param)
 				{
-					case HistroyParam.searching:
+					case HistoryParam.searching:
 						Edic2Function.SetNowSrcWordInfo(ref backWordInfo, (bool)values[0]);
 						break;
-					case HistroyParam.row_count:
+					case HistoryParam.row_count:
 						backWordInfo.rowCnt = (int)values[0];
 						break;
-					case HistroyParam.zero:
+					case HistoryParam.zero:
 						Edic2Function.SetNowSrcWordInfo(ref backWordInfo, (bool)values[0]);
 						backWordInfo.viewMode = (HistoryMode)values[1];
 						break;
@@ -2381,7 +2381,7 @@ namespace EDIC2
 		/// </summary>
 		private void BuildSrcHistory()
 		{
-			KeepCoboBoxSearchWord(m_srcWordInfo.srcWord1);
+			KeepComboBoxSearchWord(m_srcWordInfo.srcWord1);
 
 			m_backHistoryList.Add(m_srcWordInfo);
 			//one hundred searching history is maximum
@@ -2405,7 +2405,7 @@ namespace EDIC2
 		/// 並び順は最近検索した順並び、とする。
 		/// </summary>
 		/// <param name="word">検索語</param>
-		private void KeepCoboBoxSearchWord(string word)
+		private void KeepComboBoxSearchWord(string word)
 		{
 			bool isFind = false;
 			int maxHistoryCount = m_ComboboxHistoryList.Count;
@@ -2509,7 +2509,7 @@ namespace EDIC2
 
 				ListCatalog();
 
-				SetHistoryParam(BackNext.back,HistroyParam.row_count,m_RowCnt);
+				SetHistoryParam(BackNext.back,HistoryParam.row_count,m_RowCnt);
 			}
 			catch (Exception Err)
 			{
@@ -3086,23 +3086,23 @@ namespace EDIC2
 		}
 
 		/// <summary>
-		/// The preview dialog's own print button starts a second BeginPrint while m_PriviewPrint is
+		/// The preview dialog's own print button starts a second BeginPrint while m_PreviewPrint is
 		/// set. That job is cancelled through m_UsePrint being false and replaced by the normal
 		/// print dialog, so page-range selection still applies.
 		/// </summary>
 		private void pDoc_BeginPrint(object sender, PrintEventArgs e)
 		{
-			if (m_Priview)
+			if (m_Preview)
 			{
-				m_Priview = false;
-				m_PriviewPrint = true;
+				m_Preview = false;
+				m_PreviewPrint = true;
 
 			}
 			else
 			{
 				// Mono's preview may make its pages a second time while making them; that job is
 				// a preview too, not the print button's.
-				if (m_PriviewPrint && !((PrintDocument)sender).PrintController.IsPreview)
+				if (m_PreviewPrint && !((PrintDocument)sender).PrintController.IsPreview)
 				{
 					m_UsePrint = false;
 					mmPrint_Click(null, null);
@@ -3134,7 +3134,7 @@ namespace EDIC2
 			}
 		}
 
-		private void docToProint_PrintPage(System.Object sender, PrintPageEventArgs e)
+		private void docToPrint_PrintPage(System.Object sender, PrintPageEventArgs e)
 		{
 			Font footerF = new Font("Tahoma", 8, FontStyle.Regular, GraphicsUnit.Point);
 			// Mono's printer page draws text in points whatever the page unit, and fills in the
@@ -3245,7 +3245,7 @@ namespace EDIC2
 					printdg.AllowCurrentPage = false;
 
 					docToPrint.BeginPrint += new PrintEventHandler(pDoc_BeginPrint);
-					docToPrint.PrintPage += new PrintPageEventHandler(docToProint_PrintPage);
+					docToPrint.PrintPage += new PrintPageEventHandler(docToPrint_PrintPage);
 			
 					int fromPage = docToPrint.PrinterSettings.FromPage;
 			
@@ -3253,7 +3253,7 @@ namespace EDIC2
 					if (result == DialogResult.OK)
 					{
 						m_UsePrint = true;
-						m_PriviewPrint = false;
+						m_PreviewPrint = false;
 						int fromPagePD = printdg.PrinterSettings.FromPage;
 						int fromPageDoc = docToPrint.PrinterSettings.FromPage;
 
@@ -3282,13 +3282,13 @@ namespace EDIC2
 				{
 					PrintDocument docToPrint = new PrintDocument();
 					docToPrint.BeginPrint += new PrintEventHandler(pDoc_BeginPrint);
-					docToPrint.PrintPage += new PrintPageEventHandler(docToProint_PrintPage);
+					docToPrint.PrintPage += new PrintPageEventHandler(docToPrint_PrintPage);
 					docToPrint.DefaultPageSettings = m_PageSetting;
 
 					PrintPreviewDialog printPreviewDialog1 = new PrintPreviewDialog();
 					printPreviewDialog1.Document = docToPrint;
 
-					m_Priview = true;
+					m_Preview = true;
 					m_UsePrint = true;
 
 					printPreviewDialog1.ShowDialog();

@@ -69,7 +69,7 @@ namespace EDIC2
     /// <summary>
     /// Which history parameter is meant; zero is the empty value.
     /// </summary>
-    public enum HistroyParam
+    public enum HistoryParam
     {
         searching,
         row_count,

@@ -11,7 +11,7 @@ namespace EDIC2
     {
         public string filePath;
         public string tableName;
-        public string talbeFormat;
+        public string tableFormat;
         public string dicName;
         public string dicShortName;
         public bool enable;

@@ -76,7 +76,7 @@ namespace EDIC2
             if (hyphenidx.Count > 0)
             {
                 Edic2Function.SetRangeOrderhyphen(ref hyphenidx);
-                Drarenor.Search.SearchEngine.Norimalize(ref tempText);
+                Drarenor.Search.SearchEngine.Normalize(ref tempText);
                 for (i = 0; i < hyphenidx.Count; i++)
                 {
                     tempText = tempText.Insert(tempText.Length, " ");

@@ -135,7 +135,7 @@ namespace Drarenor.Search
         /// leading one, and folds full-width ASCII forms to half-width. Example: "-ｒｅ-ｄｏ" becomes
         /// "-redo".
         /// </summary>
-        public static void Norimalize(ref string text)
+        public static void Normalize(ref string text)
         {
             text = text.Replace("ー", "");
             text = text.Replace("・", "");
@@ -276,7 +276,7 @@ namespace Drarenor.Search
             return record;
         }
 
-        public EDIC2.EDictRecord GerLastDoc(string tablename)
+        public EDIC2.EDictRecord GetLastDoc(string tablename)
         {
             SearchWorker sw = (SearchWorker)hashSearchWorker[tablename];
             return sw.GetLastDoc();
@@ -802,10 +802,10 @@ namespace Drarenor.Search
                 throw new Exception("Not yet initiaized.");
             }
 
-            // Lowercasing runs before Norimalize, so full-width capitals are lowercased as
+            // Lowercasing runs before Normalize, so full-width capitals are lowercased as
             // full-width and then folded. "ＡＢ" ends up as "ab".
             sSearchWord = sSearchWord.ToLower();
-            Norimalize(ref sSearchWord);
+            Normalize(ref sSearchWord);
 
             SearchWorker sw = (SearchWorker)hashSearchWorker["U_015"];
             // An exception is ignored and gives null, the same result as no match.

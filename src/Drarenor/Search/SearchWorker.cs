@@ -42,9 +42,9 @@ namespace Drarenor.Search
 
         private Hashtable htAryEdic2Datas;
 
-        private char[] separtor = { ' ' };
+        private char[] separator = { ' ' };
 
-        private QueryParser queryPaser;
+        private QueryParser queryParser;
 
         // コンストラクタ
 
@@ -53,10 +53,10 @@ namespace Drarenor.Search
             this.htAryEdic2Datas = htAryEdic2Datas;
             // A null default field means every clause in a parsed query string must name its field
             // explicitly.
-            this.queryPaser = new QueryParser(null, new CJKAnalyzer());
+            this.queryParser = new QueryParser(null, new CJKAnalyzer());
             // Wildcard terms keep their case, so prefix text is matched exactly as the caller
             // escaped it.
-            this.queryPaser.SetLowercaseWildcardTerms(false);
+            this.queryParser.SetLowercaseWildcardTerms(false);
             this.m_TableInfo = tableInfo;
             this.AryEDictRecord = null;
             this.finishEvent = new ManualResetEvent(true);
@@ -286,12 +286,12 @@ namespace Drarenor.Search
             if (queryStr.Equals(""))
                 return;
 
-            QueryParser queryPaser = new QueryParser(null, new CJKAnalyzer());
-            queryPaser.SetLowercaseWildcardTerms(false);
+            QueryParser queryParser = new QueryParser(null, new CJKAnalyzer());
+            queryParser.SetLowercaseWildcardTerms(false);
 
             // The instance parser is used here, so its null default field and its case handling
             // for wildcards apply.
-            Query query = this.queryPaser.Parse(queryStr);
+            Query query = this.queryParser.Parse(queryStr);
 
             // Hits come back sorted by the Id field rather than by score.
             this.AryEDictRecord = this.searcher.Search(query, new Sort("Id"));            
@@ -368,10 +368,10 @@ namespace Drarenor.Search
             if (queryStr.Equals(""))
                 return;
 
-            QueryParser queryPaser = new QueryParser(null, new CJKAnalyzer());
-            queryPaser.SetLowercaseWildcardTerms(false);
+            QueryParser queryParser = new QueryParser(null, new CJKAnalyzer());
+            queryParser.SetLowercaseWildcardTerms(false);
 
-            Query query = this.queryPaser.Parse(queryStr);
+            Query query = this.queryParser.Parse(queryStr);
 
             this.AryEDictRecord = this.searcher.Search(query, new Sort("Id"));
 
@@ -792,20 +792,20 @@ namespace Drarenor.Search
             // A space separates the fields so a word cannot match across the boundary between two
             // fields unless it contains a space itself.
             string sDocIndex = doc.Get("Index") + " " + doc.Get("WordForm1") + " " + doc.Get("WordForm2") + " " + doc.Get("WordForm3") + " " + doc.Get("WordForm4");
-            Drarenor.Search.SearchEngine.Norimalize(ref sDocIndex);
+            Drarenor.Search.SearchEngine.Normalize(ref sDocIndex);
             Drarenor.Search.SearchEngine.kata2hira(ref sDocIndex);
             string sIndex = sDocIndex.ToLower();
 
             string sWord1 = sSearchWord1.ToLower();
-            Drarenor.Search.SearchEngine.Norimalize(ref sWord1);
+            Drarenor.Search.SearchEngine.Normalize(ref sWord1);
             Drarenor.Search.SearchEngine.kata2hira(ref sWord1);
 
             string sWord2 = sSearchWord2.ToLower();
-            Drarenor.Search.SearchEngine.Norimalize(ref sWord2);
+            Drarenor.Search.SearchEngine.Normalize(ref sWord2);
             Drarenor.Search.SearchEngine.kata2hira(ref sWord2);
 
             string sWord3 = sSearchWord3.ToLower();
-            Drarenor.Search.SearchEngine.Norimalize(ref sWord3);
+            Drarenor.Search.SearchEngine.Normalize(ref sWord3);
             Drarenor.Search.SearchEngine.kata2hira(ref sWord3);
 
             if (!sIndex.Contains(sWord1))
@@ -827,20 +827,20 @@ namespace Drarenor.Search
         public static bool Is_Correct_ExampleFind(Document doc, string sSearchWord1, string sSearchWord2, string sSearchWord3)
         {
             string sDocExample = doc.Get("Example");
-            Drarenor.Search.SearchEngine.Norimalize(ref sDocExample);
+            Drarenor.Search.SearchEngine.Normalize(ref sDocExample);
             Drarenor.Search.SearchEngine.kata2hira(ref sDocExample);
             string sExample = sDocExample.ToLower();
 
             string sWord1 = sSearchWord1.ToLower();
-            Drarenor.Search.SearchEngine.Norimalize(ref sWord1);
+            Drarenor.Search.SearchEngine.Normalize(ref sWord1);
             Drarenor.Search.SearchEngine.kata2hira(ref sWord1);
 
             string sWord2 = sSearchWord2.ToLower();
-            Drarenor.Search.SearchEngine.Norimalize(ref sWord2);
+            Drarenor.Search.SearchEngine.Normalize(ref sWord2);
             Drarenor.Search.SearchEngine.kata2hira(ref sWord2);
 
             string sWord3 = sSearchWord3.ToLower();
-            Drarenor.Search.SearchEngine.Norimalize(ref sWord3);
+            Drarenor.Search.SearchEngine.Normalize(ref sWord3);
             Drarenor.Search.SearchEngine.kata2hira(ref sWord3);
 
             if (!sExample.Contains(sWord1))

@@ -160,7 +160,7 @@ namespace Drarenor.TextOut
         /// The text must be sent with TTM_SETTOOLINFO before tracking starts, or the old text is
         /// shown; x and y must fit in 16 bits for MakeLParam.
         /// </summary>
-        public void Show(int x, int y, string message, string title, BalooonToolTipIcon icon)
+        public void Show(int x, int y, string message, string title, BalloonToolTipIcon icon)
         {
             ti.lpszText = message;
             ToolTipAPI.SendMessage(Handle, TTM_SETTOOLINFO, 0, ref ti);

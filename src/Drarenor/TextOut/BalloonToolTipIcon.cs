@@ -3,7 +3,7 @@ namespace Drarenor.TextOut
     /// <summary>
     /// Icon shown on a balloon tooltip; None shows no icon.
     /// </summary>
-    public enum BalooonToolTipIcon
+    public enum BalloonToolTipIcon
     {
         None,
         Info,
