@@ -163,17 +163,17 @@ namespace EDIC2
                 pbd.progressBar1.Style = ProgressBarStyle.Marquee;
 
                 int i = 0;
-                string linestrstr = string.Empty;
+                string line = string.Empty;
                 EDictRecord ed = null;
                 string[] value = new string[4];
 
                 while (sr.EndOfStream.Equals(false))
                 {
-                    linestrstr = sr.ReadLine();
+                    line = sr.ReadLine();
                     // A line break inside a quoted field goes on to the next line.
-                    while (linestrstr.Split('"').Length % 2 == 0 && !sr.EndOfStream)
+                    while (line.Split('"').Length % 2 == 0 && !sr.EndOfStream)
                     {
-                        linestrstr += Environment.NewLine + sr.ReadLine();
+                        line += Environment.NewLine + sr.ReadLine();
                     }
 
                     // Row 0 is the header written by MakeCSV and is skipped.
@@ -183,7 +183,7 @@ namespace EDIC2
 
                         // The result can have fewer than 4 elements when a line has no quotes, so
                         // value[3] may throw and abort the whole import.
-                        value = ChangeReadSeparator(linestrstr);
+                        value = ChangeReadSeparator(line);
 
                         ed.IndexEn = value[0];
                         ed.IndexJp = value[1];
@@ -325,7 +325,7 @@ namespace EDIC2
             // Splits one CSV line into four fields, treating commas inside quotes as data.
             string[] strC = new string[4];
 
-            bool isThree = false;
+            bool inQuotes = false;
 
             int index = 0;
 
@@ -351,16 +351,16 @@ namespace EDIC2
                     if (value[i].Equals('"'))
                     {
                         // Doubled quotes "" toggle twice, so the in-quotes state is unchanged.
-                        if (!isThree)
+                        if (!inQuotes)
                         {
-                            isThree = true;
+                            inQuotes = true;
                         }
                         else
                         {
-                            isThree = false;
+                            inQuotes = false;
                         }
                     }
-                    else if (value[i].Equals(',') && !isThree)
+                    else if (value[i].Equals(',') && !inQuotes)
                     {
                         tempStr = value.Substring(index, i - index);
                         strC[num] = TrimDoubleQuotation(tempStr);

@@ -133,11 +133,11 @@ namespace EDIC2
                     }
                 }
 
-                int totalRows = m;
+                int rowsPerPage = m;
                 int totalPage = 0;
                 // total page count 
-                totalPage = TheDataGridView.Rows.Count / totalRows;
-                if (TheDataGridView.Rows.Count % totalRows != 0)
+                totalPage = TheDataGridView.Rows.Count / rowsPerPage;
+                if (TheDataGridView.Rows.Count % rowsPerPage != 0)
                 { 
                     totalPage++;
                 }
@@ -163,7 +163,7 @@ namespace EDIC2
                     {
                         // Starts at the first row of fromPage. Page number fromPage-1 makes
                         // DrawHeader print fromPage as the first number.
-                        m_CurrentRow = (fromPage - 1) * totalRows;
+                        m_CurrentRow = (fromPage - 1) * rowsPerPage;
                         m_PageNumber = fromPage - 1;
                         m_PrintEnable = true;
                         // A toPage past the end is clamped to the last row.
@@ -174,7 +174,7 @@ namespace EDIC2
                         }
                         else
                         {
-                            m_EndRow = toPage * totalRows;
+                            m_EndRow = toPage * rowsPerPage;
                         }
                     }
                     else

@@ -47,7 +47,7 @@ namespace EDIC2
         SearchArrMode setting_SearchArrangeMethod;
         string setting_OrderDics = string.Empty;
         Hashtable htEdic2DicNameTable = new Hashtable();
-        Hashtable htEdic2DicSortName = new Hashtable();
+        Hashtable htEdic2DicShortName = new Hashtable();
         TableInfo[] infoTables;
         string[] iniTables;
         string path;
@@ -178,11 +178,11 @@ namespace EDIC2
             }
         }
 
-        public Hashtable HtEdic2DicSortName
+        public Hashtable HtEdic2DicShortName
         {
             get
             {
-                return this.htEdic2DicSortName;
+                return this.htEdic2DicShortName;
             }
         }
 
@@ -566,7 +566,7 @@ namespace EDIC2
                 // Hashtable.Add throws on a duplicate key, so two tables with the same DicName or
                 // TableName stop the constructor.
                 this.htEdic2DicNameTable.Add(this.infoTables[i].dicName, this.infoTables[i].tableName);
-                this.htEdic2DicSortName.Add(this.infoTables[i].tableName, this.infoTables[i].dicShortName);
+                this.htEdic2DicShortName.Add(this.infoTables[i].tableName, this.infoTables[i].dicShortName);
             }
 
         }

@@ -349,11 +349,11 @@ namespace EDIC2
             return tableName;
         }
         
-        static public string GetDicSortName(string key)
+        static public string GetDicShortName(string key)
         {
             string code = key.Substring(0,3);
             string keyName = Edic2Function.GetTableName(code);
-            keyName = Program.p_config.HtEdic2DicSortName[keyName].ToString();
+            keyName = Program.p_config.HtEdic2DicShortName[keyName].ToString();
             return keyName;
         }
         static public int GetSearchMode(bool check)

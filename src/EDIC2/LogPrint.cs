@@ -13,7 +13,7 @@ namespace EDIC2
         private static String[] S_BLK = new String[5];
         private static String[] S_TYPE = new String[8];
 
-        private static byte[] BLK_OP = new byte[8];
+        private static byte[] LEVEL_OP = new byte[8];
         static String path = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\E-DIC2\\";
 
         public static void InitLogPrint()//로그 프린트 모듈과 블록과 타입 테이블 값을 초기화시킨다
@@ -33,10 +33,9 @@ namespace EDIC2
             S_TYPE[6] = "[PRD]";
             S_TYPE[7] = "[HEX]";
 
-            // BLK_OP is indexed by level, not by block, so all eight levels start enabled; a zero
-            // entry silences that level.
+            // All eight levels start enabled; a zero entry silences that level.
             for (int i = 0; i < 8; i++)
-                BLK_OP[i] = 1;
+                LEVEL_OP[i] = 1;
 
             DirectoryInfo di = new DirectoryInfo(path + @"\log\");
             // Each call deletes at most one file, and only when more than six exist.
@@ -58,7 +57,7 @@ namespace EDIC2
             if ((int)blk > 5)
                 return 0;
             // Uses the level as the index, matching the eight-entry level table.
-            if (BLK_OP[(int)level] == 0)
+            if (LEVEL_OP[(int)level] == 0)
                 return 0;
 
             Int32 LL = 0;

@@ -664,11 +664,11 @@ namespace EDIC2
 							        }
 
                                     sentence = doc.Get("Example");
-							        string[] exampleJp = sentence.Split('|');
-							        if (1 < exampleJp.Length)
+							        string[] examples = sentence.Split('|');
+							        if (1 < examples.Length)
 							        {
-							            edicData.ExampleEn = exampleJp[0].Trim();
-							            edicData.ExampleJp = exampleJp[1].Trim();
+							            edicData.ExampleEn = examples[0].Trim();
+							            edicData.ExampleJp = examples[1].Trim();
 							        }
 
 							        ListingListView(ref edicData, edicData.ExampleEn, edicData.ExampleJp, -1);
@@ -757,11 +757,11 @@ namespace EDIC2
                                         }
 
 										sentence = doc.Get("Example");
-										string[] exampleJp = sentence.Split('|');
-										if (1 < exampleJp.Length)
+										string[] examples = sentence.Split('|');
+										if (1 < examples.Length)
 										{
-											edicData.ExampleEn = exampleJp[0].Trim();
-											edicData.ExampleJp = exampleJp[1].Trim();
+											edicData.ExampleEn = examples[0].Trim();
+											edicData.ExampleJp = examples[1].Trim();
 										}
 
 										ListingListView(ref edicData, edicData.ExampleEn, edicData.ExampleJp, -1);
@@ -773,11 +773,11 @@ namespace EDIC2
                                         }
 
                                         sentence = doc.Get("Index");
-										string[] indexEn = sentence.Split('|');
-										if (1 < indexEn.Length)
+										string[] indexes = sentence.Split('|');
+										if (1 < indexes.Length)
 										{
-											edicData.IndexEn = indexEn[0].Trim();
-											edicData.IndexJp = indexEn[1].Trim();
+											edicData.IndexEn = indexes[0].Trim();
+											edicData.IndexJp = indexes[1].Trim();
 										}
 
 									    edicData.Comment = doc.Get("Comment");
@@ -863,11 +863,11 @@ namespace EDIC2
 			{
 				string singleKey = string.Empty;
 				bool notFindProp = false;
-				int word1Cnt = Edic2Function.GetInputCnt(m_srcWordInfo.srcWord1, m_srcWordInfo.srcWord2, m_srcWordInfo.srcWord3);
+				int inputCnt = Edic2Function.GetInputCnt(m_srcWordInfo.srcWord1, m_srcWordInfo.srcWord2, m_srcWordInfo.srcWord3);
 
 				// Proposals are offered only for a single search word in headword mode, and only
 				// when UseU015 is set. They come from the U_015 hits.
-				if (word1Cnt.Equals(1))
+				if (inputCnt.Equals(1))
 				{
 					singleKey = Edic2Function.GetFirstSrcWord(m_srcWordInfo.srcWord1, m_srcWordInfo.srcWord2, m_srcWordInfo.srcWord3);
 				}
@@ -876,7 +876,7 @@ namespace EDIC2
 				rtbView.SelectionAlignment = HorizontalAlignment.Center;
 
 				if (Program.p_config.UseU015.Equals(true) && 
-					word1Cnt.Equals(1)&& this.m_srcMode.Equals(SearchMode.index))
+					inputCnt.Equals(1)&& this.m_srcMode.Equals(SearchMode.index))
 				{
 					Program.se.Propose_Search(singleKey); //SearchEngine search
         			Lucene.Net.Search.Hits hitsU015 = (Lucene.Net.Search.Hits)Program.se.HtAryEdic2Datas["U_015"];
@@ -892,8 +892,8 @@ namespace EDIC2
 						EDictRecord edicData = new EDictRecord();
 
         				Lucene.Net.Documents.Document doc;
-						string preNo="";
-						string[] indexEn;
+						string preIndex="";
+						string[] indexes;
 
 						for (int i = 0; i < hitsU015.Length(); i++)
 						{
@@ -903,18 +903,18 @@ namespace EDIC2
 							// Only a repeat of the word shown just before is skipped; the same
 							// word later in the hits is shown again. Multi-word headwords are
 							// split on spaces, and trailing commas are removed.
-							if (preNo != doc.Get("Index"))
+							if (preIndex != doc.Get("Index"))
 							{
-								preNo = doc.Get("Index");
-								string sentence = preNo;
-								indexEn = sentence.Split('|');
-								if (1 < indexEn.Length)
+								preIndex = doc.Get("Index");
+								string sentence = preIndex;
+								indexes = sentence.Split('|');
+								if (1 < indexes.Length)
 								{
-									edicData.IndexEn = indexEn[0].Trim();
-									indexEn = edicData.IndexEn.Split(' ');
-									if (1 < indexEn.Length)
+									edicData.IndexEn = indexes[0].Trim();
+									indexes = edicData.IndexEn.Split(' ');
+									if (1 < indexes.Length)
 									{
-										foreach (String temp in indexEn)
+										foreach (String temp in indexes)
 										{
 											strSp = temp.Trim();
 											strSp = strSp.TrimEnd(new char[] { ',' });
@@ -1008,7 +1008,7 @@ namespace EDIC2
 
                                 DataRow dr1 = m_Table.NewRow();
                                 dr1["col1"] = exampleEn.Trim();
-                                dr1["col2"] = Edic2Function.GetDicSortName(data.Id);
+                                dr1["col2"] = Edic2Function.GetDicShortName(data.Id);
                                 dr1["col3"] = data.InterId.ToString();
                                 m_Table.Rows.InsertAt(dr1, insert);
 
@@ -1017,7 +1017,7 @@ namespace EDIC2
                             {
                                 DataRow dr1 = m_Table.NewRow();
                                 dr1["col1"] = exampleEn.Trim();
-                                dr1["col2"] = Edic2Function.GetDicSortName(data.Id);
+                                dr1["col2"] = Edic2Function.GetDicShortName(data.Id);
                                 dr1["col3"] = data.InterId.ToString();
                                 m_Table.Rows.Add(dr1);
 
@@ -1091,14 +1091,14 @@ namespace EDIC2
 
                                         DataRow dr3 = m_Table.NewRow();
                                         dr3["col1"] = data.IndexEn;
-                                        dr3["col2"] = Edic2Function.GetDicSortName(data.Id);
+                                        dr3["col2"] = Edic2Function.GetDicShortName(data.Id);
                                         m_Table.Rows.InsertAt(dr3, insert);
                                     }
                                     else
                                     {
                                         DataRow dr1 = m_Table.NewRow();
                                         dr1["col1"] = data.IndexEn;
-                                        dr1["col2"] = Edic2Function.GetDicSortName(data.Id);
+                                        dr1["col2"] = Edic2Function.GetDicShortName(data.Id);
                                         m_Table.Rows.Add(dr1);
 
                                         DataRow dr2 = m_Table.NewRow();
@@ -1138,14 +1138,14 @@ namespace EDIC2
 
                                     DataRow dr3 = m_Table.NewRow();
                                     dr3["col1"] = firstWord;
-                                    dr3["col2"] = Edic2Function.GetDicSortName(data.Id);
+                                    dr3["col2"] = Edic2Function.GetDicShortName(data.Id);
                                     m_Table.Rows.InsertAt(dr3, insert);
                                 }
                                 else
                                 {
                                     DataRow dr1 = m_Table.NewRow();
                                     dr1["col1"] = firstWord;
-                                    dr1["col2"] = Edic2Function.GetDicSortName(data.Id);
+                                    dr1["col2"] = Edic2Function.GetDicShortName(data.Id);
                                     m_Table.Rows.Add(dr1);
 
                                     DataRow dr2 = m_Table.NewRow();
@@ -1177,14 +1177,14 @@ namespace EDIC2
 
                                 DataRow dr3 = m_Table.NewRow();
                                 dr3["col1"] = data.IndexEn;
-                                dr3["col2"] = Edic2Function.GetDicSortName(data.Id);
+                                dr3["col2"] = Edic2Function.GetDicShortName(data.Id);
                                 m_Table.Rows.InsertAt(dr3, insert);
                             }
                             else
                             {
                                 DataRow dr1 = m_Table.NewRow();
                                 dr1["col1"] = data.IndexEn;
-                                dr1["col2"] = Edic2Function.GetDicSortName(data.Id);
+                                dr1["col2"] = Edic2Function.GetDicShortName(data.Id);
                                 m_Table.Rows.Add(dr1);
 
                                 DataRow dr2 = m_Table.NewRow();
@@ -1224,19 +1224,19 @@ namespace EDIC2
 			string[] wdFormArr = { data.WordForm1, data.WordForm2, data.WordForm3, data.WordForm4 };
 
 			//変化形語の有無を調べる
-			int word1Cnt = Edic2Function.GetInputCnt(m_srcWordInfo.srcWord1, m_srcWordInfo.srcWord2, m_srcWordInfo.srcWord3);
+			int inputCnt = Edic2Function.GetInputCnt(m_srcWordInfo.srcWord1, m_srcWordInfo.srcWord2, m_srcWordInfo.srcWord3);
 
 			//スペースで区切った語数が１以外は終了。
-			if (word1Cnt > 1 || m_srcWordInfo.viewMode.Equals(HistoryMode.catalog))
+			if (inputCnt > 1 || m_srcWordInfo.viewMode.Equals(HistoryMode.catalog))
 			{
 				return sentenceFind;
 			}
 
 			string sgWord1 = Edic2Function.GetFirstSrcWord(m_srcWordInfo.srcWord1, m_srcWordInfo.srcWord2, m_srcWordInfo.srcWord3);
-			string[] srcLength = sgWord1.Split(' ');
+			string[] srcWords = sgWord1.Split(' ');
 
 			//２語以上で一致する検索語があるかをみる。
-			if (data.WordForm1 != string.Empty && srcLength.Length == 1)
+			if (data.WordForm1 != string.Empty && srcWords.Length == 1)
 			{
 				for (int j = 0; j < wdFormArr.Length; j++)
 				{
@@ -1248,7 +1248,7 @@ namespace EDIC2
 							case "名詞":
 								for (int k = 0; k < wdForm.Length; k++)
 								{
-									if (wdForm[k].Trim() == srcLength[0].ToLower())
+									if (wdForm[k].Trim() == srcWords[0].ToLower())
 									{
 										sentenceFind[j] = true;
 										break;
@@ -1258,7 +1258,7 @@ namespace EDIC2
 							case "動詞":
 								for (int k = 0; k < wdForm.Length; k++)
 								{
-									if (wdForm[k].Trim() == srcLength[0].ToLower())
+									if (wdForm[k].Trim() == srcWords[0].ToLower())
 									{
 										sentenceFind[j] = true;
 										break;
@@ -1269,7 +1269,7 @@ namespace EDIC2
 							case "副詞":
 								for (int k = 0; k < wdForm.Length; k++)
 								{
-									if (wdForm[k].Trim() == srcLength[0].ToLower())
+									if (wdForm[k].Trim() == srcWords[0].ToLower())
 									{
 										sentenceFind[j] = true;
 										break;
@@ -1284,7 +1284,7 @@ namespace EDIC2
 						}
 					}
 				}
-				if (data.IndexEn.Equals(srcLength[0]))
+				if (data.IndexEn.Equals(srcWords[0]))
 				{
 					sentenceFind[4] = true;
 				}
@@ -2644,9 +2644,9 @@ namespace EDIC2
 			string colId = string.Empty;
 			int colNo = -1;
 			string keyWord = string.Empty;
-			int firstCylx = -1;
-			int lastCylx = -1;
-			int realRowCnt = -1;
+			int firstBracket = -1;
+			int lastBracket = -1;
+			int interId = -1;
 
 			if (dgvList.CurrentCell == null)
 				return;
@@ -2673,15 +2673,15 @@ namespace EDIC2
 								keyWord = dgvList.Rows[rowIndex].Cells[0].Value.ToString();
 
 
-								firstCylx = keyWord.IndexOf('［');
-								if (!firstCylx.Equals(-1))
+								firstBracket = keyWord.IndexOf('［');
+								if (!firstBracket.Equals(-1))
 								{
-									lastCylx = keyWord.IndexOf('］');
+									lastBracket = keyWord.IndexOf('］');
 
-									if (!lastCylx.Equals(-1))
+									if (!lastBracket.Equals(-1))
 									{
-										firstCylx++;
-										keyWord = keyWord.Substring(firstCylx, lastCylx - firstCylx);
+										firstBracket++;
+										keyWord = keyWord.Substring(firstBracket, lastBracket - firstBracket);
 									}
 								}
 							}
@@ -2693,10 +2693,10 @@ namespace EDIC2
 
 						case "[全文を表示]":
 							colId = dgvList.Rows[rowIndex].Cells[2].Value.ToString();
-							realRowCnt = Convert.ToInt32(dgvList.Rows[rowIndex - 1].Cells[2].Value);
+							interId = Convert.ToInt32(dgvList.Rows[rowIndex - 1].Cells[2].Value);
 							colNo = Edic2Function.GetRowIndex(m_srcMode,rowIndex);
 							//ViewDesc
-							ViewRichText(colId,realRowCnt,m_srcMode,m_RowCnt,colNo,true);
+							ViewRichText(colId,interId,m_srcMode,m_RowCnt,colNo,true);
 							break;
 
 						default:
@@ -2901,7 +2901,7 @@ namespace EDIC2
 			{
 				string linkRowId = e.LinkText;
 				string[] linkDatas;
-				SearchArrMode srcMode;
+				SearchArrMode srcArrMode;
 
 				// A non-empty part after '#' is used as an entry Id and opened directly; otherwise
 				// the part before it is searched as a word.
@@ -2916,7 +2916,7 @@ namespace EDIC2
 					// A perfect-only search is widened to fstAndPft for a clicked word. The saved
 					// value is put back once btnSearch_Click returns, without touching the menu or
 					// config.
-					srcMode = m_srcArrMode;
+					srcArrMode = m_srcArrMode;
 					if (m_srcArrMode.Equals(SearchArrMode.perfect))
 					{
 						m_srcArrMode = SearchArrMode.fstAndPft;
@@ -2926,7 +2926,7 @@ namespace EDIC2
 					this.txtWordBox3.Text = string.Empty;
 					btnSearch_Click(null, null);
 
-					m_srcArrMode = srcMode;
+					m_srcArrMode = srcArrMode;
 				}
 			}
 			catch (Exception Err)
@@ -2946,7 +2946,7 @@ namespace EDIC2
 			int wdLast			= -1;
 			int nASCII			= 0;
 			int nCalcSelection	= 0;
-			bool bknot			= false;
+			bool bInLink			= false;
 
 			char[] array = rtbView.Text.ToCharArray();
 
@@ -2957,17 +2957,17 @@ namespace EDIC2
 				{
 					if (nIdx + 1 < array.Length && array[nIdx + 1].Equals('▲'))
 					{
-						bknot = true;
+						bInLink = true;
 					}
 				}
 				else if (nASCII.Equals(9651))
 				{
                     if (nIdx + 1 < array.Length && array[nIdx + 1].Equals('△'))
 					{
-						bknot = false;
+						bInLink = false;
 					}
 				}
-				if (!bknot)
+				if (!bInLink)
 				{
 					if (array.Length - 1 == nIdx && wdIndex != -1)
 					{
@@ -3040,10 +3040,10 @@ namespace EDIC2
 
 			string[] splitFrontBack ={ "▲▲" };
 			string[] splitLL ={ "△△" };
-			string[] splitFoward ={ "/0" };
+			string[] splitLinkId ={ "/0" };
 
 			int link1 = -1, link2 = -1, link3 = -1;
-			var strFoward = new string[2];
+			var strLinkAndRest = new string[2];
 			string[] strSentence;
 			string[] strtmp;
 			string target = string.Empty;
@@ -3066,14 +3066,14 @@ namespace EDIC2
 					}
 					else
 					{
-						strFoward = strSentence[cntLink].Split(splitLL, StringSplitOptions.None);
-						strtmp = strFoward[0].Split(splitFoward, StringSplitOptions.None);
+						strLinkAndRest = strSentence[cntLink].Split(splitLL, StringSplitOptions.None);
+						strtmp = strLinkAndRest[0].Split(splitLinkId, StringSplitOptions.None);
 						rtbView.SelectedText = "▲▲";
 						//Links
 						rtbView.InsertLink(strtmp[0], "0" + strtmp[1]);
 						rtbView.SelectedText = "△△";
-						strFoward[1] = strFoward[1].Replace("<CR>", "\n");
-						rtbView.SelectedText = strFoward[1];
+						strLinkAndRest[1] = strLinkAndRest[1].Replace("<CR>", "\n");
+						rtbView.SelectedText = strLinkAndRest[1];
 					}
 				}
 				return;
@@ -3349,18 +3349,18 @@ namespace EDIC2
 
 			try
 			{
-				using (OpenFileDialog saveDialog = new OpenFileDialog())
+				using (OpenFileDialog openDialog = new OpenFileDialog())
 				{
 
-					saveDialog.InitialDirectory =
+					openDialog.InitialDirectory =
 						Environment.GetFolderPath(Environment.SpecialFolder.Personal);
-					saveDialog.Filter = @"CSV files (*.csv)|*.csv";
-					saveDialog.Title = "インポート";
-					saveDialog.DefaultExt = "csv";
+					openDialog.Filter = @"CSV files (*.csv)|*.csv";
+					openDialog.Title = "インポート";
+					openDialog.DefaultExt = "csv";
 
-					if (saveDialog.ShowDialog() == DialogResult.OK)
+					if (openDialog.ShowDialog() == DialogResult.OK)
 					{
-						csvrtn = upload.ReadCSV(saveDialog.FileName);
+						csvrtn = upload.ReadCSV(openDialog.FileName);
 						if (csvrtn)
 						{
 							MessageBox.Show("ユーザーデータをインポートしました。", "完了", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);

@@ -101,7 +101,7 @@ namespace Drarenor.Search
         /// Searches every enabled table with the same terms and blocks until all finishEvents are
         /// signalled. Throws if Start has not been called.
         /// </summary>
-        public void SearchWord(ref EDIC2.Edic2Config config,bool bPoeje, bool bExample, string sSearchWord1, string sSearchWord2,
+        public void SearchWord(ref EDIC2.Edic2Config config,bool bIndex, bool bExample, string sSearchWord1, string sSearchWord2,
 							   string sSearchWord3, bool isPerfect)
 		{
 			if (!m_bStarted)
@@ -124,7 +124,7 @@ namespace Drarenor.Search
                 }
                 // The words are passed by reference, so if a worker rewrites them, the workers
                 // after it in this loop see the changed terms.
-                searchWorkers[i].SearchWord(bPoeje, bExample, ref sSearchWord1, ref sSearchWord2, ref sSearchWord3, isPerfect);
+                searchWorkers[i].SearchWord(bIndex, bExample, ref sSearchWord1, ref sSearchWord2, ref sSearchWord3, isPerfect);
             }
 
             waitAllThread.WaitAll(finishEvents);

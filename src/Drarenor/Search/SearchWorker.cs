@@ -25,7 +25,7 @@ namespace Drarenor.Search
         private string m_sSearchWord1 = "";
         private string m_sSearchWord2 = "";
         private string m_sSearchWord3 = "";
-        private bool m_bPoeje = true;
+        private bool m_bIndex = true;
         private bool m_bExample = true;
         private TableInfo m_TableInfo;
         private Thread m_ts;
@@ -177,7 +177,7 @@ namespace Drarenor.Search
         /// Throws unless Start has run, because otherwise nothing would ever consume the signal and
         /// finishEvent would stay reset forever.
         /// </summary>
-        public void SearchWord(bool bPoeje, bool bExample, ref string sSearchWord1, ref string sSearchWord2, ref string sSearchWord3, bool isPerfect)
+        public void SearchWord(bool bIndex, bool bExample, ref string sSearchWord1, ref string sSearchWord2, ref string sSearchWord3, bool isPerfect)
         {
             if (this.m_bStarted == false)
                 throw new Exception("Not yet started.");
@@ -188,7 +188,7 @@ namespace Drarenor.Search
             // The result is cleared before the signal so readers never see the previous search's
             // hits paired with the new words.
             this.AryEDictRecord = null;
-            this.m_bPoeje = bPoeje;
+            this.m_bIndex = bIndex;
             this.m_bExample = bExample;
             this.m_isPerfect = isPerfect;
             // finishEvent is reset before the search event is set. Otherwise a caller waiting
@@ -258,7 +258,7 @@ namespace Drarenor.Search
             SearchEngine.change_SpecialCharacterEscaping2(ref richSearchWord2);
             SearchEngine.change_SpecialCharacterEscaping2(ref richSearchWord3);
 
-            if (this.m_bPoeje==true)
+            if (this.m_bIndex==true)
             {
                 queryStr += "(";
                 queryStr += this._make_query("Index", richSearchWord1, richSearchWord2, richSearchWord3, this.m_isPerfect);
@@ -312,7 +312,7 @@ namespace Drarenor.Search
             // Each field group requires every non-empty word as a quoted phrase, and the groups
             // are alternatives to each other. For example, word1 "big dog" gives ( +Index:"big
             // dog") ( +WordForm1:"big dog") and so on.
-            if (this.m_bPoeje == true)
+            if (this.m_bIndex == true)
             {
                 queryStr += "(";
                 if (richSearchWord1 != "")
@@ -390,7 +390,7 @@ namespace Drarenor.Search
             string sSearchWord3 = this.m_sSearchWord3;
             // Headword mode searches the headword and the four inflected-form fields. Otherwise
             // only example sentences are searched.
-            if (this.m_bPoeje == true)
+            if (this.m_bIndex == true)
             {
                 BooleanQuery terms = new BooleanQuery();
                 _make_query2(ref terms, "Index", sSearchWord1, sSearchWord2, sSearchWord3);
@@ -436,7 +436,7 @@ namespace Drarenor.Search
             string sSearchWord1 = this.m_sSearchWord1;
             string sSearchWord2 = this.m_sSearchWord2;
             string sSearchWord3 = this.m_sSearchWord3;
-            if (this.m_bPoeje == true)
+            if (this.m_bIndex == true)
             {
                 BooleanQuery phrasequery = new BooleanQuery();
                 _make_Perfectquery(ref phrasequery, "Index", sSearchWord1, sSearchWord2, sSearchWord3);
@@ -650,8 +650,8 @@ namespace Drarenor.Search
                         bquery.Add(cjk_query, true, false);
                     }
                     // After the loop, i is Count-1, which is the last token.
-                    string scjk_Friendisfull = (string)aryTerms[i];
-                    prefix_query = new PrefixQuery(new Term(sSearchField, scjk_Friendisfull));
+                    string sLastTerm = (string)aryTerms[i];
+                    prefix_query = new PrefixQuery(new Term(sSearchField, sLastTerm));
                     bquery.Add(prefix_query, true, false);
                 }
             }
@@ -667,8 +667,8 @@ namespace Drarenor.Search
                         cjk_query = new TermQuery(new Term(sSearchField, sTerm));
                         bquery.Add(cjk_query, true, false);
                     }
-                    string scjk_Friendisfull = (string)aryTerms[i];
-                    prefix_query = new PrefixQuery(new Term(sSearchField, scjk_Friendisfull));
+                    string sLastTerm = (string)aryTerms[i];
+                    prefix_query = new PrefixQuery(new Term(sSearchField, sLastTerm));
                     bquery.Add(prefix_query, true, false);
                 }
             }
@@ -684,8 +684,8 @@ namespace Drarenor.Search
                         cjk_query = new TermQuery(new Term(sSearchField, sTerm));
                         bquery.Add(cjk_query, true, false);
                     }
-                    string scjk_Friendisfull = (string)aryTerms[i];
-                    prefix_query = new PrefixQuery(new Term(sSearchField, scjk_Friendisfull));
+                    string sLastTerm = (string)aryTerms[i];
+                    prefix_query = new PrefixQuery(new Term(sSearchField, sLastTerm));
                     bquery.Add(prefix_query, true, false);
                 }
             }
@@ -700,7 +700,7 @@ namespace Drarenor.Search
 
             if (sSearchWord1 != "")
             {
-                if (_make_Perfectquery_IsJustJapanOneChar(sSearchWord1))
+                if (_make_Perfectquery_HasJapanChar(sSearchWord1))
                 {
                     aryTerms = Drarenor.Search.SearchWorker.GetTerms(sSearchWord1);
                     foreach (string sTerm in aryTerms)
@@ -725,7 +725,7 @@ namespace Drarenor.Search
             }
             if (sSearchWord2 != "")
             {
-                if (_make_Perfectquery_IsJustJapanOneChar(sSearchWord2))
+                if (_make_Perfectquery_HasJapanChar(sSearchWord2))
                 {
                     aryTerms = Drarenor.Search.SearchWorker.GetTerms(sSearchWord2);
                     foreach (string sTerm in aryTerms)
@@ -748,7 +748,7 @@ namespace Drarenor.Search
             }
             if (sSearchWord3 != "")
             {
-                if (_make_Perfectquery_IsJustJapanOneChar(sSearchWord3))
+                if (_make_Perfectquery_HasJapanChar(sSearchWord3))
                 {
                     aryTerms = Drarenor.Search.SearchWorker.GetTerms(sSearchWord3);
                     foreach (string sTerm in aryTerms)
@@ -771,8 +771,8 @@ namespace Drarenor.Search
             }
         }
 
-        //when sSearchWord looks like[one japan character], return true
-        private bool _make_Perfectquery_IsJustJapanOneChar(string sSearchWord)
+        //when sSearchWord holds a japan character (kana or kanji), return true
+        private bool _make_Perfectquery_HasJapanChar(string sSearchWord)
         {
             for (int i = 0; i < sSearchWord.Length; i++)
             {
@@ -1339,27 +1339,27 @@ namespace Drarenor.Search
             System.IO.TextReader reader = new StringReader(streamdata);
             CJKAnalyzer analyzer = new CJKAnalyzer();
 
-            TokenStream str = analyzer.TokenStream(null, reader);
+            TokenStream stream = analyzer.TokenStream(null, reader);
 
             try
             {
-                Token token = str.Next();
+                Token token = stream.Next();
                 while (token != null)
                 {
-                    string aa = token.TermText();
-                    aa.Trim();
-                    if (!aa.Equals(""))
+                    string termText = token.TermText();
+                    termText.Trim();
+                    if (!termText.Equals(""))
                     {
                         // The token text is added as produced. The Trim call above does not change
-                        // aa.
+                        // termText.
                         termlist.Add(token.TermText());
                     }
-                    token = str.Next();
+                    token = stream.Next();
                 }
             }
             finally
             {
-                str.Close();
+                stream.Close();
             }
 
             return termlist;
