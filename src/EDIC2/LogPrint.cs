@@ -10,10 +10,10 @@ namespace EDIC2
     /// </summary>
     public static class LogPrint //log 출력모듈
     {
-        private static String[] S_BLK = new String[5];
-        private static String[] S_TYPE = new String[8];
+        private static String[] S_BLK = new String[(int)eBlk.MAX_BLK];
+        private static String[] S_TYPE = new String[(int)eLevel.D_MAX_LEVEL];
 
-        private static byte[] LEVEL_OP = new byte[8];
+        private static byte[] LEVEL_OP = new byte[(int)eLevel.D_MAX_LEVEL];
         static String path = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\E-DIC2\\";
 
         public static void InitLogPrint()//로그 프린트 모듈과 블록과 타입 테이블 값을 초기화시킨다
@@ -34,7 +34,7 @@ namespace EDIC2
             S_TYPE[7] = "[HEX]";
 
             // All eight levels start enabled; a zero entry silences that level.
-            for (int i = 0; i < 8; i++)
+            for (int i = 0; i < (int)eLevel.D_MAX_LEVEL; i++)
                 LEVEL_OP[i] = 1;
 
             DirectoryInfo di = new DirectoryInfo(path + @"\log\");
@@ -54,7 +54,7 @@ namespace EDIC2
         [MethodImpl(MethodImplOptions.Synchronized)]
         public static Int32 LogWriteLine(eBlk blk, eLevel level, String format, params object[] args)
         {
-            if ((int)blk > 5)
+            if (blk > eBlk.MAX_BLK)
                 return 0;
             // Uses the level as the index, matching the eight-entry level table.
             if (LEVEL_OP[(int)level] == 0)

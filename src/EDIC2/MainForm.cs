@@ -317,13 +317,10 @@ namespace EDIC2
 		//inspect component message
 		protected override void WndProc(ref Message m)
 		{
-			const int GRIDVALI_MOUSEMOVE = 1324;
-			const int GRIDVALI_MOUSELEAVE = 1325;
-
             // Messages posted by GuyTextOut, which was started with this window's handle. The
             // hooked text goes through cbWordBox1.Text for AutoSearch, so the typed text is saved
             // first and put back before any early return.
-            if (m.Msg == GRIDVALI_MOUSEMOVE)
+            if (m.Msg == GuyTextOut.WM_MY_SHOW_TRANSLATION)
             {
                 string oriText = cbWordBox1.Text;
                 cbWordBox1.Text = guyTextOut.GetText();
@@ -342,7 +339,7 @@ namespace EDIC2
                 guyTextOut.gridValidationTooltip.Show(point.X, point.Y, edicData.Comment, null, Drarenor.TextOut.BalloonToolTipIcon.None);
                 guyTextOut.SetbShowedTooltip(1);
             }
-            else if (m.Msg == GRIDVALI_MOUSELEAVE)
+            else if (m.Msg == GuyTextOut.WM_MY_HIDE_TOOLTIP)
             {
                 guyTextOut.gridValidationTooltip.Hide();
             }

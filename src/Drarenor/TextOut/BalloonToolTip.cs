@@ -136,8 +136,8 @@ namespace Drarenor.TextOut
             if (toolHandle != IntPtr.Zero)
                 GetClientRect(toolHandle, ref ti.rect);
 
-            ToolTipAPI.SendMessage(Handle, TTM_SETMAXTIPWIDTH, 0, (int)500);
-            ToolTipAPI.SendMessage(Handle, TTM_SETTITLE, 1, "InfoTooltip");
+            ToolTipAPI.SendMessage(Handle, TTM_SETMAXTIPWIDTH, 0, 500);
+            ToolTipAPI.SendMessage(Handle, TTM_SETTITLE, (int)BalloonToolTipIcon.Info, "InfoTooltip");
             ToolTipAPI.SendMessage(Handle, TTM_ADDTOOL, 0, ref ti);
             ToolTipAPI.SendMessage(Handle, TTM_SETWINDOWTHEME, 0, "Olive Green");
             // Adds the tool switched off, so nothing shows until Show is called.
