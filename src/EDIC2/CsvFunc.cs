@@ -25,9 +25,7 @@ namespace EDIC2
         {
             // Exports every user-dictionary entry as one CSV row after a fixed header row. Returns
             // true only when the data fetch succeeds and no exception is thrown.
-            string str = string.Empty;
             bool retBoo = false;
-            string errMsg = string.Empty;
 
             ArrayList arrayC = new ArrayList();
 
@@ -80,8 +78,6 @@ namespace EDIC2
 
                 int max = arrayC.Count;
 
-                Int64 bar = 0;
-
                 foreach (EDictRecord ed in arrayC)
                 {
                     indexEn = ChangeWriteSeparator(ed.IndexEn);
@@ -93,8 +89,6 @@ namespace EDIC2
                     exampleJp = ChangeWriteSeparator(ed.ExampleJp);
 
                     sw.WriteLine(indexEn + Separator + indexJp + Separator + exampleEn + Separator + exampleJp);
-
-                    bar = pbd.progressBar1.Value;
 
                     // Percent is taken before i is incremented, so the bar ends at
                     // (max-1)*100/max, e.g. 99 for 100 rows. The loop only runs when max is above
@@ -259,8 +253,6 @@ namespace EDIC2
         /// <returns></returns>
         private int GetUserDicKey()
         {
-            ArrayList arrayC = new ArrayList();
-
             EDictRecord ed = new EDictRecord();
 
             int retKey = 0;

@@ -367,14 +367,13 @@ namespace EDIC2
                 // m_PrintEnable, which the header reads.
                 Calculate(g);
                 DrawHeader(g);
-                int RowsLeft = DrawRows(g);
                 // 1 means more pages, 0 means done, and -1 means nothing to print or a failure.
-                return RowsLeft;
+                return DrawRows(g);
             }
             catch (Exception ex)
             {
                 LogPrint.LogWriteLine(eBlk.BLK_MAIN, eLevel.D_ERROR, " : {0} \r\n {1} \r\n {2} \r\n {3}", ex.Message, ex.StackTrace, ex.Source, ex.InnerException);
-                MessageBox.Show("Operation failed: " + ex.Message.ToString(), Application.ProductName + " - Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show("Operation failed: " + ex.Message, Application.ProductName + " - Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return -1;
             }
         }

@@ -201,7 +201,6 @@ namespace EDIC2
         /// </summary>
         private void InitCheckedListBox()
         {
-            bool chk = false;
             if (!Program.p_config.IsDicTotalSearch)
             {
                 // This runs before any item is added, so the CheckedChanged handler's untick-all
@@ -209,9 +208,7 @@ namespace EDIC2
                 this.rdoPartSearch.Checked = true;
             }
 
-            string str = Program.p_config.Setting_OrderDics;
-
-            string[] tmpstr = str.Split('|');
+            string[] tmpstr = Program.p_config.Setting_OrderDics.Split('|');
             string[] teStr;
             // The saved order, e.g. "T1$True|T2$False", is used only when its entry count equals
             // InfoTables. Otherwise the list falls back to table order with each table's enable
@@ -242,8 +239,7 @@ namespace EDIC2
             {
                 foreach (TableInfo nfo in Program.p_config.InfoTables)
                 {
-                    chk = nfo.enable;
-                    this.clstDicList.Items.Add(nfo.dicName, chk);
+                    this.clstDicList.Items.Add(nfo.dicName, nfo.enable);
                 }
             }
         }
@@ -462,8 +458,7 @@ namespace EDIC2
 
         private void DictionarySettingForm_FormClosing(object sender , FormClosingEventArgs e)
         {
-            bool resultCheck = IsCheckBox();
-            if (!resultCheck)
+            if (!IsCheckBox())
             {
                 MessageBox.Show("検索する辞書を選択してください。" , "警告" , MessageBoxButtons.OK , MessageBoxIcon.Exclamation);
                 // Applies to every close, including Cancel and the title bar, so the dialog cannot

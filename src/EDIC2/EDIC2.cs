@@ -717,8 +717,6 @@ namespace EDIC2
         [STAThread]
         static void Main()
         {
-            string y = DateTime.Now.Year.ToString();
-
             #region EDIC2 중복실행 검사
             // The app can run as either executable name, so both are counted; more than one means
             // this copy is a second instance.

@@ -168,8 +168,7 @@ namespace EDIC2
                 return ret;
             }
 
-            int c = (input - 1);
-            switch (c)
+            switch (input - 1)
             {
                 case 0:
                     #region 1ive word of 3W
@@ -345,8 +344,7 @@ namespace EDIC2
 
         static public string GetTableName(string code)
         {
-            string tableName = "U_" + code;
-            return tableName;
+            return "U_" + code;
         }
         
         static public string GetDicShortName(string key)

@@ -60,7 +60,6 @@ namespace EDIC2
             if (LEVEL_OP[(int)level] == 0)
                 return 0;
 
-            Int32 LL = 0;
             String msg, fileName;
 
             DateTime time = System.DateTime.Now;
@@ -85,8 +84,7 @@ namespace EDIC2
             sw.Close();
 
             // The returned length excludes the line terminator.
-            LL = msg.Length;
-            return LL;
+            return msg.Length;
         }
     }
 

@@ -271,7 +271,6 @@ namespace EDIC2
 		{
 			bool rtnPlaceConfirm = false;
 
-			int nMainWndPosX = Program.p_config.MainWndPosX;
 			int nMainWndPosY = Program.p_config.MainWndPosY;
 
 			System.Windows.Forms.Screen[] sc;
@@ -457,7 +456,6 @@ namespace EDIC2
         /// <param name="word3">検索語句３</param>
         private void SelectWord(string word1, string word2, string word3)
 		{
-			string query = string.Empty;
 			bool index_find = false;
 			bool example_find = false;
 			int totalCnt = 0;
@@ -903,8 +901,7 @@ namespace EDIC2
 							if (preIndex != doc.Get("Index"))
 							{
 								preIndex = doc.Get("Index");
-								string sentence = preIndex;
-								indexes = sentence.Split('|');
+								indexes = preIndex.Split('|');
 								if (1 < indexes.Length)
 								{
 									edicData.IndexEn = indexes[0].Trim();
@@ -979,8 +976,6 @@ namespace EDIC2
                 }
                 else
                 {
-                    ArrayList arCsvData = new ArrayList();
-
                     // The first record of a listing resets the column widths and closes the
                     // reading pane, so an old entry does not stay open over new results.
                     if (m_RowCnt < 1)
@@ -1229,8 +1224,7 @@ namespace EDIC2
 				return sentenceFind;
 			}
 
-			string sgWord1 = Edic2Function.GetFirstSrcWord(m_srcWordInfo.srcWord1, m_srcWordInfo.srcWord2, m_srcWordInfo.srcWord3);
-			string[] srcWords = sgWord1.Split(' ');
+			string[] srcWords = Edic2Function.GetFirstSrcWord(m_srcWordInfo.srcWord1, m_srcWordInfo.srcWord2, m_srcWordInfo.srcWord3).Split(' ');
 
 			//２語以上で一致する検索語があるかをみる。
 			if (data.WordForm1 != string.Empty && srcWords.Length == 1)
@@ -2038,7 +2032,6 @@ namespace EDIC2
 		private void mmSetUpUserDic_Click(object sender, EventArgs e)
 		{
 			string status = ((ToolStripMenuItem)sender).Tag.ToString();
-			string filePath = string.Empty;
 			ChangeCollection();
 
 			switch (status)
@@ -2460,7 +2453,6 @@ namespace EDIC2
 		{
 			try
 			{
-				string comment = string.Empty;
 				int rowCnt = m_CurrRow.InterId;
 				string table = Edic2Function.GetTableName(m_CurrRow.Id.Substring(0,3));
 
@@ -2839,7 +2831,6 @@ namespace EDIC2
 					break;
 			}
             string strData = rtbView.Text;
-            string sentence = string.Empty;
             // The text and each search word both go through kata2hira, so katakana and hiragana
             // spellings highlight each other. Positions found in strData are used directly in
             // rtbView.
@@ -2896,13 +2887,12 @@ namespace EDIC2
 		{
 			try
 			{
-				string linkRowId = e.LinkText;
 				string[] linkDatas;
 				SearchArrMode srcArrMode;
 
 				// A non-empty part after '#' is used as an entry Id and opened directly; otherwise
 				// the part before it is searched as a word.
-				linkDatas = linkRowId.Split('#');
+				linkDatas = e.LinkText.Split('#');
 
 				if (1 < linkDatas.Length && !linkDatas[1].Equals(string.Empty))
 				{
@@ -3033,22 +3023,16 @@ namespace EDIC2
 		/// </summary>
 		private void ReplaceRichTextComment(string comment)
 		{
-			List<string> linkList = new List<string>();
-
 			string[] splitFrontBack ={ "▲▲" };
 			string[] splitLL ={ "△△" };
 			string[] splitLinkId ={ "/0" };
 
-			int link1 = -1, link2 = -1, link3 = -1;
+			int link1 = -1;
 			var strLinkAndRest = new string[2];
 			string[] strSentence;
 			string[] strtmp;
-			string target = string.Empty;
-			int strFrontCnt = comment.Length;
 
-			//step1
 			link1 = comment.IndexOf("▲▲");
-			link2 = comment.IndexOf("△△");
 			if (!link1.Equals(-1))
 			{
 				strSentence = comment.Split(splitFrontBack, StringSplitOptions.None);
@@ -3244,16 +3228,10 @@ namespace EDIC2
 					docToPrint.BeginPrint += new PrintEventHandler(pDoc_BeginPrint);
 					docToPrint.PrintPage += new PrintPageEventHandler(docToPrint_PrintPage);
 			
-					int fromPage = docToPrint.PrinterSettings.FromPage;
-			
-					DialogResult result = printdg.ShowDialog();
-					if (result == DialogResult.OK)
+					if (printdg.ShowDialog() == DialogResult.OK)
 					{
 						m_UsePrint = true;
 						m_PreviewPrint = false;
-						int fromPagePD = printdg.PrinterSettings.FromPage;
-						int fromPageDoc = docToPrint.PrinterSettings.FromPage;
-
 						docToPrint.Print();
 					}
 				}
@@ -3306,7 +3284,6 @@ namespace EDIC2
 		private void ExportUserDic()
 		{
 			CsvFunc upload = new CsvFunc();
-			bool csvrtn = false;
 
 			try
 			{
@@ -3321,8 +3298,7 @@ namespace EDIC2
 
 					if (saveDialog.ShowDialog() == DialogResult.OK)
 					{
-						csvrtn = upload.MakeCSV(saveDialog.FileName);
-						if (csvrtn)
+						if (upload.MakeCSV(saveDialog.FileName))
 						{
 							MessageBox.Show("ユーザーデータをエクスポートしました。", "完了", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 						}
@@ -3342,7 +3318,6 @@ namespace EDIC2
 		private void ImportUserDic()
 		{
 			CsvFunc upload = new CsvFunc();
-			bool csvrtn = false;
 
 			try
 			{
@@ -3357,8 +3332,7 @@ namespace EDIC2
 
 					if (openDialog.ShowDialog() == DialogResult.OK)
 					{
-						csvrtn = upload.ReadCSV(openDialog.FileName);
-						if (csvrtn)
+						if (upload.ReadCSV(openDialog.FileName))
 						{
 							MessageBox.Show("ユーザーデータをインポートしました。", "完了", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 						}
@@ -3457,8 +3431,7 @@ namespace EDIC2
 		{
 			try
 			{
-                string rtn = Program.se.AppendEdicUserData();
-                if (rtn == null)
+                if (Program.se.AppendEdicUserData() == null)
                 {
                     MessageBox.Show("E-DICユーザーデータをインポートしました。", "完了", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 }
@@ -3475,8 +3448,7 @@ namespace EDIC2
 
         private void tbmSearch_Click(object sender, EventArgs e)
         {
-            SearchMode mode = (SearchMode)Convert.ToInt32(((ToolStripButton)sender).Tag);
-            ChangeSearchMode(mode);
+            ChangeSearchMode((SearchMode)Convert.ToInt32(((ToolStripButton)sender).Tag));
         }
 
 		protected override void Dispose(bool disposing)

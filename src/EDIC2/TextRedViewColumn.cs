@@ -170,8 +170,7 @@ namespace EDIC2
                             }
                             // The plain text between the current position and the match goes
                             // first, then the match itself.
-                            int iTmp = firstIdx[i] - iAccumulation;
-                            splitwords.Add(s.Substring(iAccumulation, iTmp));
+                            splitwords.Add(s.Substring(iAccumulation, firstIdx[i] - iAccumulation));
                             iAccumulation = firstIdx[i];
                             splitwords.Add(s.Substring(iAccumulation, cutlength));
                             iAccumulation += cutlength;

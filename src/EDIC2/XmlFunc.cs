@@ -41,7 +41,6 @@ namespace EDIC2
         {
             bool ret = false;
             ArrayList data = new ArrayList();
-            EDictRecord record = new EDictRecord();
             int id = -1;
 
             ret = Program.se.UserDic_GetAllData(ref data);
@@ -66,7 +65,6 @@ namespace EDIC2
 
         public bool MakeXml(string path)
         {
-            string log = string.Empty;
             bool ret = false;
             string docid = string.Empty;
             ArrayList records = new ArrayList();
@@ -216,9 +214,7 @@ namespace EDIC2
             }//end try
             catch (Exception ex)
             {
-                int logBlk = (int)eBlk.BLK_GATE;
-                int logLev = (int)eLevel.D_NORMAL;
-                LogPrint.LogWriteLine((eBlk)logBlk, (eLevel)logLev, " : {0} \r\n {1} \r\n {2} \r\n {3}",
+                LogPrint.LogWriteLine(eBlk.BLK_GATE, eLevel.D_NORMAL, " : {0} \r\n {1} \r\n {2} \r\n {3}",
                     ex.Message, ex.StackTrace, ex.Source, ex.InnerException);
                 System.Windows.Forms.MessageBox.Show("このファイルは xmlファイルではないのでインポートできません。",
                                                         "Error",

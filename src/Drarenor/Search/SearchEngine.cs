@@ -251,18 +251,16 @@ namespace Drarenor.Search
             record.SubId = doc.Get("SubId");
             // The Index field stores English and Japanese as "En|Jp". Without a '|', both stay at
             // the empty defaults of a new record.
-            string _index = doc.Get("Index");
             string[] temp;
-            temp = _index.Split('|');
+            temp = doc.Get("Index").Split('|');
             if (temp.Length > 1)
             {
                 record.IndexEn = temp[0].Trim();
                 record.IndexJp = temp[1].Trim();
             }
             record.Comment = doc.Get("Comment");
-            string _example = doc.Get("Example");
             // Same "En|Jp" layout as Index.
-            temp = _example.Split('|');
+            temp = doc.Get("Example").Split('|');
             if (temp.Length > 1)
             {
                 record.ExampleEn = temp[0].Trim();
@@ -295,17 +293,15 @@ namespace Drarenor.Search
             record.InterId = interid;
             record.Id = doc.Get("Id");
             record.SubId = doc.Get("SubId");
-            string _index = doc.Get("Index");
             string[] temp;
-            temp = _index.Split('|');
+            temp = doc.Get("Index").Split('|');
             if (temp.Length > 1)
             {
                 record.IndexEn = temp[0].Trim();
                 record.IndexJp = temp[1].Trim();
             }
             record.Comment = doc.Get("Comment");
-            string _example = doc.Get("Example");
-            temp = _example.Split('|');
+            temp = doc.Get("Example").Split('|');
             if (temp.Length > 1)
             {
                 record.ExampleEn = temp[0].Trim();
@@ -779,7 +775,7 @@ namespace Drarenor.Search
             // configured.
             SearchWorker sw = (SearchWorker)hashSearchWorker["U_015"];
             if (sw == null) return;
-            //mynote ?はワイルドカードの働きをする
+            //?はワイルドカードの働きをする
             sSearchWord = sSearchWord.Replace(' ', '?');
             // The term is lowercased before searching. Any exception is ignored, so the caller
             // gets no error.

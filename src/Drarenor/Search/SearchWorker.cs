@@ -286,9 +286,6 @@ namespace Drarenor.Search
             if (queryStr.Equals(""))
                 return;
 
-            QueryParser queryParser = new QueryParser(null, new CJKAnalyzer());
-            queryParser.SetLowercaseWildcardTerms(false);
-
             // The instance parser is used here, so its null default field and its case handling
             // for wildcards apply.
             Query query = this.queryParser.Parse(queryStr);
@@ -367,9 +364,6 @@ namespace Drarenor.Search
 
             if (queryStr.Equals(""))
                 return;
-
-            QueryParser queryParser = new QueryParser(null, new CJKAnalyzer());
-            queryParser.SetLowercaseWildcardTerms(false);
 
             Query query = this.queryParser.Parse(queryStr);
 
@@ -882,12 +876,10 @@ namespace Drarenor.Search
             else
             {
                 string st = "";
-                int istLen;
                 foreach (char ch in sSearchWord)
                 {
                     st = st + ch;
-                    istLen = st.Length;
-                    if (istLen >= 2)
+                    if (st.Length >= 2)
                     {
                         queryStr += string.Format(@" +{0:S}:{1:S}", sSearchField, st);
                         st = "";
@@ -904,7 +896,7 @@ namespace Drarenor.Search
         {
             try
             {
-                // search thread is stoped
+                // search thread is stopped
 
                 this.searcher.Close();
                 this.searcher = null;
@@ -948,7 +940,7 @@ namespace Drarenor.Search
                 // searcher.
                 interid = hits.Id(0);
 
-                // search thread is stoped
+                // search thread is stopped
                 this.searcher.Close();
                 this.searcher = null;
 
@@ -985,14 +977,12 @@ namespace Drarenor.Search
         {
             try
             {
-                int id = interid;
-
-                // search thread is stoped
+                // search thread is stopped
                 this.searcher.Close();
                 this.searcher = null;
 
                 IndexReader r = IndexReader.Open(this.m_DirName);
-                r.Delete(id);
+                r.Delete(interid);
                 r.Close();
 
                 if (optimize == true)
@@ -1034,12 +1024,11 @@ namespace Drarenor.Search
                     Hits hits = this.searcher.Search(query);
                     if (hits.Length() != 0)
                     {
-                        int id = hits.Id(0);
-                        r.Delete(id);
+                        r.Delete(hits.Id(0));
                     }
                 }
 
-                // search thread is stoped
+                // search thread is stopped
                 this.searcher.Close();
                 this.searcher = null;
 
@@ -1082,8 +1071,7 @@ namespace Drarenor.Search
 
                 for (int i = 0; i < interids.Length; i++)
                 {
-                    int id = interids[i];
-                    r.Delete(id);
+                    r.Delete(interids[i]);
                 }
 
                 r.Close();
