@@ -269,7 +269,7 @@ namespace EDIC2
                 m_ClickRadio = false;
             }
             // With nothing ticked the closing check refuses to close, and nothing is saved.
-            if (!IsCheckBox()) return;
+            if (!IsAnyChecked()) return;
             Program.p_config.IsDicTotalSearch = this.rdoTotalSearch.Checked;
             Program.p_config.SearchingOrder.Clear();
             //単一辞書の時対象辞書
@@ -458,7 +458,7 @@ namespace EDIC2
 
         private void DictionarySettingForm_FormClosing(object sender , FormClosingEventArgs e)
         {
-            if (!IsCheckBox())
+            if (!IsAnyChecked())
             {
                 MessageBox.Show("検索する辞書を選択してください。" , "警告" , MessageBoxButtons.OK , MessageBoxIcon.Exclamation);
                 // Applies to every close, including Cancel and the title bar, so the dialog cannot
@@ -467,7 +467,7 @@ namespace EDIC2
             }
         }
 
-        private bool IsCheckBox()
+        private bool IsAnyChecked()
         {
             // An empty list returns false and also blocks closing.
             bool resultCheck = false;

@@ -84,7 +84,7 @@ namespace EDIC2
 		private PrintDialog printdg;
 		private PageSettings m_PageSetting = null;
 		private DataGridViewPrinter m_MyDataGridViewPrinter = null;
-		private int m_CheckPrint = 0;
+		private int m_PrintCharPos = 0;
 		private System.Windows.Forms.ToolStripStatusLabel tsslblNum;
 		private DataGridViewEx dgvList;
 		private Thread m_ThreadOrder;
@@ -568,7 +568,7 @@ namespace EDIC2
 		/// </summary>
 		private void ReceivePerfect()
 		{
-            bool sentenceFind = false;
+            bool priorityFind = false;
             Lucene.Net.Search.Hits hits;
 			EDictRecord edicData = new EDictRecord();
 		    Lucene.Net.Documents.Document doc;
@@ -636,8 +636,8 @@ namespace EDIC2
                                     edicData.WordForm4 = doc.Get("WordForm4").Trim();
                                     edicData.Speech = doc.Get("Speech");
 
-                                    sentenceFind = Edic2Function.CheckPriorityOrder(ref edicData, m_srcWordInfo.srcWord1.ToLower(), m_srcWordInfo.srcWord2.ToLower(), m_srcWordInfo.srcWord3.ToLower());
-                                    if (sentenceFind)
+                                    priorityFind = Edic2Function.CheckPriorityOrder(ref edicData, m_srcWordInfo.srcWord1.ToLower(), m_srcWordInfo.srcWord2.ToLower(), m_srcWordInfo.srcWord3.ToLower());
+                                    if (priorityFind)
                                     {
                                         // Records that CheckPriorityOrder accepts go to the top in
                                         // the order found, each below the rows of the one before
@@ -1022,13 +1022,13 @@ namespace EDIC2
                             break;
 
                         case SearchMode.index:
-                            bool[] sentenceFind = SelectSrcWordSpeechForm(ref data);
+                            bool[] formFind = SelectSrcWordSpeechForm(ref data);
 
                             // When the search word is one of the headword's inflected forms, a
                             // second triple follows. It holds the search word, the Japanese
                             // headword and a line such as "《動詞》goの過去形". When the headword itself
                             // also matches (flag 4), the plain triple comes first.
-                            if (sentenceFind[0] || sentenceFind[1] || sentenceFind[2] || sentenceFind[3])
+                            if (formFind[0] || formFind[1] || formFind[2] || formFind[3])
                             {
                                 string[] formNames = { "", "", "", "" };
                                 string formText = string.Empty;
@@ -1036,18 +1036,18 @@ namespace EDIC2
                                 switch (data.Speech)
                                 {
                                     case "名詞":
-                                        if (sentenceFind[0]) formNames[0] = "複数形";
+                                        if (formFind[0]) formNames[0] = "複数形";
                                         break;
                                     case "動詞":
-                                        if (sentenceFind[0]) formNames[0] = "過去形";
-                                        if (sentenceFind[1]) formNames[1] = "過去分詞形";
-                                        if (sentenceFind[2]) formNames[2] = "三人称単数現在形";
-                                        if (sentenceFind[3]) formNames[3] = "現在分詞形";
+                                        if (formFind[0]) formNames[0] = "過去形";
+                                        if (formFind[1]) formNames[1] = "過去分詞形";
+                                        if (formFind[2]) formNames[2] = "三人称単数現在形";
+                                        if (formFind[3]) formNames[3] = "現在分詞形";
                                         break;
                                     case "形容詞":
                                     case "副詞":
-                                        if (sentenceFind[0]) formNames[0] = "比較級";
-                                        if (sentenceFind[1]) formNames[1] = "最上級";
+                                        if (formFind[0]) formNames[0] = "比較級";
+                                        if (formFind[1]) formNames[1] = "最上級";
                                         break;
                                 }
 
@@ -1065,7 +1065,7 @@ namespace EDIC2
                                     }
                                 }
 
-                                if (sentenceFind[4])
+                                if (formFind[4])
                                 {
                                     if (insert > -1)
                                     {
@@ -1211,7 +1211,7 @@ namespace EDIC2
 		/// </summary>
 		private bool[] SelectSrcWordSpeechForm(ref EDictRecord data)
 		{
-			bool[] sentenceFind = new bool[5];
+			bool[] formFind = new bool[5];
 			string[] wdForm;
 			string[] wdFormArr = { data.WordForm1, data.WordForm2, data.WordForm3, data.WordForm4 };
 
@@ -1221,7 +1221,7 @@ namespace EDIC2
 			//スペースで区切った語数が１以外は終了。
 			if (inputCnt > 1 || m_srcWordInfo.viewMode.Equals(HistoryMode.catalog))
 			{
-				return sentenceFind;
+				return formFind;
 			}
 
 			string[] srcWords = Edic2Function.GetFirstSrcWord(m_srcWordInfo.srcWord1, m_srcWordInfo.srcWord2, m_srcWordInfo.srcWord3).Split(' ');
@@ -1241,7 +1241,7 @@ namespace EDIC2
 								{
 									if (wdForm[k].Trim() == srcWords[0].ToLower())
 									{
-										sentenceFind[j] = true;
+										formFind[j] = true;
 										break;
 									}
 								}
@@ -1251,7 +1251,7 @@ namespace EDIC2
 								{
 									if (wdForm[k].Trim() == srcWords[0].ToLower())
 									{
-										sentenceFind[j] = true;
+										formFind[j] = true;
 										break;
 									}
 								}
@@ -1262,7 +1262,7 @@ namespace EDIC2
 								{
 									if (wdForm[k].Trim() == srcWords[0].ToLower())
 									{
-										sentenceFind[j] = true;
+										formFind[j] = true;
 										break;
 									}
 								}
@@ -1270,17 +1270,17 @@ namespace EDIC2
 							// Parts of speech other than the three handled above never mark a form
 							// as matched.
 							default:
-								sentenceFind[j] = false;
+								formFind[j] = false;
 								break;
 						}
 					}
 				}
 				if (data.IndexEn.Equals(srcWords[0]))
 				{
-					sentenceFind[4] = true;
+					formFind[4] = true;
 				}
 			}
-			return sentenceFind;
+			return formFind;
 		}
 
 		/// <summary>
@@ -1415,7 +1415,7 @@ namespace EDIC2
 			
 			//Search Back Params
 			bool setNextProcGO = false;
-			int cntHeight = 0;
+			int cntList = 0;
 
 			if (m_backHistoryList.Count > 0)
 			{
@@ -1438,9 +1438,9 @@ namespace EDIC2
 							setNextProcGO = true;
 						}
 
-						cntHeight++;
+						cntList++;
 					}
-					if (cntHeight > 1)
+					if (cntList > 1)
 					{
 						break;
 					}
@@ -1451,7 +1451,7 @@ namespace EDIC2
 				setNextProcGO = true;
 			}
 
-			cntHeight = 0;
+			cntList = 0;
 			if (setNextProcGO && 0 < m_nextHistoryList.Count)
 			{
 				for (int cntH = m_nextHistoryList.Count - 1; 0 <= cntH; cntH--)
@@ -1466,9 +1466,9 @@ namespace EDIC2
 							Edic2Function.SetNowSrcWordInfo(ref srcWordInfo, true);
 							m_nextHistoryList[cntH] = srcWordInfo;
 						}
-						cntHeight++;
+						cntList++;
 					}
-					if (cntHeight > 1)
+					if (cntList > 1)
 					{
 						break;
 					}
@@ -1492,7 +1492,7 @@ namespace EDIC2
 			{
 				// Example: Normal font in headword mode on a 676-wide grid gives 440 for the text
 				// column and 234, or 218 with overflow, for the label column.
-				int[] columnSize = SetColumnMenuWidth(m_srcMode);
+				int[] columnSize = GetColumnMenuWidth(m_srcMode);
 
 				m_lstFormatColor = (int)m_srcMode;
 				dgvList.ShowCellToolTips = false;
@@ -1513,7 +1513,7 @@ namespace EDIC2
 		private void ChangedColumnSize()
 		{
 			int colWidth = 0;
-			int[] columnSize = SetColumnMenuWidth(m_srcMode);
+			int[] columnSize = GetColumnMenuWidth(m_srcMode);
 
 			// Resize can arrive before the three bound columns exist.
 			if (dgvList.ColumnCount == 3)
@@ -1536,7 +1536,7 @@ namespace EDIC2
 		/// grid, 16 pixels come off the label column for the vertical scroll bar. Example: 12 rows
 		/// give 277, which fits a 286-pixel grid; 13 rows give 300 and take the 16 off.
 		/// </summary>
-		private int[] SetColumnMenuWidth(SearchMode srcMode)
+		private int[] GetColumnMenuWidth(SearchMode srcMode)
 		{
 			int[] columnSize = new int[2];
 			int listSBsize = 0;
@@ -1683,7 +1683,7 @@ namespace EDIC2
             // Either way every second record is shaded.
             if (m_lstFormatColor == 0)
             {
-                //文例カラーリング３種
+                //見出しカラーリング３種
                 if (e.RowIndex % 6 == 0)
                 {
                     e.CellStyle.BackColor = Color.PaleGreen;
@@ -1699,7 +1699,7 @@ namespace EDIC2
             }
             else
             {
-                //見出しカラーリング２種
+                //文例カラーリング２種
                 if (e.RowIndex % 4 == 0)
                 {
                     e.CellStyle.BackColor = Color.Khaki;
@@ -1920,7 +1920,7 @@ namespace EDIC2
 		}
 
 		/// <summary>
-		/// Each size also sets the column widths that SetColumnMenuWidth uses. An unknown size
+		/// Each size also sets the column widths that GetColumnMenuWidth uses. An unknown size
 		/// string leaves the fonts and widths unchanged.
 		/// </summary>
 		private void SetFontSize(string strFontSize)
@@ -3154,24 +3154,24 @@ namespace EDIC2
 			{
 				string pager = "page " + m_PageNo;
 				// Right-aligned just above the margin: rtbView.Print fills MarginBounds from its top.
-				RectangleF rectDate = new RectangleF(e.MarginBounds.Left, e.MarginBounds.Top - e.Graphics.MeasureString(pager, footerF).Height, e.MarginBounds.Width, e.Graphics.MeasureString(pager, footerF).Height);
+				RectangleF rectPageNo = new RectangleF(e.MarginBounds.Left, e.MarginBounds.Top - e.Graphics.MeasureString(pager, footerF).Height, e.MarginBounds.Width, e.Graphics.MeasureString(pager, footerF).Height);
 
 				StringFormat strFormat = new StringFormat();
 				strFormat.Trimming = StringTrimming.Word;
 				strFormat.Alignment = StringAlignment.Far;
-				// m_CheckPrint is the next character to print and carries over between pages. It
+				// m_PrintCharPos is the next character to print and carries over between pages. It
 				// is reset to 0 after the last page so the next job starts at the top.
-				m_CheckPrint = rtbView.Print(m_CheckPrint, rtbView.TextLength, m_StartPage, e);
-				e.Graphics.DrawString(pager, footerF, new SolidBrush(Color.Black), rectDate, strFormat);
+				m_PrintCharPos = rtbView.Print(m_PrintCharPos, rtbView.TextLength, m_StartPage, e);
+				e.Graphics.DrawString(pager, footerF, new SolidBrush(Color.Black), rectPageNo, strFormat);
 
-				if (m_CheckPrint < rtbView.TextLength && m_PageNo < m_EndPage)
+				if (m_PrintCharPos < rtbView.TextLength && m_PageNo < m_EndPage)
 				{
 					m_PageNo ++;
 					e.HasMorePages = true;
 				}
 				else
 				{
-					m_CheckPrint = 0;
+					m_PrintCharPos = 0;
 					m_PageNo = 1;
 					e.HasMorePages = false;
 				}
