@@ -2153,19 +2153,19 @@ namespace EDIC2
 		/// </summary>
 		private void btnSearBack_Click(object sender, EventArgs e)
 		{
-			int totalRfCnt = m_backHistoryList.Count;
+			int historyCnt = m_backHistoryList.Count;
 			SrcWordInfo backWordInfo;
 			SrcWordInfo currWordInfo;
 
 			try
 			{
 				// Get one step back
-				backWordInfo = m_backHistoryList[totalRfCnt - 2];
+				backWordInfo = m_backHistoryList[historyCnt - 2];
 
-				currWordInfo = m_backHistoryList[totalRfCnt - 1];
+				currWordInfo = m_backHistoryList[historyCnt - 1];
 
 				//cut back history
-				m_backHistoryList.RemoveAt(totalRfCnt - 1);
+				m_backHistoryList.RemoveAt(historyCnt - 1);
 
 				//ADD nextHistory
 				m_nextHistoryList.Add(currWordInfo);
@@ -2189,16 +2189,16 @@ namespace EDIC2
 		/// </summary>
 		private void btnSearNext_Click(object sender, System.EventArgs e)
 		{
-			int totalRfCnt = m_nextHistoryList.Count;
+			int historyCnt = m_nextHistoryList.Count;
 			SrcWordInfo nextWordInfo = new SrcWordInfo();
 
 			try
 			{
 				//Get one step next
-				nextWordInfo = m_nextHistoryList[totalRfCnt - 1];
+				nextWordInfo = m_nextHistoryList[historyCnt - 1];
 
 				//cut next history
-				m_nextHistoryList.RemoveAt(totalRfCnt - 1);
+				m_nextHistoryList.RemoveAt(historyCnt - 1);
 
 				//Add back history
 				m_backHistoryList.Add(nextWordInfo);
@@ -2222,57 +2222,57 @@ namespace EDIC2
 		/// then does it re-run the search or reopen the entry, so the query sees the restored
 		/// settings.
 		/// </summary>
-		private void SearchHistoryWord(SrcWordInfo nextWordInfo)
+		private void SearchHistoryWord(SrcWordInfo wordInfo)
 		{
 			AbortListViewThread();
 
-			m_srcMode = nextWordInfo.srcMode;
+			m_srcMode = wordInfo.srcMode;
 			ChangeSearchMode(m_srcMode);
-			ChangeSearchArrangeMethod(nextWordInfo.srcArrMode);
+			ChangeSearchArrangeMethod(wordInfo.srcArrMode);
 
-            this.cbWordBox1.Text = nextWordInfo.srcWord1;
-			this.txtWordBox2.Text = nextWordInfo.srcWord2;
-			this.txtWordBox3.Text = nextWordInfo.srcWord3;
+            this.cbWordBox1.Text = wordInfo.srcWord1;
+			this.txtWordBox2.Text = wordInfo.srcWord2;
+			this.txtWordBox3.Text = wordInfo.srcWord3;
 
-			Edic2Function.SetNowSrcWordInfo(ref m_srcWordInfo,nextWordInfo.srcWord1,nextWordInfo.srcWord2,nextWordInfo.srcWord3
-				,nextWordInfo.srcMode,nextWordInfo.srcArrMode,nextWordInfo.viewMode,nextWordInfo.rowId,nextWordInfo.interId
-				,nextWordInfo.rowCnt,nextWordInfo.rowIndex,nextWordInfo.orderDic,nextWordInfo.totalDic,nextWordInfo.useHistory);
+			Edic2Function.SetNowSrcWordInfo(ref m_srcWordInfo,wordInfo.srcWord1,wordInfo.srcWord2,wordInfo.srcWord3
+				,wordInfo.srcMode,wordInfo.srcArrMode,wordInfo.viewMode,wordInfo.rowId,wordInfo.interId
+				,wordInfo.rowCnt,wordInfo.rowIndex,wordInfo.orderDic,wordInfo.totalDic,wordInfo.useHistory);
 
-			Edic2Function.SetNowSrcWordInfo(ref m_srcWordInfo,nextWordInfo.useSearching);
+			Edic2Function.SetNowSrcWordInfo(ref m_srcWordInfo,wordInfo.useSearching);
 
-			if (!nextWordInfo.orderDic.Equals(Program.p_config.Setting_OrderDics) ||
-			    !nextWordInfo.totalDic.Equals(Program.p_config.IsDicTotalSearch))
+			if (!wordInfo.orderDic.Equals(Program.p_config.Setting_OrderDics) ||
+			    !wordInfo.totalDic.Equals(Program.p_config.IsDicTotalSearch))
 			{
-				Edic2Function.ChangeOrderDic(nextWordInfo.orderDic,nextWordInfo.totalDic);
+				Edic2Function.ChangeOrderDic(wordInfo.orderDic,wordInfo.totalDic);
 			}
 
-			if (nextWordInfo.useSearching)
+			if (wordInfo.useSearching)
 			{
-				switch(nextWordInfo.viewMode)
+				switch(wordInfo.viewMode)
 				{
 					case HistoryMode.list:
 						ChangeNotSrcHistory();
-						SearchingSrcWord(nextWordInfo.srcWord1, nextWordInfo.srcWord2, nextWordInfo.srcWord3, false);
+						SearchingSrcWord(wordInfo.srcWord1, wordInfo.srcWord2, wordInfo.srcWord3, false);
 						break;
 					case HistoryMode.view_example:
-						if (!nextWordInfo.rowId.Equals(string.Empty))
+						if (!wordInfo.rowId.Equals(string.Empty))
 						{
-							ViewRichText(nextWordInfo.rowId,nextWordInfo.interId,SearchMode.example,nextWordInfo.rowCnt,nextWordInfo.rowIndex,false);
+							ViewRichText(wordInfo.rowId,wordInfo.interId,SearchMode.example,wordInfo.rowCnt,wordInfo.rowIndex,false);
 						}
 						break;
 					case HistoryMode.view_index:
-						if (nextWordInfo.rowId != null && !nextWordInfo.rowId.Equals(string.Empty))
+						if (wordInfo.rowId != null && !wordInfo.rowId.Equals(string.Empty))
 						{
-							ViewRichText(nextWordInfo.rowId,nextWordInfo.interId,SearchMode.index,nextWordInfo.rowCnt,nextWordInfo.rowIndex,false);
+							ViewRichText(wordInfo.rowId,wordInfo.interId,SearchMode.index,wordInfo.rowCnt,wordInfo.rowIndex,false);
 						}
 						break;
 					case HistoryMode.catalog:
-						if (!nextWordInfo.rowId.Equals(string.Empty))
+						if (!wordInfo.rowId.Equals(string.Empty))
 						{
-							m_CurrRow = Program.se.Query(nextWordInfo.interId,
-								Edic2Function.GetTableName(nextWordInfo.rowId.Substring(0,3)));
+							m_CurrRow = Program.se.Query(wordInfo.interId,
+								Edic2Function.GetTableName(wordInfo.rowId.Substring(0,3)));
 							ChangeNotSrcHistory();
-							Edic2Function.SaveRedWords(nextWordInfo.srcWord1,nextWordInfo.srcWord2,nextWordInfo.srcWord3);
+							Edic2Function.SaveRedWords(wordInfo.srcWord1,wordInfo.srcWord2,wordInfo.srcWord3);
 							ListCatalog();
 						}
 						break;
@@ -2287,12 +2287,12 @@ namespace EDIC2
 				m_lstFormatColor = (int)m_srcMode;
 
 				//Get Red Key
-				Edic2Function.SaveRedWords(nextWordInfo.srcWord1,nextWordInfo.srcWord2,nextWordInfo.srcWord3);
+				Edic2Function.SaveRedWords(wordInfo.srcWord1,wordInfo.srcWord2,wordInfo.srcWord3);
 
-				if (0 < nextWordInfo.rowCnt)
+				if (0 < wordInfo.rowCnt)
 				{
-					this.m_RowCnt = nextWordInfo.rowCnt;
-					this.tsslblNum.Text = Edic2Function.InputTsslblText(nextWordInfo.rowCnt,-1);
+					this.m_RowCnt = wordInfo.rowCnt;
+					this.tsslblNum.Text = Edic2Function.InputTsslblText(wordInfo.rowCnt,-1);
 				}
 
 				CloseRtb();
@@ -2324,40 +2324,40 @@ namespace EDIC2
 		/// </summary>
 		private void SetHistoryParam(BackNext type, HistoryParam param, params object[] values)
 		{
-			SrcWordInfo backWordInfo = new SrcWordInfo();
+			SrcWordInfo wordInfo = new SrcWordInfo();
 
 			try
 			{
 				if (type.Equals(BackNext.back))
 				{
-					backWordInfo = m_backHistoryList[m_backHistoryList.Count - 1];
+					wordInfo = m_backHistoryList[m_backHistoryList.Count - 1];
 				}
 				else
 				{
-					backWordInfo = m_nextHistoryList[m_nextHistoryList.Count - 1];
+					wordInfo = m_nextHistoryList[m_nextHistoryList.Count - 1];
 				}
 
 				switch (param)
 				{
 					case HistoryParam.searching:
-						Edic2Function.SetNowSrcWordInfo(ref backWordInfo, (bool)values[0]);
+						Edic2Function.SetNowSrcWordInfo(ref wordInfo, (bool)values[0]);
 						break;
 					case HistoryParam.row_count:
-						backWordInfo.rowCnt = (int)values[0];
+						wordInfo.rowCnt = (int)values[0];
 						break;
 					case HistoryParam.zero:
-						Edic2Function.SetNowSrcWordInfo(ref backWordInfo, (bool)values[0]);
-						backWordInfo.viewMode = (HistoryMode)values[1];
+						Edic2Function.SetNowSrcWordInfo(ref wordInfo, (bool)values[0]);
+						wordInfo.viewMode = (HistoryMode)values[1];
 						break;
 				}
 
                 if (type.Equals(BackNext.back))
 				{
-					m_backHistoryList[m_backHistoryList.Count - 1] = backWordInfo;
+					m_backHistoryList[m_backHistoryList.Count - 1] = wordInfo;
 				}
 				else
 				{
-					m_nextHistoryList[m_nextHistoryList.Count - 1] = backWordInfo;
+					m_nextHistoryList[m_nextHistoryList.Count - 1] = wordInfo;
 				}
 			}
 			catch (Exception)
