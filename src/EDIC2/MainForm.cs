@@ -2453,17 +2453,17 @@ namespace EDIC2
 		{
 			try
 			{
-				int rowCnt = m_CurrRow.InterId;
+				int interId = m_CurrRow.InterId;
 				string table = Edic2Function.GetTableName(m_CurrRow.Id.Substring(0,3));
 
 				EDictRecord matchdata;
 
 				do 
 				{
-					rowCnt = Edic2Function.GetNextBackKey(rowCnt, mode);
-					matchdata = Program.se.Query(rowCnt, table);
+					interId = Edic2Function.GetNextBackKey(interId, mode);
+					matchdata = Program.se.Query(interId, table);
 
-					if (matchdata == null || rowCnt < 0)
+					if (matchdata == null || interId < 0)
 					{
 						MessageBox.Show("終わりです。", "E-DIC2", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 						return;
@@ -2576,7 +2576,7 @@ namespace EDIC2
 		/// </summary>
 		private int ListingCatalog(BackNext mode, int insert)
 		{
-			int rowCnt = m_CurrRow.InterId;
+			int interId = m_CurrRow.InterId;
 			string table = Edic2Function.GetTableName(m_CurrRow.Id.Substring(0,3));
 			int cntList = 0;
 
@@ -2584,14 +2584,14 @@ namespace EDIC2
 
 			if (mode.Equals(BackNext.next)) 
 			{
-				rowCnt = Edic2Function.GetNextBackKey(rowCnt,mode);
+				interId = Edic2Function.GetNextBackKey(interId,mode);
 			}
 
 			while (true)
 			{
-				edicData = Program.se.Query(rowCnt, table);
+				edicData = Program.se.Query(interId, table);
 
-				if (edicData == null || rowCnt < 0) break;
+				if (edicData == null || interId < 0) break;
 
 				// Example view lists only records that have an English example. Headword view
 				// lists only records with an English or a Japanese headword. Skipped records still
@@ -2620,7 +2620,7 @@ namespace EDIC2
 					    }
 					}
 				}
-				rowCnt = Edic2Function.GetNextBackKey(rowCnt, mode);
+				interId = Edic2Function.GetNextBackKey(interId, mode);
 			}
 				
 			return cntList;

@@ -250,35 +250,35 @@ namespace Drarenor.Search
         private void Searching()
         {
             string queryStr = "";
-            string richSearchWord1 = this.m_sSearchWord1;
-            string richSearchWord2 = this.m_sSearchWord2;
-            string richSearchWord3 = this.m_sSearchWord3;
+            string escSearchWord1 = this.m_sSearchWord1;
+            string escSearchWord2 = this.m_sSearchWord2;
+            string escSearchWord3 = this.m_sSearchWord3;
 
-            SearchEngine.change_SpecialCharacterEscaping2(ref richSearchWord1);
-            SearchEngine.change_SpecialCharacterEscaping2(ref richSearchWord2);
-            SearchEngine.change_SpecialCharacterEscaping2(ref richSearchWord3);
+            SearchEngine.change_SpecialCharacterEscaping2(ref escSearchWord1);
+            SearchEngine.change_SpecialCharacterEscaping2(ref escSearchWord2);
+            SearchEngine.change_SpecialCharacterEscaping2(ref escSearchWord3);
 
             if (this.m_bIndex==true)
             {
                 queryStr += "(";
-                queryStr += this._make_query("Index", richSearchWord1, richSearchWord2, richSearchWord3, this.m_isPerfect);
+                queryStr += this._make_query("Index", escSearchWord1, escSearchWord2, escSearchWord3, this.m_isPerfect);
                 queryStr += ")";
                 queryStr += " (";
-                queryStr += this._make_query("WordForm1", richSearchWord1, richSearchWord2, richSearchWord3,true);
+                queryStr += this._make_query("WordForm1", escSearchWord1, escSearchWord2, escSearchWord3,true);
                 queryStr += ")";
                 queryStr += " (";
-                queryStr += this._make_query("WordForm2", richSearchWord1, richSearchWord2, richSearchWord3, true);
+                queryStr += this._make_query("WordForm2", escSearchWord1, escSearchWord2, escSearchWord3, true);
                 queryStr += ")";
                 queryStr += " (";
-                queryStr += this._make_query("WordForm3", richSearchWord1, richSearchWord2, richSearchWord3, true);
+                queryStr += this._make_query("WordForm3", escSearchWord1, escSearchWord2, escSearchWord3, true);
                 queryStr += ")";
                 queryStr += " (";
-                queryStr += this._make_query("WordForm4", richSearchWord1, richSearchWord2, richSearchWord3, true);
+                queryStr += this._make_query("WordForm4", escSearchWord1, escSearchWord2, escSearchWord3, true);
                 queryStr += ")";
             }
             else
             {
-                queryStr += this._make_query("Example", richSearchWord1, richSearchWord2, richSearchWord3, this.m_isPerfect);
+                queryStr += this._make_query("Example", escSearchWord1, escSearchWord2, escSearchWord3, this.m_isPerfect);
             }
 
             // An empty query string would make the parser throw, so the previous (null) result is
@@ -298,13 +298,13 @@ namespace Drarenor.Search
         private void PerfectSearching()
         {
             string queryStr = "";
-            string richSearchWord1 = this.m_sSearchWord1;
-            string richSearchWord2 = this.m_sSearchWord2;
-            string richSearchWord3 = this.m_sSearchWord3;
+            string escSearchWord1 = this.m_sSearchWord1;
+            string escSearchWord2 = this.m_sSearchWord2;
+            string escSearchWord3 = this.m_sSearchWord3;
 
-            SearchEngine.change_SpecialCharacterEscaping2(ref richSearchWord1);
-            SearchEngine.change_SpecialCharacterEscaping2(ref richSearchWord2);
-            SearchEngine.change_SpecialCharacterEscaping2(ref richSearchWord3);
+            SearchEngine.change_SpecialCharacterEscaping2(ref escSearchWord1);
+            SearchEngine.change_SpecialCharacterEscaping2(ref escSearchWord2);
+            SearchEngine.change_SpecialCharacterEscaping2(ref escSearchWord3);
 
             // Each field group requires every non-empty word as a quoted phrase, and the groups
             // are alternatives to each other. For example, word1 "big dog" gives ( +Index:"big
@@ -312,54 +312,54 @@ namespace Drarenor.Search
             if (this.m_bIndex == true)
             {
                 queryStr += "(";
-                if (richSearchWord1 != "")
-                    queryStr += " +Index:\"" + richSearchWord1 + "\"";
-                if (richSearchWord2 != "")
-                    queryStr += " +Index:\"" + richSearchWord2 + "\"";
-                if (richSearchWord3 != "")
-                    queryStr += " +Index:\"" + richSearchWord3 + "\"";
+                if (escSearchWord1 != "")
+                    queryStr += " +Index:\"" + escSearchWord1 + "\"";
+                if (escSearchWord2 != "")
+                    queryStr += " +Index:\"" + escSearchWord2 + "\"";
+                if (escSearchWord3 != "")
+                    queryStr += " +Index:\"" + escSearchWord3 + "\"";
                 queryStr += ")";
                 queryStr += " (";
-                if (richSearchWord1 != "")
-                    queryStr += " +WordForm1:\"" + richSearchWord1 + "\"";
-                if (richSearchWord2 != "")
-                    queryStr += " +WordForm1:\"" + richSearchWord2 + "\"";
-                if (richSearchWord3 != "")
-                    queryStr += " +WordForm1:\"" + richSearchWord3 + "\"";
+                if (escSearchWord1 != "")
+                    queryStr += " +WordForm1:\"" + escSearchWord1 + "\"";
+                if (escSearchWord2 != "")
+                    queryStr += " +WordForm1:\"" + escSearchWord2 + "\"";
+                if (escSearchWord3 != "")
+                    queryStr += " +WordForm1:\"" + escSearchWord3 + "\"";
                 queryStr += ")";
                 queryStr += " (";
-                if (richSearchWord1 != "")
-                    queryStr += " +WordForm2:\"" + richSearchWord1 + "\"";
-                if (richSearchWord2 != "")
-                    queryStr += " +WordForm2:\"" + richSearchWord2 + "\"";
-                if (richSearchWord3 != "")
-                    queryStr += " +WordForm2:\"" + richSearchWord3 + "\"";
+                if (escSearchWord1 != "")
+                    queryStr += " +WordForm2:\"" + escSearchWord1 + "\"";
+                if (escSearchWord2 != "")
+                    queryStr += " +WordForm2:\"" + escSearchWord2 + "\"";
+                if (escSearchWord3 != "")
+                    queryStr += " +WordForm2:\"" + escSearchWord3 + "\"";
                 queryStr += ")";
                 queryStr += " (";
-                if (richSearchWord1 != "")
-                    queryStr += " +WordForm3:\"" + richSearchWord1 + "\"";
-                if (richSearchWord2 != "")
-                    queryStr += " +WordForm3:\"" + richSearchWord2 + "\"";
-                if (richSearchWord3 != "")
-                    queryStr += " +WordForm3:\"" + richSearchWord3 + "\"";
+                if (escSearchWord1 != "")
+                    queryStr += " +WordForm3:\"" + escSearchWord1 + "\"";
+                if (escSearchWord2 != "")
+                    queryStr += " +WordForm3:\"" + escSearchWord2 + "\"";
+                if (escSearchWord3 != "")
+                    queryStr += " +WordForm3:\"" + escSearchWord3 + "\"";
                 queryStr += ")";
                 queryStr += " (";
-                if (richSearchWord1 != "")
-                    queryStr += " +WordForm4:\"" + richSearchWord1 + "\"";
-                if (richSearchWord2 != "")
-                    queryStr += " +WordForm4:\"" + richSearchWord2 + "\"";
-                if (richSearchWord3 != "")
-                    queryStr += " +WordForm4:\"" + richSearchWord3 + "\"";
+                if (escSearchWord1 != "")
+                    queryStr += " +WordForm4:\"" + escSearchWord1 + "\"";
+                if (escSearchWord2 != "")
+                    queryStr += " +WordForm4:\"" + escSearchWord2 + "\"";
+                if (escSearchWord3 != "")
+                    queryStr += " +WordForm4:\"" + escSearchWord3 + "\"";
                 queryStr += ")";
             }
             else
             {
-                if (richSearchWord1 != "")
-                    queryStr += " +Example:\"" + richSearchWord1 + "\"";
-                if (richSearchWord2 != "")
-                    queryStr += " +Example:\"" + richSearchWord2 + "\"";
-                if (richSearchWord3 != "")
-                    queryStr += " +Example:\"" + richSearchWord3 + "\"";
+                if (escSearchWord1 != "")
+                    queryStr += " +Example:\"" + escSearchWord1 + "\"";
+                if (escSearchWord2 != "")
+                    queryStr += " +Example:\"" + escSearchWord2 + "\"";
+                if (escSearchWord3 != "")
+                    queryStr += " +Example:\"" + escSearchWord3 + "\"";
             }
 
             if (queryStr.Equals(""))
